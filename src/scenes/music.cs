@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public static partial class scenes
+{
+	/// <summary>The title's music: one looping source whose volume musicVolume sets from PlayerPrefs "music".</summary>
+	[Prefab("prefabs/music")]
+	public static GameObject music()
+	{
+		GameObject g = build.ob("music");
+		build.audio(g).loop = true;
+		g.GetComponent<AudioSource>().clip = build.clip("sound/music");
+		build.add<musicVolume>(g);
+		return g;
+	}
+}
