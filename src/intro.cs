@@ -477,7 +477,7 @@ public class intro : MonoBehaviour
 			else
 			{
 				// textSplitter turns each '|' in the localized text into a line break.
-				texteInfo.text = textSplitter(locaManager.getTextLocalized("localization_202"));
+				texteInfo.text = textSplitter((string)locaManager.getTextLocalized("localization_202"));
 				iTween.MoveTo(popError, iTween.Hash("y", 0, "easeType", "easeOutSine", "time", 0.3f));//open popupError
 				iTween.FadeTo(fadeError, iTween.Hash("alpha", 0.3f, "easeType", "linear", "time", 0.3f));
 				inPopError = true;

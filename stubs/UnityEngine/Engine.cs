@@ -160,6 +160,7 @@ namespace UnityEngine
 		static object Convert(object v, Type t)
 		{
 			if (v == null || t.IsInstanceOfType(v)) return v;
+			if (t == typeof(UnityScript.Lang.Array) && v is string) return new UnityScript.Lang.Array(((string)v).Split(','));
 			try { return System.Convert.ChangeType(v, t); } catch { return v; }
 		}
 

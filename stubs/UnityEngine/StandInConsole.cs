@@ -100,7 +100,7 @@ namespace UnityEngine
 		static bool Clickable(GameObject g)
 		{
 			GUITexture t = g.guiTexture;
-			if (t != null && t.enabled)
+			if (t != null && t.enabled && t.color.a > 0)
 			{
 				Rect r = t.GetScreenRect();
 				return r.width != 0 && r.height != 0 && r.xMax > 0 && r.x < Screen.width && r.yMax > 0 && r.y < Screen.height;

@@ -2,15 +2,17 @@
 // System.Xml and answers the path queries that src makes, GetValue("a>0>b>1>@attr") for an
 // attribute and ">_text" for an element's text, null where the path leads nowhere.
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 public class XMLParser
 {
 	public XMLNode Parse(string content)
 	{
-		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(content);
-		return new XMLNode(doc);
+		// Several top-level elements may stand side by side, so the text is read as a fragment.
+		XmlDocumentFragment fragment = new XmlDocument().CreateDocumentFragment();
+		fragment.InnerXml = Regex.Replace(content, @"^\s*<\?xml[^>]*\?>", "");
+		return new XMLNode(fragment);
 	}
 }
 
