@@ -5,13 +5,17 @@ public static partial class scenes
 	/// <summary>The first scene: the persistent managers, made once, then initManager goes on to the title.</summary>
 	public static void initManager()
 	{
-		if (GameObject.Find("parameterManager") == null)
-		{
-			build.add<parameterManager>(build.ob("parameterManager"));
-			build.add<localizationManager>(build.ob("localizationManager"));
-			build.add<achievementManager>(build.ob("achievementManager"));
-		}
+		ensureManagers();
 		build.add<global::initManager>(build.camera());
+	}
+
+	/// <summary>The three persistent managers, made once (a scene opened directly by name makes them too).</summary>
+	public static void ensureManagers()
+	{
+		if (GameObject.Find("parameterManager") != null) return;
+		build.add<parameterManager>(build.ob("parameterManager"));
+		build.add<localizationManager>(build.ob("localizationManager"));
+		build.add<achievementManager>(build.ob("achievementManager"));
 	}
 
 	/// <summary>The title: intro on the main camera, its menu buttons, the 3D play button, the info and share popups.</summary>
