@@ -1,0 +1,98 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests
+{
+	/// <summary>The scene that the title asked for: the one now open, or the one not yet registered on this build.</summary>
+	static bool Reached(string scene)
+	{
+		return Application.loadedLevelName == scene || Engine.errors.Any(e => e.Contains("'" + scene + "'"));
+	}
+
+	[Fact]
+	public void StartMakesTheManagersOnceLoadsTheDataAndOpensTheTitle()
+	{
+		var play = new Play("initManager");
+		play.Do("wait 2");
+		Assert.Equal("intro", Application.loadedLevelName);
+		Assert.Contains("clickable: bt_pedia option bt_achievement bt_friend bt_rate btPlay", play.Show());
+		Assert.StartsWith("<allParameter>", PlayerPrefs.GetString("gameParameter"));
+		Assert.StartsWith("<allText>", PlayerPrefs.GetString("textData"));
+		Application.LoadLevel("initManager");
+		play.Do("wait 2");
+		Assert.Single(Engine.All(), g => g.name == "parameterManager");
+		Assert.Single(Engine.All(), g => g.name == "localizationManager");
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void TitleTopsUpALowBalanceMakesTheMusicOnceAndSkipsTheIntroOnComingBack()
+	{
+		var play = new Play("initManager", "doublon", "40");
+		play.Do("wait 0.5");
+		Assert.Equal(40 + 50, PlayerPrefs.GetInt("doublon"));
+		Assert.NotEqual(41.5f, GameObject.Find("TITLE3D").transform.position.y);
+		play.Do("wait 3");
+		Assert.Equal(41.5f, GameObject.Find("TITLE3D").transform.position.y, 2);
+		PlayerPrefs.SetInt("comeFrom", 2);
+		PlayerPrefs.SetInt("doublon", 100);
+		Application.LoadLevel("intro");
+		play.Do("wait 0.1");
+		Assert.Equal(41.5f, GameObject.Find("TITLE3D").transform.position.y);
+		Assert.Equal(100, PlayerPrefs.GetInt("doublon"));
+		Assert.Single(Engine.All(), g => g.name == "music");
+	}
+
+	[Theory]
+	[InlineData("", "storyPanel")]
+	[InlineData("lvl3", "map")]
+	public void PlayGoesToTheStoryWithoutASavedLevelElseToTheMap(string saved, string scene)
+	{
+		var play = new Play("initManager", "currentSavedLevel", saved);
+		play.Do("wait 5", "click btPlay", "wait 1");
+		Assert.True(Reached(scene));
+	}
+
+	[Theory]
+	[InlineData("option", "options")]
+	[InlineData("bt_pedia", "pedia")]
+	[InlineData("bt_achievement", "achievement")]
+	public void MenuButtonsOpenTheirScene(string button, string scene)
+	{
+		var play = new Play("initManager");
+		play.Do("wait 5", "click " + button, "wait 1");
+		Assert.True(Reached(scene));
+	}
+
+	[Fact]
+	public void FriendsButtonWithoutFriendsShowsTheInfoPopupThatOkCloses()
+	{
+		var play = new Play("initManager");
+		play.Do("wait 5", "click bt_friend", "wait 0.5");
+		Assert.Contains("texteInfo: \"Connect with your friends\\nto see them here.\"", play.Show());
+		Assert.Contains("bt_ok", play.Show());
+		play.Do("click bt_ok", "wait 0.5");
+		Assert.DoesNotContain("bt_ok", play.Show());
+	}
+
+	[Fact]
+	public void EscapeQuits()
+	{
+		var play = new Play("initManager");
+		play.Do("wait 5", "key Escape");
+		Assert.True(Engine.quit);
+	}
+
+	[Fact]
+	public void PluginMessagesSaveTheFacebookLinkAndSlideTheAdButtonIn()
+	{
+		var play = new Play("initManager");
+		play.Do("wait 5", "message MainCamera interstitialDispo true");
+		play.Do("wait 5");
+		Assert.Contains("bt_chartboost", play.Show());
+		play.Do("message MainCamera fbLink 12,34", "wait 1");
+		Assert.Equal("12,34", PlayerPrefs.GetString("linkFB"));
+		Assert.True(Reached("stats"));
+	}
+}
