@@ -33,7 +33,7 @@ public static class build
 	public static T add<T>(GameObject g) where T : Component { return g.AddComponent<T>(); }
 
 	/// <summary>The main camera: tagged MainCamera, orthographic, looking down +z.</summary>
-	public static GameObject camera(string name = "Main Camera")
+	public static GameObject camera(string name = "MainCamera")
 	{
 		GameObject g = ob(name, null, 0, 0, -10);
 		g.tag = "MainCamera";
