@@ -4,7 +4,8 @@ using System.Collections;
 [System.Serializable]
 public class localizationManager : MonoBehaviour{
 	/// <summary>
-	/// Awake always overwrites this with "English" before Start reads it.
+	/// Awake sets this to the saved "langueSelected" (English when none is saved) before Start
+	/// reads it.
 	/// </summary>
 	private string language = "French";
 	public string url;
@@ -23,7 +24,7 @@ public class localizationManager : MonoBehaviour{
 	private GameObject facebook;
 
 	void Awake(){
-		language = "English";
+		language = PlayerPrefs.GetString("langueSelected", "English");
 		// Survives scene loads until killManager destroys it by its GameObject name.
 		DontDestroyOnLoad(this.gameObject);
 	}
