@@ -202,7 +202,7 @@ public class option : MonoBehaviour{
 					onLangue = false;
 				}
 				// Every release clears the armed flags, so dragging off a button cancels it.
-				onPedia = false;
+				onBack = false;
 				onHelp = false;
 				scrolling = false;
 				onCredit = false;
