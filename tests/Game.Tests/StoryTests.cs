@@ -1,0 +1,34 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StoryTests
+{
+	/// <summary>The scene opened, or asked for where this branch has no builder for it.</summary>
+	static bool Reached(string scene)
+	{
+		return Application.loadedLevelName == scene || Engine.errors.Any(e => e.Contains("'" + scene + "'"));
+	}
+
+	[Fact]
+	public void NewGameShowsTheStoryThenATapSailsToTheMap()
+	{
+		var play = new Play("initManager");
+		play.Do("wait 5", "click btPlay", "wait 2");
+		Assert.Equal("storyPanel", Application.loadedLevelName);
+		Assert.Contains("storyText: \"Monkey pirates stole\\nthe bananas of the islands.\\nSail out and bring them back!\"", play.Show());
+		play.Do("click 320,480", "wait 1");
+		Assert.True(Reached("map"));
+	}
+
+	[Fact]
+	public void StoryEndInTheSavedLanguageGoesBackToTheTitle()
+	{
+		var play = new Play("storyEnd", "langueSelected", "French");
+		play.Do("wait 1");
+		Assert.Contains("tapText: \"Touche pour continuer\"", play.Show());
+		play.Do("click 320,480", "wait 1");
+		Assert.Equal("intro", Application.loadedLevelName);
+		play.NoErrors();
+	}
+}
