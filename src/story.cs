@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// The story panels (scenes storyPanel and storyEnd): the story text, then one tap goes on to

@@ -14,7 +14,6 @@ public static partial class scenes
 		s.fondu = fade("fondu", null);
 		s.btBack = build.texture("btBack", null, 0.12f, 0.94f, 0.16f, 0.06f).gameObject;
 		s.btSocial = build.texture("social", null, 0.85f, 0.94f, 0.16f, 0.06f).gameObject;
-		s.texGamecenter = build.art("achievement/gamecenter");
 		s.texGoogleplay = build.art("achievement/googleplay");
 		s.title = build.text("title", null, 0.5f, 0.95f);
 
@@ -24,10 +23,7 @@ public static partial class scenes
 		build.add<forceCameraSize>(l.myCamera);
 		l.containerAchievement = build.ob("containerAchievement");
 		l.planche = (GameObject)Resources.Load("prefabs/plancheAchievement", typeof(GameObject));
-		l.doneIcon = build.art("achievement/done");
 		l.fondDone = build.art("achievement/fondDone");
-		l.fondNone = build.art("achievement/fondNone");
-		l.medalDone = build.art("achievement/medal");
 	}
 
 	/// <summary>One row of the achievement list (the list's planche): background, picture, name, description, reward
