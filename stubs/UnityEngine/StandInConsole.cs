@@ -122,7 +122,8 @@ namespace UnityEngine
 				return true;
 			}
 			var named = Engine.All().Where(g => g.name == w[i] && g.activeInHierarchy).ToList();
-			GameObject hit = named.FirstOrDefault(g => g.guiTexture != null && g.guiTexture.enabled) ?? named.FirstOrDefault(g => g.GetComponent<BoxCollider>() != null);
+			// Of several objects of that name, the first one shown on screen.
+			GameObject hit = named.FirstOrDefault(Clickable) ?? named.FirstOrDefault(g => g.guiTexture != null && g.guiTexture.enabled) ?? named.FirstOrDefault(g => g.GetComponent<BoxCollider>() != null);
 			if (hit == null) { Engine.output("error: nothing named " + w[i] + " can be clicked"); return false; }
 			if (hit.guiTexture != null && hit.guiTexture.enabled)
 			{
