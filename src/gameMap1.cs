@@ -261,7 +261,8 @@ public class gameMap1 : MonoBehaviour
 		paramManager = (parameterManager)GameObject.Find("parameterManager").GetComponent(typeof(parameterManager));
 		achievManager = (achievementManager)GameObject.Find("achievementManager").GetComponent(typeof(achievementManager));
 		hashLevel = paramManager.hashLevel;
-		currentSavedLevel = PlayerPrefs.GetString("currentSavedLevel");
+		// A new player (no saved level yet, coming from the story panel) starts at lvl0.
+		currentSavedLevel = PlayerPrefs.GetString("currentSavedLevel", "lvl0");
 		// The map tutorial has four stages, keyed by the last saved level, its star, and the
 		// tutoMapDone step. None of them start when canPlayLockedLevel is set.
 		if (currentSavedLevel == "lvl1" && PlayerPrefs.GetInt("star_lvl1") > 0 && PlayerPrefs.GetInt("star_lvl2") == 0 && PlayerPrefs.GetInt("tutoMapDone") == 0 && !paramManager.canPlayLockedLevel)
