@@ -88,6 +88,8 @@ public class intro : MonoBehaviour
 	// money
 	private int nbDoublon;
 	private bool shopHere;
+	public GUITexture btShop;
+	public myItem itemSelect;
 	private int nbLifeSaver;
 	//XP management
 	public int playerXP;
@@ -315,6 +317,7 @@ public class intro : MonoBehaviour
 					else if (btSMS.guiTexture.HitTest(Input.mousePosition) && !onSMS && inPopPartage ) onSMS = true;
 					else if (btMail.guiTexture.HitTest(Input.mousePosition) && !onMail && inPopPartage ) onMail = true;
 					else if (btFB.guiTexture.HitTest(Input.mousePosition) && !onFB && inPopPartage ) onFB = true;
+					else if(btShop.HitTest(Input.mousePosition) && !shopHere && !inPopError && !inPopPartage ) { shopHere = true; itemSelect.init(); }
 					else if(Physics.Raycast(ray, out hit, 100) && !onNewGame && !inPopPartage && !inPopError)
 					{
 						onNewGame = true;

@@ -108,7 +108,7 @@ public class myItem : MonoBehaviour
 	/// </summary>
 	public IEnumerator  XMLdata (){
 		if (listName.length < 3){
-			TextAsset txtAsset = (TextAsset)Resources.Load( "gameData_"+PlayerPrefs.GetString("langue") , typeof(TextAsset) );
+			TextAsset txtAsset = (TextAsset)Resources.Load( "gameData_"+PlayerPrefs.GetString("langueSelected") , typeof(TextAsset) );
 			// Resources.Load is synchronous, so yielding the asset only waits one frame.
 			yield return txtAsset;
 			
@@ -893,7 +893,7 @@ public class myItem : MonoBehaviour
 
 	public IEnumerator  tutorial (){
 		inMove = true;
-		TextAsset txtAsset = ( TextAsset )Resources.Load(  "tuto_"+PlayerPrefs.GetString("langue") ,  typeof(TextAsset) );
+		TextAsset txtAsset = ( TextAsset )Resources.Load(  "tuto_"+PlayerPrefs.GetString("langueSelected") ,  typeof(TextAsset) );
 		
 		XMLParser parser = new XMLParser();
 		XMLNode node=parser.Parse(txtAsset.text);

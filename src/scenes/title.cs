@@ -58,6 +58,7 @@ public static partial class scenes
 		t.btSMS = build.texture("bt_sms", t.popPartage, 0.5f, 0.5f, 0.15f, 0.08f).gameObject;
 		t.btFB = build.texture("bt_fb", t.popPartage, 0.7f, 0.5f, 0.15f, 0.08f).gameObject;
 		t.btClosePartage = build.texture("bt_close", t.popPartage, 0.85f, 0.66f, 0.08f, 0.05f).gameObject;
+		itemSelect(t);
 	}
 
 	/// <summary>The title's art: TITLE3D, background and the fade (prefabs/intro2 once the game is finished).</summary>
