@@ -490,15 +490,8 @@ public class spin : MonoBehaviour
 			this.setSpin();    
 			this.setDoublon(this.doublon);
 			
-			// After paying, the same pack is dimmed if the remaining coins no longer cover its
-			// price; the other packs are not rechecked.
-			if(price > this.doublon)
-			{
-			    float buyAlpha = 0.3f;
-			    Color buyColor = bt.guiTexture.color;
-			    buyColor.a = buyAlpha;
-			    bt.guiTexture.color = buyColor;
-			}
+			// After paying, every pack whose price the remaining coins no longer cover is dimmed.
+			this.setSpinPrice();
 			
 			iTween.MoveTo(this.popupBuy, iTween.Hash("x", -1, "easeType", "easeOutSine", "islocal", true, "time", 0.3f));
 			float moreAlpha = 0.5f;
@@ -519,13 +512,7 @@ public class spin : MonoBehaviour
 			this.setSpin();      
 			this.setDoublon(this.doublon);
 			
-			if(price > this.doublon)
-			{
-			    float buyAlpha = 0.3f;
-			    Color buyColor = bt.guiTexture.color;
-			    buyColor.a = buyAlpha;
-			    bt.guiTexture.color = buyColor;
-			}
+			this.setSpinPrice();
 			
 				iTween.MoveTo(this.popupBuy, iTween.Hash("x", -1, "easeType", "easeOutSine", "islocal", true, "time", 0.3f));
 				float moreAlpha = 0.5f;
@@ -546,13 +533,7 @@ public class spin : MonoBehaviour
 			this.setSpin();     
 			this.setDoublon(this.doublon);
 			
-			if(price > this.doublon)
-			{
-			    float buyAlpha = 0.3f;
-			    Color buyColor = bt.guiTexture.color;
-			    buyColor.a = buyAlpha;
-			    bt.guiTexture.color = buyColor;
-			}
+			this.setSpinPrice();
 			
 				iTween.MoveTo(this.popupBuy, iTween.Hash("x", -1, "easeType", "easeOutSine", "islocal", true, "time", 0.3f));
                 float moreAlpha = 0.5f;
