@@ -4,11 +4,7 @@ using Xunit;
 
 public class TitleTests
 {
-	/// <summary>The scene that the title asked for: the one now open, or the one not yet registered on this build.</summary>
-	static bool Reached(string scene)
-	{
-		return Application.loadedLevelName == scene || Engine.errors.Any(e => e.Contains("'" + scene + "'"));
-	}
+	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	[Fact]
 	public void StartMakesTheManagersOnceLoadsTheDataAndOpensTheTitle()
