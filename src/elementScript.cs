@@ -14,6 +14,7 @@ public class elementScript : UnityEngine.MonoBehaviour {
 	public  UnityEngine.GameObject  multiplier ;
 	public  UnityEngine.Texture2D  bananaTex ;
 	bool  isMonkey ;
+	public  UnityScript.Lang.Array  arData ;
 	public virtual void  Awake (  ) {
 		uiBanana = UnityEngine.GameObject.Find ("banana_ui") ;
 	}

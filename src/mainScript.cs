@@ -210,6 +210,7 @@ public class mainScript : MonoBehaviour
 	bool chainColored;
 	public bool pauseOpen;
 	bool inAnimation; //button is scal
+	public string currentScreen = "";
 
 	public virtual void Awake(){
 		//On supprime la music
@@ -1880,7 +1881,7 @@ public class mainScript : MonoBehaviour
 		score += scoreThisTurn;
 		PlayerPrefs.SetInt("score", score);
 		
-		txtScore.SendMessage("yoyoLoop");
+		txtScore.SendMessage("yoyo");
 		int incMode = 0;
 		
 		// The step size grows with the turn's score, so a large gain rolls up in a bounded number

@@ -100,7 +100,7 @@ public partial class mapGenerator : MonoBehaviour
 			if(col.length < heightMap)
 			{
 				// Empty slots are appended at the top of the column, leaving the holes for
-				// addElement to refill.
+				// placeElements to refill.
 				int toAdd = heightMap-col.length ;
 				
 				for(int i = 0; i < toAdd; i++)
@@ -138,9 +138,9 @@ public partial class mapGenerator : MonoBehaviour
 		if(dead)
 		yield break;
 		
-		// Refill waits until every column has dropped, since addElement fills whatever cells are
-		// still 0.
-		yield return StartCoroutine("addElement");
+		// Refill waits until every column has dropped, since placeElements fills whatever cells
+		// are still 0.
+		yield return StartCoroutine("placeElements");
 		
 		yield return new WaitForSeconds(0.2f);
 		
@@ -1101,5 +1101,140 @@ public partial class mapGenerator : MonoBehaviour
 		}
 		else
 		StartCoroutine(main.clearAction());
+	}
+	
+	//===================================================================================
+	//ADD ITEM IN THE CHAIN
+	//
+	//===================================================================================
+	public virtual int itemToDestroy(Array ar)
+	{
+		// The tile joins the chain; the count is what mainScript keeps as its banana stack.
+		arDestroy.Push(ar);
+		nbItemInChain++;
+		
+		playSound("connect");
+		
+		return nbItemInChain;
+	}
+	
+	//===================================================================================
+	//IS THIS TILE IN THE CHAIN ?
+	//
+	//===================================================================================
+	public virtual bool checkIfInDestroyList(int x, int y)
+	{
+		return checkIfInDestroyListWithID(x, y) >= 0;
+	}
+	
+	// Its place in the chain, from 0 for the first tile; -1 when it is not in it.
+	public virtual int checkIfInDestroyListWithID(int x, int y)
+	{
+		for(int i = 0; i < arDestroy.length; i++)
+		{
+			Array dataOb = arDestroy[i] as Array;
+			if(System.Convert.ToInt32(dataOb[0]) == x && System.Convert.ToInt32(dataOb[1]) == y)
+			return i;
+		}
+		return -1;
+	}
+	
+	//===================================================================================
+	//STEP BACK
+	//
+	//===================================================================================
+	public virtual bool checkIfLastDestroy(int x, int y)
+	{
+		// Only the tile before the last one steps back: the last tile leaves the chain.
+		if(checkIfInDestroyListWithID(x, y) != arDestroy.length-2)
+		return false;
+		
+		arDestroy.RemoveAt(arDestroy.length-1);
+		nbItemInChain--;
+		
+		playSound("connectBack");
+		
+		return true;
+	}
+	
+	//===================================================================================
+	//FAST BACK: CUT THE CHAIN BACK TO ONE OF ITS TILES
+	//
+	//===================================================================================
+	public virtual int updateArDestroy(int id)
+	{
+		// The tiles after id leave the chain with their line segments; a segment is named after
+		// the place of the tile it ends on. Returns the banana bunches that left with them.
+		int nbBunch = 0;
+		
+		while(arDestroy.length > id+1)
+		{
+			Array dataOb = arDestroy.Pop() as Array;
+			GameObject ob = GameObject.FindWithTag(dataOb[0]+"_"+dataOb[1]);
+			if(ob.transform.Find("bananaGain"))
+			nbBunch++;
+			
+			Destroy(GameObject.Find("lineRenderer"+arDestroy.length));
+		}
+		nbItemInChain = arDestroy.length;
+		
+		playSound("connectBack");
+		
+		return nbBunch;
+	}
+	
+	// The segments after the tile id, which a fast back to it would cut, for mainScript to blink.
+	public virtual void fadeLine(int id)
+	{
+		for(int i = id+1; i < nbItemInChain; i++)
+		main.lineFaded.Push(GameObject.Find("lineRenderer"+i));
+	}
+	
+	// The finger moved to another earlier tile: the blinking segments are those after it now.
+	public virtual IEnumerator updateFadeLine(int id)
+	{
+		main.clearFadeLine();
+		fadeLine(id);
+		yield break;
+	}
+	
+	//===================================================================================
+	//WHOLE GRID CLEARED
+	//
+	//===================================================================================
+	public virtual IEnumerator launchBalloon()
+	{
+		// A balloon rises across the screen.
+		GameObject obBalloon = Instantiate(balloon, new Vector3(0.5f, -0.2f, 1500), Quaternion.identity) as GameObject;
+		iTween.MoveTo(obBalloon, iTween.Hash("y", 1.2f, "easeType", "linear", "time", 1.5f));
+		
+		yield return new WaitForSeconds(1.5f);
+		
+		Destroy(obBalloon);
+	}
+	
+	//===================================================================================
+	//BANANA RAIN
+	//
+	//===================================================================================
+	public virtual void bananaRain(int nb, Vector2 pos, bool fly)
+	{
+		// nb bananas for this turn, paid with the score; fly sends one from pos to the counter.
+		bananaForThisTurn += nb;
+		
+		if(fly)
+		{
+			GameObject obBanana = Instantiate(main.bananaGiven, new Vector3(pos.x, pos.y, 150), Quaternion.identity) as GameObject;
+			obBanana.SendMessage("move", main.UIbanana.transform.position);
+		}
+	}
+	
+	//===================================================================================
+	//PIRATE REWARD
+	//
+	//===================================================================================
+	public virtual void updateRewardItem()
+	{
+		// Pirate rounds (pirateHere, arReward) are never started: nothing calls setPirateHere.
 	}
 }

@@ -48,7 +48,7 @@ public partial class mapGenerator : MonoBehaviour
                 	nameObjectToInstantiate = "prefabs/monkey"+itemConv[1];
                 	// The third value starts at 0 for each monkey, which is recorded with its grid
                 	// coordinates.
-                	monkeyInGrid.Push(new int[] {x,y,0});
+                	monkeyInGrid.Push(new Array(x,y,0));
                 	
                 }
                 else if(itemType == "bananabunch")

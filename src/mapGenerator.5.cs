@@ -125,7 +125,7 @@ public partial class mapGenerator : MonoBehaviour {
 				if(Equals(simplifyConversion[0], "monkey")) {
 					playSound("monkeyLaugh");
 					elementName = "prefabs/monkey" + simplifyConversion[1];
-					monkeyInGrid.Push(new int[]{y, x, 0});
+					monkeyInGrid.Push(new Array(y, x, 0));
 				} else if(Equals(simplifyConversion[0], "bananabunch")) {
 					elementName = simplifyConversion[0] + "";
 				} else if(Equals(simplifyConversion[0], "dynamite")) {

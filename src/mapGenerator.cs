@@ -6,6 +6,278 @@ using Array = UnityScript.Lang.Array;
 
 public partial class mapGenerator:MonoBehaviour {
 
+	//scene objects and prefabs
+	public mainScript main;
+	public GameObject element;
+	public GameObject explosion;
+	public GameObject nomore;
+	public GameObject monkeyCost;
+	public GameObject balloon;
+	public GameObject levelInfo;
+	public GameObject fadeBoss;
+	public GameObject tapToContinue;
+	public GameObject plusLeft;
+	public GameObject pointiller;
+	public GameObject currentBubble;
+	public GUIText txtLevelGoal;
+	public GUIText txtGoal;
+	public GUIText txtTurn;
+	public GUIText txtNbCheese;
+	public GUIText txtObCondition;
+	public GUIText startText;
+	public messageInfo3D scMessage;
+	public popupEnd endScreen;
+	public popupBattleResult battleResult;
+	public ReportHF HFmanager;
+	public AudioSource fxPlayer;
+	public AudioSource monkeyPlayer;
+	public AudioClip[] soundFXlist;
+	public AudioClip[] monkeySoundList;
+	public AudioClip[] monkeyEatList;
+	public GameObject[] monkeyItem;
+	public string[] colorName;
+	public string[] itemName;
+	public int widthMap;
+	public int heightMap;
+	public float spacingElementX;
+	public float spacingElementY;
+	public float finalOffsetX;
+	public float finalOffsetY;
+
+	parameterManager paramManager;
+	localizationManager locaManager;
+	string prefixResolution;
+
+	//the level, from parameterManager.hashLevel
+	public string nameLevel;
+	public string typeLevel;
+	public string map_level;
+	public int totalTurn;
+	public int nbItemForChain;
+	int shapeOrColor;
+	int difficulty;
+	int nbTurnBeforeDifficultyIncrementation;
+	int nbTurnBeforeMonkeyPop;
+	int nbMonkeyPerPop;
+	int nbTurnBeforeMonkeyPopDecrementation;
+	string pointForSkull;
+	int multiplier;
+	string levelDifficulty;
+	string scoreboardGoogle;
+	public string currentBossMode;
+	public int minChainLength;
+	public Array tabBanana;
+	int monkeyPoint;
+	int monkeyXP;
+	int matchXP;
+
+	//goals
+	public int totalBananaToCollect;
+	public int totalKill;
+	public int currentMonkeyKill;
+	public int totalChainToDo;
+	public int currentChain;
+	public int totalTurnToSurvive;
+	public int life;
+	public int pv = 3;
+	public bool objectifCompleted;
+	bool bossKilled;
+	public int nbBossKill;
+
+	//board
+	public Array arMap = new Array();
+	public Array arDestroy = new Array();
+	public Array arPossibility = new Array();
+	Hashtable obElement = new Hashtable();
+	Hashtable hashGridObject = new Hashtable();
+	Hashtable itemInChain = new Hashtable();
+	Array monkeyInGrid = new Array();
+	Array addedElements = new Array();
+	Array tabAllLengthChainDone = new Array();
+	Array arReward = new Array();
+	Array arElementParam = new Array();
+	Array arItemSpecial = new Array();
+	GameObject gameContainer;
+	int colorID;
+	int typeID;
+	bool animateGridFall;
+	bool firstLaunchDone;
+	public bool launchable;
+	float startTime;
+	bool movePossible;
+	public bool endReloadGrid;
+
+	//play state
+	public bool move;
+	public bool allDisable;
+	public bool dead;
+	public bool isDead;
+	public int turn;
+	bool turnIncrease;
+	public int nbItemInChain;
+	int nbItemInLastChain;
+	public bool isSpray;
+	bool isMonkey;
+	bool isDynamite;
+	bool isStole;
+	bool stoleBanana;
+	bool isBossAction;
+	bool isChainCombo;
+	bool isAllMonkeyKill;
+	bool bossPowerInit;
+	bool bossAttackInGrid;
+	int nbChainCombo;
+	bool comboEnd;
+	int comboBonusMultiplier;
+	int scoreForThisTurn;
+	int bananaForThisTurn;
+	public int totalMultiplier;
+	bool multiplierInGrid;
+	int multiplierPower;
+	int xpWin;
+	int allCleared;
+	public int nbBlastUsedInGame;
+	int nbMonkeyKillInGame;
+	int totalMonkeyKill;
+	int totalGoodChain;
+	int totalExcellentChain;
+	int totalAmazingChain;
+	int totalAhoyChain;
+	int bunchForNextScreen;
+	public int nbDoublon;
+	int currentTurnForDifficulty;
+
+	//monkeys, cheese and special tiles
+	public int nbCheese;
+	int maxCheese = -1;
+	int monkeyOnScreen;
+	int bunchOnScreen;
+	int sprayOnScreen;
+	int dynamiteOnScreen;
+	int currentTurnBeforeMonkey;
+	int currentTurnForMonkeyDecrementation;
+	bool monkeyRepellent;
+	bool doubleMonkeyBanana;
+	bool cheeseDisable;
+	bool dinamyteDisable;
+	string enableWildLootCollection = "false";
+	int typeCondition;
+	int colorCondition;
+	int nbForCondition;
+	int currentNbForCondition;
+	int currentTurnBeforeChangeCondition;
+	int turnBeforeChangeCheeseCondition;
+	bool cheeseGainThisTurn;
+	float chanceToObtainLootForCondition;
+
+	//power-ups, items, bosses, pirates
+	public bool allBlastDisabled;
+	public bool inBlast;
+	string currentBlastInAction = "";
+	public bool ivoryHere;
+	bool robertHere;
+	int turnInBossMode;
+	bool pirateHere;
+	bool helpHere;
+	bool boatGoBack;
+	int currentPirateTurn;
+
+	//tutorial
+	public bool modeTutorial;
+	public int isTutorial = 1;
+	public string currentTutoName = "";
+	public string tutoMode = "";
+	public bool tutoAction;
+	public int autoNextStep;
+	public bool onTutoResetChain;
+	public Hashtable currentTutoHash;
+	Hashtable hashTutorial = new Hashtable();
+	Array tutoKillingList;
+	int tutoPhase;
+	int tutoLength;
+	string popupTutoPosition;
+	bool monkeyTutoFeed;
+
+	/// <summary>
+	/// The level named by PlayerPrefs typeLevel (written by the map's launch) and the parameters
+	/// of every level; the goal of the level's type is its goal value.
+	/// </summary>
+	void Awake(){
+		paramManager = (parameterManager)GameObject.Find("parameterManager").GetComponent(typeof(parameterManager));
+		locaManager = (localizationManager)GameObject.Find("localizationManager").GetComponent(typeof(localizationManager));
+		prefixResolution = GetPrefixResolution.getPrefix();
+		nbDoublon = PlayerPrefs.GetInt("doublon");
+
+		nameLevel = PlayerPrefs.GetString("typeLevel");
+		Hashtable level = (Hashtable)paramManager.hashLevel[nameLevel];
+		typeLevel = (string)level["typeLevel"];
+		map_level = (string)level["map_level"];
+		totalTurn = UnityScript.Lang.UnityBuiltins.parseInt(level["totalTurn"]);
+		nbItemForChain = UnityScript.Lang.UnityBuiltins.parseInt(level["nbItemForChain"]);
+		shapeOrColor = UnityScript.Lang.UnityBuiltins.parseInt(level["shapeOrColor"]);
+		difficulty = UnityScript.Lang.UnityBuiltins.parseInt(level["difficulty"]);
+		nbTurnBeforeDifficultyIncrementation = UnityScript.Lang.UnityBuiltins.parseInt(level["nbTurnBeforeDifficultyIncrementation"]);
+		nbTurnBeforeMonkeyPop = UnityScript.Lang.UnityBuiltins.parseInt(level["nbTurnBeforeMonkeyPop"]);
+		nbMonkeyPerPop = UnityScript.Lang.UnityBuiltins.parseInt(level["nbMonkeyPerPop"]);
+		pointForSkull = (string)level["pointForSkull"];
+		multiplier = UnityScript.Lang.UnityBuiltins.parseInt(level["multiplier"]);
+		levelDifficulty = (string)level["levelDifficulty"];
+		scoreboardGoogle = (string)level["scoreboardGoogle"];
+		currentBossMode = (string)level["boss"];
+
+		int goal = UnityScript.Lang.UnityBuiltins.parseInt(level["goal"]);
+		if(typeLevel == "collectBanana")
+			totalBananaToCollect = goal;
+		else if(typeLevel == "monkeyChase")
+			totalKill = goal;
+		else if(typeLevel == "chain")
+			totalChainToDo = goal;
+		else if(typeLevel == "survival")
+			totalTurnToSurvive = goal;
+		else if(typeLevel == "boss")
+			life = goal;
+
+		minChainLength = paramManager.minChainLength;
+		tabBanana = paramManager.tabBanana;
+		monkeyPoint = paramManager.monkeyPoint;
+		monkeyXP = paramManager.monkeyXP;
+		matchXP = paramManager.matchXP;
+		setDifficulty(difficulty);
+
+		// Textures by "type_color", lit ones with "_light"; the special tiles by their name.
+		for(int c = 0; c < colorName.Length; c++){
+			for(int t = 0; t < itemName.Length; t++){
+				string key = itemName[t]+"_"+colorName[c];
+				obElement[key] = Resources.Load("Items"+prefixResolution+"/"+key, typeof(Texture2D));
+				obElement[key+"_light"] = Resources.Load("Items"+prefixResolution+"/"+key+"_light", typeof(Texture2D));
+			}
+		}
+		string[] specials = {"bananabunch", "dynamite", "spray"};
+		for(int s = 0; s < specials.Length; s++){
+			obElement[specials[s]] = Resources.Load("Items"+prefixResolution+"/"+specials[s], typeof(Texture2D));
+			obElement[specials[s]+"_light"] = Resources.Load("Items"+prefixResolution+"/"+specials[s]+"_light", typeof(Texture2D));
+		}
+	}
+
+	/// <summary>
+	/// Shows the goal on the intro panel and in the game, uncovers the scene and builds the board.
+	/// </summary>
+	void Start(){
+		string[] types = {"collectBanana", "monkeyChase", "chain", "survival"};
+		int[] goals = {totalBananaToCollect, totalKill, totalChainToDo, totalTurnToSurvive};
+		for(int i = 0; i < types.Length; i++){
+			if(typeLevel == types[i]){
+				// localization_47 to 50: the goal of each type, followed by its number.
+				txtLevelGoal.text = locaManager.getTextLocalized("localization_"+(47+i))+" "+goals[i];
+				txtGoal.text = "0/"+goals[i];
+			}
+		}
+		if(totalTurn > 0)
+			txtTurn.text = ""+totalTurn;
+		GameObject.Find("fondu").SendMessage("fadeOut");
+		main.initGame();
+	}
+
 	public virtual float[] getSpacingElement (){
 		return new float[] {spacingElementX, spacingElementY};
 	}
@@ -47,6 +319,26 @@ public partial class mapGenerator:MonoBehaviour {
 		Array arData = new Array();
 		arData = item.Split("_"[0]);
 		return arData;
+	}
+
+	/// <summary>
+	/// A cell [color, type, multiplier] by name: color 10 is a monkey, whose type is its kind
+	/// (prefabs/monkey1...), 11 a banana bunch, 12 dynamite, 13 spray, and below 10 the colour and
+	/// shape names. The third value is 1 for a tile holding a multiplier, else 0.
+	/// </summary>
+	public virtual Array itemConversion (Array item){
+		int color = Convert.ToInt32(item[0]);
+		int type = Convert.ToInt32(item[1]);
+		int bonus = Convert.ToInt32(item[2]) > 0 ? 1 : 0;
+		if(color == 10)
+			return new Array("monkey", type, bonus);
+		if(color == 11)
+			return new Array("bananabunch", "bananabunch", bonus);
+		if(color == 12)
+			return new Array("dynamite", "dynamite", bonus);
+		if(color == 13)
+			return new Array("spray", "spray", bonus);
+		return new Array(colorName[color], itemName[type], bonus);
 	}
 
 	public virtual void changeGridType (int type, int color){
@@ -98,6 +390,26 @@ public partial class mapGenerator:MonoBehaviour {
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Removes the tiles of the board before another is built. They are renamed and untagged
+	/// first, so the new board's "w_h" lookups never find them before the end of the frame.
+	/// </summary>
+	public virtual void clearLevel (){
+		GameObject container = GameObject.Find("gameContainer");
+		if(container){
+			foreach (Transform t in container.transform){
+				t.name = "die";
+				t.tag = null;
+				Destroy(t.gameObject);
+			}
+		}
+		monkeyInGrid.Clear();
+		monkeyOnScreen = 0;
+		bunchOnScreen = 0;
+		sprayOnScreen = 0;
+		dynamiteOnScreen = 0;
 	}
 
 	public virtual GameObject customStartMap (string str){
@@ -210,7 +522,7 @@ public partial class mapGenerator:MonoBehaviour {
 					case "monkey":
 					playSound("monkeyLaugh");
 					strItemToLoad = "prefabs/monkey" + arItem[1];
-					monkeyInGrid.Push(new int[] {w,h,0});
+					monkeyInGrid.Push(new Array(w,h,0));
 					break;
 					case "bananabunch":
 					strItemToLoad = arItem[0] + string.Empty;

@@ -20,6 +20,12 @@ public class parameterManager : MonoBehaviour{
 	public Array tabArmorDuration;
 	public Array tabMessage;
 	public int nbStepDifficulty;
+	public int minChainLength;
+	public Array tabBanana;
+	public int monkeyPoint;
+	public int monkeyXP;
+	public int matchXP;
+	public int doubloonWin;
 	private Array tabColorDifficulty;
 	private Array tabTypeDifficulty;
 
@@ -53,6 +59,14 @@ public class parameterManager : MonoBehaviour{
 		tabArmorDuration = intList(param.GetValue(p+"armorDuration"));
 		// Localization keys of the good, excellent, amazing and ahoy chain messages.
 		tabMessage = param.GetValue(p+"message").Split(',');
+		// The game's chains: shortest chain, bananas by chain length (index = length - 1), points
+		// and XP of a fed monkey, XP of a chain longer than 3, doubloons of a won level.
+		minChainLength = UnityBuiltins.parseInt(param.GetValue(p+"minChainLength"));
+		tabBanana = intList(param.GetValue(p+"tabBanana"));
+		monkeyPoint = UnityBuiltins.parseInt(param.GetValue(p+"monkeyPoint"));
+		monkeyXP = UnityBuiltins.parseInt(param.GetValue(p+"monkeyXP"));
+		matchXP = UnityBuiltins.parseInt(param.GetValue(p+"matchXP"));
+		doubloonWin = UnityBuiltins.parseInt(param.GetValue(p+"doubloonWin"));
 
 		//difficulty steps: number of colours and of shapes on a random board
 		tabColorDifficulty = param.GetValue("allParameter>0>difficulty>0>@color").Split(',');

@@ -305,7 +305,7 @@ public class popupBattleResult : MonoBehaviour
             XMLNode allParameter;
             XMLNode allText;
             allParameter = xmlParser.Parse(paramManager.data);
-            allText = xmlParser.Parse(locaManager.localizationData);
+            allText = xmlParser.Parse(PlayerPrefs.GetString("textData"));
             txtDataWin = textSplitter(allText.GetValue("allText>0>battleResultText>0>@win"));
             txtDataLose = textSplitter(allText.GetValue("allText>0>battleResultText>0>@lose"));
             txtDataWin2 = textSplitter(allText.GetValue("allText>0>battleResultText>0>@txtWin"));

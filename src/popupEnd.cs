@@ -229,11 +229,10 @@ public class popupEnd : MonoBehaviour{
             
             if (sc.typeLevel == "boss"){
                 this.portraitLose.guiTexture.texture = (Texture2D)Resources.Load("heads_V_D/" + sc.currentBossMode + "_D", typeof(Texture2D));
-                // On a loss the scale is still applied to portraitWin, not to portraitLose.
-                this.portraitWin.transform.localScale = new Vector3(0.45f, 0.317f, 0);
+                this.portraitLose.transform.localScale = new Vector3(0.45f, 0.317f, 0);
                 
             }else{
-                 this.portraitWin.transform.localScale = new Vector3(0.56f, 0.39f, 0);
+                 this.portraitLose.transform.localScale = new Vector3(0.56f, 0.39f, 0);
             }
 
             //Détermine le message a affiché 

@@ -240,6 +240,8 @@ namespace UnityEngine
 				if (!more) { c.stack.Pop(); continue; }
 				object y = e.Current;
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
+				// A coroutine that has already finished does not hold its caller up, as in Unity.
+				if (y is Coroutine && ((Coroutine)y).done) continue;
 				if (y is WaitForSeconds) ((WaitForSeconds)y).until = Time.time + ((WaitForSeconds)y).seconds;
 				c.waiting = y;
 				return;
