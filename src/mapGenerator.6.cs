@@ -182,6 +182,7 @@ public partial class mapGenerator : MonoBehaviour
 	public virtual void activePopupPause() {}
 	public virtual IEnumerator closePopupPause() { yield break; }
 	public virtual void hidePopupPause() {}
+	public virtual void showPopupPause() {}
 	public virtual void quitGame() {}
 	public virtual IEnumerator showBoss() { yield break; }
 	public virtual IEnumerator bossFaceAnimation() { yield break; }
