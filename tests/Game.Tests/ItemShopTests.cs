@@ -4,8 +4,6 @@ using Xunit;
 
 public class ItemShopTests
 {
-	const string NoGame = "error: Level 'game' (-1) couldn't be loaded because it has not been added to the build settings.";
-
 	static Play ItemSelect(params string[] prefs)
 	{
 		var play = new Play("initManager", new[] { "comeFrom", "1", "tutoItemSelect", "1" }.Concat(prefs).ToArray());
@@ -23,10 +21,10 @@ public class ItemShopTests
 		string show = play.Show();
 		Assert.Contains("txtItemName: \"Banana blast\"", show);
 		Assert.Equal("2", Count("item0"));
-		var lines = play.Do("click btOption1", "click play", "wait 1");
+		play.Do("click btOption1", "click play", "wait 1");
 		Assert.Equal("banana_blast|2|blast", PlayerPrefs.GetString("option1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("banana_blast"));
-		Assert.Contains(NoGame, lines);
+		Assert.Equal("game", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -121,8 +119,8 @@ public class ItemShopTests
 		Assert.Contains("nom: \"level 3 - monkeyChase\"", play.Show());
 		Assert.True(GameObject.Find("plancheShop1").transform.Find("stars").guiTexture.enabled);
 		Assert.False(GameObject.Find("plancheShop2").transform.Find("stars").guiTexture.enabled);
-		var lines = play.Do("click lvl3", "wait 0.5");
+		play.Do("click lvl3", "wait 0.5");
 		Assert.Equal("lvl3", PlayerPrefs.GetString("typeLevel"));
-		Assert.Contains(NoGame, lines);
+		Assert.Equal("game", Application.loadedLevelName);
 	}
 }

@@ -5,10 +5,7 @@ using Xunit;
 public class MapTests
 {
 	/// <summary>The scene that the map asked for: the one now open, or the one not yet registered on this build.</summary>
-	static bool Reached(string scene)
-	{
-		return Application.loadedLevelName == scene || Engine.errors.Any(e => e.Contains("'" + scene + "'"));
-	}
+	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	static string Tex(string name) { return GameObject.Find(name).guiTexture.texture.name; }
 	static string IslandTex(string level, string child) { return GameObject.Find("ile_" + level).transform.Find(child).renderer.material.mainTexture.name; }

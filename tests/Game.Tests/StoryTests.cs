@@ -5,10 +5,7 @@ using Xunit;
 public class StoryTests
 {
 	/// <summary>The scene opened, or asked for where this branch has no builder for it.</summary>
-	static bool Reached(string scene)
-	{
-		return Application.loadedLevelName == scene || Engine.errors.Any(e => e.Contains("'" + scene + "'"));
-	}
+	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	[Fact]
 	public void NewGameShowsTheStoryThenATapSailsToTheMap()
