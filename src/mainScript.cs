@@ -336,6 +336,21 @@ public class mainScript : MonoBehaviour
 		Array ar1 = option1.Split("|"[0]);
 		Array ar2 = option2.Split("|"[0]); 
 		
+		// An item chosen before the round ("name|number|type") shows its picture in its slot; its
+		// number (a charm's level) is its power.
+		if(ar1.length > 2){
+			powerBlast1 = UnityBuiltins.parseInt(ar1[1]);
+			colorOption1.a = 0.5f;
+			btOption1.color = colorOption1;
+			btOption1.texture = Resources.Load("items"+prefixResolution+"/shopItem/item_"+ar1[0], typeof(Texture2D)) as Texture2D;
+		}
+		if(ar2.length > 2){
+			powerBlast2 = UnityBuiltins.parseInt(ar2[1]);
+			colorOption2.a = 0.5f;
+			btOption2.color = colorOption2;
+			btOption2.texture = Resources.Load("items"+prefixResolution+"/shopItem/item_"+ar2[0], typeof(Texture2D)) as Texture2D;
+		}
+		
 		currentLineMaterial = lineMaterial;
 		
 		GUIText ob = null;
@@ -996,9 +1011,9 @@ public class mainScript : MonoBehaviour
 					}
 					
 					if(onOption != 0){
-						// The stored option is used only once the shop tutorial is done, and then
-						// it is cleared so it cannot be used again.
-						if(btOption1.HitTest(Input.mousePosition) && onOption == 1 && PlayerPrefs.GetInt("tutoShop") == 1){
+						// The stored option is used only once the tutorial of the title's shop (the
+						// item select) is done, and then it is cleared so it cannot be used again.
+						if(btOption1.HitTest(Input.mousePosition) && onOption == 1 && PlayerPrefs.GetInt("tutoItemSelect") == 1){
 							if(option1.Length > 1){
 								generatorScript.itemUsed(option1, powerBlast1);
 								option1 = "";
@@ -1010,6 +1025,16 @@ public class mainScript : MonoBehaviour
 								Vector3 posPlusLeft = generatorScript.plusLeft.transform.position;
 								posPlusLeft.x = 0.914f;
 								generatorScript.plusLeft.transform.position = posPlusLeft;
+							}
+							return;
+						}else if(btOption2.HitTest(Input.mousePosition) && onOption == 2 && PlayerPrefs.GetInt("tutoItemSelect") == 1){
+							if(option2.Length > 1){
+								generatorScript.itemUsed(option2, powerBlast2);
+								option2 = "";
+								Color colorOption2 = btOption2.color;
+								colorOption2.a = 0;
+								btOption2.color = colorOption2;
+								btOption2.texture = null;
 							}
 							return;
 						}

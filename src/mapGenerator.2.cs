@@ -894,6 +894,7 @@ public partial class mapGenerator : MonoBehaviour
 		         	Vector3 posShinyEffect = ob.transform.position;
 	                posShinyEffect.z += 10;
 	                GameObject shinyEffect = Instantiate (explosion, posShinyEffect, Quaternion.identity) as GameObject;
+	                explodeAround(xLine, yLine);
 		         	}
 		         }
 		         else if(str0 == 13)
@@ -1112,6 +1113,9 @@ public partial class mapGenerator : MonoBehaviour
 		// The tile joins the chain; the count is what mainScript keeps as its banana stack.
 		arDestroy.Push(ar);
 		nbItemInChain++;
+		// A dynamite goes off alone: its chain is destroyed whatever its length, without a turn.
+		if(object.Equals(((arMap[System.Convert.ToInt32(ar[1])] as Array)[System.Convert.ToInt32(ar[0])] as Array)[0], 12))
+		isDynamite = true;
 		
 		playSound("connect");
 		

@@ -223,6 +223,7 @@ public partial class mapGenerator : MonoBehaviour {
 							@ref.texture = null;
 						}
 					}
+					elementClone.SendMessage("setBonus", tempElem[2]);
 				} else {
 					foreach(Transform child in elementClone.transform) {
 						if(child.name == "plank") {

@@ -105,6 +105,311 @@ public partial class mapGenerator : MonoBehaviour
 		}
 	}
 	
+	// The cheese held, shown beside the cloche; nb is negative when cheese is given away.
+	public virtual void updateCheeseNumber(int nb)
+	{
+		nbCheese += nb;
+		txtNbCheese.text = ""+nbCheese;
+	}
+	
+	// A new fruit to collect for cheese: a shape and a colour of the board at this difficulty,
+	// its picture beside its count.
+	public virtual void setCheeseCondition()
+	{
+		typeCondition = Random.Range(0, typeID);
+		colorCondition = Random.Range(0, colorID);
+		obCondition.texture = obElement[itemName[typeCondition]+"_"+colorName[colorCondition]] as Texture2D;
+		txtObCondition.text = currentNbForCondition+"/"+nbForCondition;
+	}
+	
+	//===================================================================================
+	//MONKEYS
+	//
+	//===================================================================================
+	// A monkey takes the place of the fruit at x, y; off the board (10, 10) it takes a random
+	// fruit above the third row, where monkeys drop. Only a boss pops one through the repellent.
+	public virtual IEnumerator monkeyPop(int x, int y, bool boss)
+	{
+		if(monkeyRepellent && !boss)
+		yield break;
+		
+		if(x >= widthMap || y >= heightMap)
+		{
+			Array fruits = new Array();
+			for(int h = 3; h < heightMap; h++)
+			for(int w = 0; w < widthMap; w++)
+			if(!object.Equals((arMap[h] as Array)[w], 0) && System.Convert.ToInt32(((arMap[h] as Array)[w] as Array)[0]) < 10)
+			fruits.Push(new Array(w, h));
+			
+			if(fruits.length == 0)
+			yield break;
+			
+			Array place = fruits[Random.Range(0, fruits.length)] as Array;
+			x = (int)place[0];
+			y = (int)place[1];
+		}
+		
+		GameObject fruit = GameObject.FindWithTag(x+"_"+y);
+		fruit.name = "die";
+		fruit.tag = null;
+		fruit.SendMessage("die");
+		
+		(arMap[y] as Array)[x] = new Array(10, 1, 0);
+		monkeyInGrid.Push(new Array(x, y, 0));
+		monkeyOnScreen++;
+		
+		// Made as createMap makes a monkey: an invisible tile x_y, its plank renamed "monkey" (a
+		// cheese price of 1), and the monkey on it.
+		GameObject ob = Instantiate(element, new Vector3(1000, 1000, 0), Quaternion.identity) as GameObject;
+		ob.name = x+"_"+y;
+		ob.tag = x+"_"+y;
+		Color monkeyColor = ob.guiTexture.color;
+		monkeyColor.a = 0;
+		ob.guiTexture.color = monkeyColor;
+		ob.SendMessage("setNeeded", 1);
+		foreach(Transform t in ob.transform)
+		{
+			if(t.name == "plank")
+			{
+				t.name = "monkey";
+				t.guiTexture.enabled = false;
+			}
+		}
+		ob.transform.parent = gameContainer.transform;
+		ob.transform.localPosition = new Vector3(spacingElementX/2 + spacingElementX*x, spacingElementY/2 + spacingElementY*y, 0);
+		GameObject body = Instantiate(monkeyItem[0], ob.transform.position, Quaternion.identity) as GameObject;
+		body.transform.parent = ob.transform;
+		body.BroadcastMessage("setAnimation", 3);
+		
+		yield return new WaitForSeconds(0.3f);
+	}
+	
+	// The monkeys of a pop laugh as they land.
+	public virtual void setMonkeyPop()
+	{
+		playSound("monkeyLaugh");
+	}
+	
+	// Every nbTurnBeforeMonkeyPopDecrementation turns the monkeys pop one turn sooner, down to
+	// every turn.
+	public virtual void updateMonkeyPop()
+	{
+		currentTurnForMonkeyDecrementation = 0;
+		if(nbTurnBeforeMonkeyPop > 1)
+		nbTurnBeforeMonkeyPop--;
+	}
+	
+	// Each monkey steps onto a fruit beside it (right, left, up or down), which takes its place.
+	public virtual IEnumerator moveMonkey()
+	{
+		int[] dx = {1, -1, 0, 0};
+		int[] dy = {0, 0, 1, -1};
+		
+		for(int i = 0; i < monkeyInGrid.length; i++)
+		{
+			Array monkey = monkeyInGrid[i] as Array;
+			int x = System.Convert.ToInt32(monkey[0]);
+			int y = System.Convert.ToInt32(monkey[1]);
+			
+			Array around = new Array();
+			for(int d = 0; d < 4; d++)
+			{
+				int nx = x+dx[d];
+				int ny = y+dy[d];
+				if(nx >= 0 && nx < widthMap && ny >= 0 && ny < heightMap
+				&& !object.Equals((arMap[ny] as Array)[nx], 0)
+				&& System.Convert.ToInt32(((arMap[ny] as Array)[nx] as Array)[0]) < 10)
+				around.Push(new Array(nx, ny));
+			}
+			if(around.length == 0)
+			continue;
+			
+			Array to = around[Random.Range(0, around.length)] as Array;
+			int tx = (int)to[0];
+			int ty = (int)to[1];
+			
+			GameObject obMonkey = GameObject.FindWithTag(x+"_"+y);
+			GameObject obFruit = GameObject.FindWithTag(tx+"_"+ty);
+			
+			object cell = (arMap[y] as Array)[x];
+			(arMap[y] as Array)[x] = (arMap[ty] as Array)[tx];
+			(arMap[ty] as Array)[tx] = cell;
+			monkeyInGrid[i] = new Array(tx, ty, monkey[2]);
+			
+			obMonkey.name = tx+"_"+ty;
+			obMonkey.tag = tx+"_"+ty;
+			obFruit.name = x+"_"+y;
+			obFruit.tag = x+"_"+y;
+			iTween.MoveTo(obMonkey, iTween.Hash("x", spacingElementX/2 + spacingElementX*tx, "y", spacingElementY/2 + spacingElementY*ty, "easeType", "linear", "islocal", true, "time", 0.2f));
+			iTween.MoveTo(obFruit, iTween.Hash("x", spacingElementX/2 + spacingElementX*x, "y", spacingElementY/2 + spacingElementY*y, "easeType", "linear", "islocal", true, "time", 0.2f));
+		}
+		
+		yield return new WaitForSeconds(0.3f);
+	}
+	
+	// A monkey of the board, at random, as [x, y, ...]; null when there is none.
+	public virtual Array selectOneMonkey()
+	{
+		if(monkeyInGrid.length == 0)
+		return null;
+		
+		return monkeyInGrid[Random.Range(0, monkeyInGrid.length)] as Array;
+	}
+	
+	//===================================================================================
+	//SPECIAL TILES
+	//
+	//===================================================================================
+	// A dynamite's explosion takes the eight tiles around it into the destroy list that
+	// destroyItem is going through; a dynamite among them goes off in its turn.
+	public virtual void explodeAround(int x, int y)
+	{
+		playSound("explosion");
+		
+		for(int h = y-1; h <= y+1; h++)
+		for(int w = x-1; w <= x+1; w++)
+		if(w >= 0 && w < widthMap && h >= 0 && h < heightMap && !checkIfInDestroyList(w, h))
+		arDestroy.Push(new Array(w, h));
+	}
+	
+	//===================================================================================
+	//POWER-UPS AND ITEMS
+	//
+	//===================================================================================
+	// The shuffle power mixes the fruits among their places; monkeys and special tiles stay. Its
+	// level only shortens its cooldown (mainScript).
+	public virtual IEnumerator shuffle(int level)
+	{
+		move = false;
+		nbBlastUsedInGame++;
+		playSound("shuffle");
+		Instantiate(Resources.Load("prefabs/blastAnimation/shuffleAnimation", typeof(GameObject)), new Vector3(-0.5f, 0.5f, 0), Quaternion.identity);
+		
+		Array places = new Array();
+		Array cells = new Array();
+		Array obs = new Array();
+		for(int h = 0; h < heightMap; h++)
+		for(int w = 0; w < widthMap; w++)
+		if(System.Convert.ToInt32(((arMap[h] as Array)[w] as Array)[0]) < 10)
+		{
+			places.Push(new Array(w, h));
+			cells.Push((arMap[h] as Array)[w]);
+			obs.Push(GameObject.FindWithTag(w+"_"+h));
+		}
+		
+		for(int i = cells.length-1; i > 0; i--)
+		{
+			int j = Random.Range(0, i+1);
+			object cell = cells[i];
+			cells[i] = cells[j];
+			cells[j] = cell;
+			object ob = obs[i];
+			obs[i] = obs[j];
+			obs[j] = ob;
+		}
+		
+		for(int i = 0; i < places.length; i++)
+		{
+			Array place = places[i] as Array;
+			int w = (int)place[0];
+			int h = (int)place[1];
+			(arMap[h] as Array)[w] = cells[i];
+			GameObject ob = obs[i] as GameObject;
+			ob.name = w+"_"+h;
+			ob.tag = w+"_"+h;
+			iTween.MoveTo(ob, iTween.Hash("x", spacingElementX/2 + spacingElementX*w, "y", spacingElementY/2 + spacingElementY*h, "easeType", "easeOutSine", "islocal", true, "time", 0.5f));
+		}
+		
+		yield return new WaitForSeconds(0.5f);
+		
+		if(!modeTutorial)
+		move = true;
+	}
+	
+	// Paint turns every fruit into one colour, keeping its shape: a colour of this difficulty,
+	// or red, the first, for the red blast (b). The level gives its sound.
+	public virtual IEnumerator paint(int level, bool b)
+	{
+		move = false;
+		if(!b)
+		nbBlastUsedInGame++;
+		playSound("blast_paint"+(level+1));
+		GameObject fx = Instantiate(Resources.Load("prefabs/blastAnimation/paintAnimation", typeof(GameObject)), new Vector3(0.5f, 0.5f, 0), Quaternion.identity) as GameObject;
+		
+		yield return new WaitForSeconds(0.5f);
+		
+		changeGridType(-1, b ? 0 : Random.Range(0, colorID));
+		Destroy(fx);
+		
+		if(!modeTutorial)
+		move = true;
+	}
+	
+	// Where a boss attack hits, a tile of the board or the bar of a power.
+	public virtual void fx_bossAttack(Vector3 pos)
+	{
+		pos.z += 10;
+		Instantiate(explosion, pos, Quaternion.identity);
+		playSound("trap");
+	}
+	
+	// The item of a slot, "name|number|type". A blast is spent (one fewer owned) and is the blast
+	// of this turn; a charm works for the rest of the level, its level (the number) as power.
+	public virtual void itemUsed(string option, int power)
+	{
+		Array arOption = option.Split("|"[0]);
+		string item = arOption[0] as string;
+		
+		if(arOption[2] as string == "blast")
+		{
+			PlayerPrefs.SetInt(item, PlayerPrefs.GetInt(item)-1);
+			nbBlastUsedInGame++;
+			inBlast = true;
+			currentBlastInAction = item;
+		}
+		
+		if(item == "banana_blast")
+		{
+			// Every fruit of the board sends a banana to the counter.
+			for(int h = 0; h < heightMap; h++)
+			for(int w = 0; w < widthMap; w++)
+			if(System.Convert.ToInt32(((arMap[h] as Array)[w] as Array)[0]) < 10)
+			{
+				Vector3 pos = GameObject.FindWithTag(w+"_"+h).transform.position;
+				bananaRain(1, new Vector2(pos.x, pos.y), true);
+			}
+			main.giveBananaCombo(bananaForThisTurn);
+			bananaForThisTurn = 0;
+		}
+		else if(item == "red_blast")
+		StartCoroutine(paint(0, true));
+		else if(item == "time_blast" && totalTurn > 0)
+		{
+			totalTurn += 5;
+			txtTurn.text = ""+totalTurn;
+		}
+		// The monkeys stay away: none drops this turn (placeElements) and their wait starts again.
+		else if(item == "cheese_blast")
+		currentTurnBeforeMonkey = 0;
+		else if(item == "wildloot_charm")
+		enableWildLootCollection = "true";
+		else if(item == "xp_charm")
+		{
+			matchXP += power;
+			monkeyXP += power;
+		}
+	}
+	
+	// At the end of the turn the blast used during it is over, and another may be used.
+	public virtual void initBlast(string blast)
+	{
+		if(blast != "")
+		{
+			currentBlastInAction = "";
+			inBlast = false;
+		}
+	}
+	
 	//===================================================================================
 	//END OF THE LEVEL
 	//
@@ -166,18 +471,6 @@ public partial class mapGenerator : MonoBehaviour
 	//DECLARED FOR THE NEXT ISSUE (monkeys, cheese, power-ups, items, pause, bosses)
 	//
 	//===================================================================================
-	public virtual IEnumerator monkeyPop(int x, int y, bool boss) { yield break; }
-	public virtual void setMonkeyPop() {}
-	public virtual void updateMonkeyPop() {}
-	public virtual IEnumerator moveMonkey() { yield break; }
-	public virtual Array selectOneMonkey() { return null; }
-	public virtual void updateCheeseNumber(int nb) {}
-	public virtual void setCheeseCondition() {}
-	public virtual IEnumerator shuffle(int level) { yield break; }
-	public virtual IEnumerator paint(int level, bool b) { yield break; }
-	public virtual void initBlast(string blast) {}
-	public virtual void fx_bossAttack(Vector3 pos) {}
-	public virtual void itemUsed(string option, int power) {}
 	public virtual void pauseTime() {}
 	public virtual void activePopupPause() {}
 	public virtual IEnumerator closePopupPause() { yield break; }

@@ -169,6 +169,7 @@ public partial class mapGenerator:MonoBehaviour {
 	int turnBeforeChangeCheeseCondition;
 	bool cheeseGainThisTurn;
 	float chanceToObtainLootForCondition;
+	public GUITexture obCondition;
 
 	//power-ups, items, bosses, pirates
 	public bool allBlastDisabled;
@@ -219,6 +220,8 @@ public partial class mapGenerator:MonoBehaviour {
 		nbTurnBeforeDifficultyIncrementation = UnityScript.Lang.UnityBuiltins.parseInt(level["nbTurnBeforeDifficultyIncrementation"]);
 		nbTurnBeforeMonkeyPop = UnityScript.Lang.UnityBuiltins.parseInt(level["nbTurnBeforeMonkeyPop"]);
 		nbMonkeyPerPop = UnityScript.Lang.UnityBuiltins.parseInt(level["nbMonkeyPerPop"]);
+		nbTurnBeforeMonkeyPopDecrementation = UnityScript.Lang.UnityBuiltins.parseInt(level["nbTurnBeforeMonkeyPopDecrementation"]);
+		nbForCondition = UnityScript.Lang.UnityBuiltins.parseInt(level["nbForCondition"]);
 		pointForSkull = (string)level["pointForSkull"];
 		multiplier = UnityScript.Lang.UnityBuiltins.parseInt(level["multiplier"]);
 		levelDifficulty = (string)level["levelDifficulty"];
@@ -274,6 +277,7 @@ public partial class mapGenerator:MonoBehaviour {
 		}
 		if(totalTurn > 0)
 			txtTurn.text = ""+totalTurn;
+		setCheeseCondition();
 		GameObject.Find("fondu").SendMessage("fadeOut");
 		main.initGame();
 	}
@@ -525,11 +529,9 @@ public partial class mapGenerator:MonoBehaviour {
 					monkeyInGrid.Push(new Array(w,h,0));
 					break;
 					case "bananabunch":
-					strItemToLoad = arItem[0] + string.Empty;
-					break;
 					case "dynamite":
-					break;
 					case "spray":
+					strItemToLoad = arItem[0] + string.Empty;
 					break;
 					default:
 					strItemToLoad = arItem[1]+"_"+arItem[0];

@@ -72,6 +72,7 @@ public static partial class scenes
 		m.cheeseCloche = build.texture("cheeseCloche", null, 0.82f, 0.9f, 0.08f, 0.05f);
 		g.txtNbCheese = build.text("txtNbCheese", null, 0.9f, 0.9f, "0");
 		g.txtObCondition = build.text("txtObCondition", null, 0.82f, 0.86f);
+		g.obCondition = build.texture("obCondition", null, 0.74f, 0.86f, 0.05f, 0.035f);
 		m.btPause = build.texture("pause", null, 0.93f, 0.95f, 0.1f, 0.05f).gameObject;
 
 		// the chain: its circle, banana preview, gold particles, long chain message
@@ -401,6 +402,22 @@ public static partial class scenes
 	{
 		GameObject g = build.texture("armorAnimation", null, 0, 0, 0.25f, 0.16f).gameObject;
 		build.add<animationArmor>(g);
+		return g;
+	}
+
+	/// <summary>The banners of the shuffle (it crosses the screen) and of the paint (paint takes it away).</summary>
+	[Prefab("prefabs/blastAnimation/shuffleAnimation")]
+	public static GameObject shuffleAnimation()
+	{
+		GameObject g = build.texture("shuffleAnimation", null, 0, 0, 0.5f, 0.15f).gameObject;
+		build.add<animationShuffle>(g);
+		return g;
+	}
+	[Prefab("prefabs/blastAnimation/paintAnimation")]
+	public static GameObject paintAnimation()
+	{
+		GameObject g = build.texture("paintAnimation", null, 0, 0, 0.5f, 0.15f).gameObject;
+		build.add<animationPaint>(g);
 		return g;
 	}
 
