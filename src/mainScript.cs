@@ -1050,7 +1050,7 @@ public class mainScript : MonoBehaviour
 					if(btClosePause.guiTexture.HitTest(Input.mousePosition) && onClosePause && !onHelp){
 						onClosePause = false;
 						
-						generatorScript.playSound("closePause");
+						generatorScript.playSound("closePopup");
 						
 						StartCoroutine(buttonAnimation(btClosePause));
 						return;

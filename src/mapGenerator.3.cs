@@ -518,6 +518,37 @@ public partial class mapGenerator : MonoBehaviour
 
 		yield return new WaitForEndOfFrame();
 
+		// The phase's bubble slides in on its side with its text.
+		currentTutoHash = (Hashtable)hashTutorial["phase"+tutoPhase];
+		tutoMode = (string)currentTutoHash["mode"];
+		popupTutoPosition = (string)currentTutoHash["position"];
+		tutoKillingList = ((string)currentTutoHash["kill"]).Split(',');
+		playSound("apparition_tutorial");
+		currentBubble = Instantiate(Resources.Load("prefabs/bulle4", typeof(GameObject)), new Vector3(0.5f, popupTutoPosition == "up" ? 1.15f : -0.2f, 2009), Quaternion.identity) as GameObject;
+		foreach(Transform child in currentBubble.transform){
+			if(child.name == "texte")
+				child.guiText.text = locaManager.textSplitter((string)currentTutoHash["texte"]);
+			else if(child.name == "btClose")
+				child.guiTexture.enabled = false;
+		}
+		iTween.MoveTo(currentBubble, iTween.Hash("y", popupTutoPosition == "up" ? 0.9f : 0.12f, "easeType", "easeOutSine", "time", 0.3f));
+
+		// The chain to do: every other tile is dimmed, and a dimmed tile cannot be linked.
+		if(tutoMode == "manuel"){
+			string chain = ","+currentTutoHash["chain"]+",";
+			foreach(Transform tile in gameContainer.transform)
+				if(!chain.Contains(","+tile.name+","))
+					tile.SendMessage("fadeMe", true);
+		}
+		yield return new WaitForSeconds(0.5f);
+
+		// A text alone: a tap anywhere goes on (mainScript), as tapToContinue shows.
+		if(tutoMode == "auto"){
+			iTween.MoveTo(tapToContinue, iTween.Hash("y", popupTutoPosition == "up" ? 0.15f : 0.9f, "easeType", "easeOutSine", "time", 0.3f));
+			main.tapPossible = true;
+		}
+		allDisable = false;
+		move = true;
 
 	}
 	/// <summary>

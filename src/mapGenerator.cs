@@ -224,6 +224,9 @@ public partial class mapGenerator:MonoBehaviour {
 		levelDifficulty = (string)level["levelDifficulty"];
 		scoreboardGoogle = (string)level["scoreboardGoogle"];
 		currentBossMode = (string)level["boss"];
+		// The level's tutorial plays until the level is won once.
+		if((string)level["tuto"] != "" && PlayerPrefs.GetInt("star_"+nameLevel) == 0)
+			loadTutorial((string)level["tuto"]);
 
 		int goal = UnityScript.Lang.UnityBuiltins.parseInt(level["goal"]);
 		if(typeLevel == "collectBanana")
@@ -276,6 +279,8 @@ public partial class mapGenerator:MonoBehaviour {
 			txtTurn.text = ""+totalTurn;
 		GameObject.Find("fondu").SendMessage("fadeOut");
 		main.initGame();
+		if(typeLevel == "boss")
+			initBoss();
 	}
 
 	public virtual float[] getSpacingElement (){

@@ -52,6 +52,14 @@ public static partial class scenes
 		for (int i = 0; i < fx.Length; i++) g.soundFXlist[i] = build.clip("sound/" + fx[i]);
 		g.monkeySoundList = new[] { build.clip("sound/monkeyLaugh") };
 		g.monkeyEatList = new[] { build.clip("sound/monkeyEat") };
+		// what the sound buttons and the headphones (soundControl) tell: the camera passes setSound to the players
+		build.add<sfxVolume>(g.fxPlayer.gameObject);
+		build.add<sfxVolume>(g.monkeyPlayer.gameObject);
+		build.add<allGameSFXsource>(cam).listSFX = new[] { g.fxPlayer.gameObject, g.monkeyPlayer.gameObject };
+		build.add<soundControl>(cam);
+		GameObject musicGame = build.ob("musicGame");
+		build.audio(musicGame).clip = build.clip("sound/musicGame");
+		build.add<musicVolume>(musicGame);
 
 		// HUD: bananas, score, goal, turns, cheese
 		GUITexture icon = build.texture("banana_ui", null, 0.08f, 0.95f, 0.08f, 0.05f);
@@ -113,6 +121,7 @@ public static partial class scenes
 		g.tapToContinue = tap.gameObject;
 		g.pointiller = build.ob("pointiller", null, 0, 100);
 		g.startText = build.text("startText", null, 0.5f, 100);
+		build.add<blinkFX>(g.startText.gameObject);
 
 		// intro panel: dropped to y 0.5 by createMap, a tap sends it away
 		GUITexture fadeBoss = build.texture("fadeBoss", null, 0.5f, 0.5f, 1, 1, "black");
@@ -125,9 +134,10 @@ public static partial class scenes
 		// result screens first, so that a click by name finds their buttons before the pause menu's
 		g.endScreen = endScreen(fondu);
 		g.battleResult = battleResult(g, m, hf, fondu);
-		popupBoss(g, m, hf);
+		g.bossPopup = popupBoss(g, m, hf);
+		g.bossCanon = canon(g.explosion);
 
-		// pause menu and its "sure?" popup, off screen; the help screen
+		// pause menu (out of the scene until opened, with its sound buttons) and its "sure?" popup, off screen; the help screen
 		GameObject pause = build.ob("popupPause", null, 0, 1.5f);
 		build.texture("popupPauseBackground", pause, 0.5f, 0.5f, 0.8f, 0.6f);
 		m.btClosePause = build.texture("closePause", pause, 0.82f, 0.75f, 0.08f, 0.05f).gameObject;
@@ -135,11 +145,19 @@ public static partial class scenes
 		m.btHelpPause = build.texture("bt_help", pause, 0.5f, 0.5f, 0.4f, 0.07f).gameObject;
 		m.btMenuPause = build.texture("btMenu", pause, 0.5f, 0.4f, 0.4f, 0.07f).gameObject;
 		m.btBuySaverPause = build.ob("btBuySaverPause", pause);
+		GameObject scrollPause = build.ob("scrollPause", pause);
+		soundButton(scrollPause, "music", 0.35f);
+		soundButton(scrollPause, "sfx", 0.65f);
+		g.popupPause = pause;
+		pause.SetActiveRecursively(false);
 		m.popSure = build.ob("popSure", null, 0, 1.3f);
 		build.texture("popSureBackground", m.popSure, 0.5f, 0.5f, 0.7f, 0.3f);
 		m.btYES = build.texture("bt_yes", m.popSure, 0.35f, 0.45f, 0.2f, 0.07f).gameObject;
 		m.btNO = build.texture("bt_no", m.popSure, 0.65f, 0.45f, 0.2f, 0.07f).gameObject;
-		m.help = build.ob("help", null, 0, 1.5f);
+		helpInGame help = pages<helpInGame>("help", "dragHelp", "help/help_", 7);
+		help.main = m;
+		help.generator = g;
+		m.help = help.gameObject;
 	}
 
 	static GameObject prefab(string path) { return (GameObject)Resources.Load(path, typeof(GameObject)); }
@@ -274,7 +292,7 @@ public static partial class scenes
 	}
 
 	/// <summary>popupBoss: the boss at the start of a boss level, the fruit won at its end; above the screen until shown.</summary>
-	static void popupBoss(mapGenerator g, mainScript m, ReportHF hf)
+	static global::popupBoss popupBoss(mapGenerator g, mainScript m, ReportHF hf)
 	{
 		GameObject root = build.ob("popupBoss", null, 0, 1);
 		global::popupBoss p = build.add<global::popupBoss>(root);
@@ -296,6 +314,26 @@ public static partial class scenes
 		p.doubloon = build.text("bossDoubloon", p.obResult, 0.7f, 0.28f);
 		p.doubloonOmbre = build.text("bossDoubloonOmbre", p.obResult, 0.7f, 0.28f);
 		p.btOk = build.texture("btOk", root, 0.5f, 0.2f, 0.25f, 0.06f).gameObject;
+		return p;
+	}
+
+	/// <summary>The canon that fires at the boss: below the screen until it rises to shoot.</summary>
+	static canon canon(GameObject explosion)
+	{
+		canon c = build.add<global::canon>(build.texture("canon", null, 0.5f, -0.1f, 0.15f, 0.1f).gameObject);
+		build.audio(c.gameObject);
+		c.soundExplosion = build.clip("sound/explosion");
+		c.explosion = explosion;
+		c.ball = prefab("prefabs/game/canonBall");
+		return c;
+	}
+
+	[Prefab("prefabs/game/canonBall")]
+	public static GameObject canonBall()
+	{
+		GameObject g = build.texture("canonBall", null, 0, 0, 0.04f, 0.03f).gameObject;
+		build.add<global::canonBall>(g).smallExplosion = effect("smallExplosion", "explosion", 0.5f);
+		return g;
 	}
 
 	/// <summary>A tile: elementScript, its plank child (renamed monkey, bananaGain, dynamite, spray or bonus) and its multiplier text.</summary>
