@@ -106,7 +106,9 @@ namespace UnityEngine
 				return r.width != 0 && r.height != 0 && r.xMax > 0 && r.x < Screen.width && r.yMax > 0 && r.y < Screen.height;
 			}
 			BoxCollider b = g.GetComponent<BoxCollider>();
-			return b != null && b.enabled;
+			if (b == null || !b.enabled || Camera.main == null) return false;
+			Vector3 p = Camera.main.WorldToScreenPoint(b.transform.TransformPoint(b.center));
+			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 		}
 
 		/// <summary>The screen point of NAME (the centre of its GUITexture rect, or of its BoxCollider seen by the main camera) or of "X,Y".</summary>
@@ -138,6 +140,8 @@ namespace UnityEngine
 				p = c.WorldToScreenPoint(b.transform.TransformPoint(b.center));
 				p.z = 0;
 			}
+			// A finger can only touch the screen.
+			if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) { Engine.output("error: " + w[i] + " is off screen"); return false; }
 			return true;
 		}
 	}

@@ -8,7 +8,6 @@ public class GamePauseBossTutoTests
 	static mapGenerator Generator() { return Camera.main.GetComponent<mapGenerator>(); }
 	static mainScript Main() { return Camera.main.GetComponent<mainScript>(); }
 	static float Y(string name) { return GameObject.Find(name).transform.position.y; }
-	static void NoMapYet() { if (!Engine.scenes.ContainsKey("map")) Engine.scenes["map"] = () => build.camera(); }
 
 	/// <summary>A drag over three tiles that link (colour or shape, each like the one before), found on the board.</summary>
 	static string Chain()
@@ -62,7 +61,6 @@ public class GamePauseBossTutoTests
 	public void PauseMenuThenNoClosesTheQuestionAndYesLeavesTheLevelForTheMap()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
-		NoMapYet();
 		p.Do("wait 1", "click pause", "wait 1", "click btMenu", "wait 1");
 		Assert.Contains("bt_yes bt_no", p.Show());
 		p.Do("click bt_no", "wait 1");

@@ -9,7 +9,6 @@ public class GameTests
 	static mapGenerator Generator() { return Camera.main.GetComponent<mapGenerator>(); }
 	static int Lines() { return GameObject.Find("containerLineRenderer").transform.childCount; }
 	static string Tile(string name) { return GameObject.Find(name).guiTexture.texture.name; }
-	static void NoMapYet() { if (!Engine.scenes.ContainsKey("map")) Engine.scenes["map"] = () => build.camera(); }
 
 	[Fact]
 	public void J27_TheLevelIsSetUpItsGoalShownAndATapStartsPlay()
@@ -123,7 +122,6 @@ public class GameTests
 		// risk it stakes the 20 doubloons on a toss, with 110 after the 10 of the win
 		p.Do("click bt_riskit", "wait 1");
 		Assert.Contains(PlayerPrefs.GetInt("doublon"), new[] { 90, 130 });
-		NoMapYet();
 		p.Do("click bt_loot", "wait 1");
 		Assert.Equal("map", Engine.sceneName);
 		p.NoErrors();
@@ -164,7 +162,6 @@ public class GameTests
 		Assert.Equal(110, PlayerPrefs.GetInt("doublon"));
 		Assert.Equal(2, PlayerPrefs.GetInt("playerLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("playerXP"));
-		NoMapYet();
 		p.Do("click btMenu", "wait 1");
 		Assert.Equal("loader", Engine.sceneName);
 		p.Do("wait 1");

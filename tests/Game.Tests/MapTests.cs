@@ -70,7 +70,7 @@ public class MapTests
 		Assert.Contains("txtScore: \"2,500\"", play.Show());
 		Assert.Equal("map/icon_collectBanana", Tex("iconType"));
 		Assert.Equal(new[] { "map/starFull", "map/starFull", "map/starEmpty" }, new[] { Tex("star0"), Tex("star1"), Tex("star2") });
-		play.Do("click lvl3", "wait 1");
+		play.Do("drag 600,850 400,850", "wait 1", "click lvl3", "wait 1");
 		Assert.Equal("map/icon_monkeyChase", Tex("iconType"));
 		Assert.Null(GameObject.Find("star0").guiTexture.texture);
 		play.NoErrors();
@@ -197,7 +197,7 @@ public class MapTests
 	{
 		var play = new Play("map", "currentSavedLevel", "lvl7", "star_lvl7", "1", "star_lvl6", "1", "lvl5_altar", "1", "tutoMapDone", "2");
 		Assert.Contains("texte: \"Win islands to open\\nthe way ahead.\"", play.Show());
-		play.Do("wait 4", "click lvl6", "wait 1");
+		play.Do("wait 4", "drag 300,850 500,850", "wait 1", "click lvl6", "wait 1");
 		Assert.DoesNotContain("texte", play.Show());
 		Assert.Equal(3, PlayerPrefs.GetInt("tutoMapDone"));
 		play.NoErrors();
