@@ -471,8 +471,6 @@ public partial class mapGenerator : MonoBehaviour
 	//PAUSE
 	//
 	//===================================================================================
-	public GameObject popupPause;
-	float pauseStart;
 	
 	// The pause button or Escape (mainScript): the time of the level stops counting while the
 	// menu is open.
@@ -521,9 +519,6 @@ public partial class mapGenerator : MonoBehaviour
 	//BOSS
 	//
 	//===================================================================================
-	public popupBoss bossPopup;
-	public canon bossCanon;
-	GameObject bossHead;
 	
 	// A boss level opens on popupBoss: the head, name and trick of its boss (localizationManager);
 	// its OK calls showBoss.

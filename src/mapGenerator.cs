@@ -198,6 +198,11 @@ public partial class mapGenerator:MonoBehaviour {
 	int tutoLength;
 	string popupTutoPosition;
 	bool monkeyTutoFeed;
+	public GameObject popupPause;
+	float pauseStart;
+	public popupBoss bossPopup;
+	public canon bossCanon;
+	GameObject bossHead;
 
 	/// <summary>
 	/// The level named by PlayerPrefs typeLevel (written by the map's launch) and the parameters
