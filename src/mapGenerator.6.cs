@@ -353,8 +353,9 @@ public partial class mapGenerator : MonoBehaviour
 		playSound("trap");
 	}
 	
-	// The item of a slot, "name|number|type". A blast is spent (one fewer owned) and is the blast
-	// of this turn; a charm works for the rest of the level, its level (the number) as power.
+	// The item of a slot, "name|number|type", already taken from the owned items by the item
+	// select. A blast is the blast of this turn; a charm works for the rest of the level, its
+	// level (the number) as power.
 	public virtual void itemUsed(string option, int power)
 	{
 		Array arOption = option.Split("|"[0]);
@@ -362,7 +363,6 @@ public partial class mapGenerator : MonoBehaviour
 		
 		if(arOption[2] as string == "blast")
 		{
-			PlayerPrefs.SetInt(item, PlayerPrefs.GetInt(item)-1);
 			nbBlastUsedInGame++;
 			inBlast = true;
 			currentBlastInAction = item;
@@ -422,6 +422,8 @@ public partial class mapGenerator : MonoBehaviour
 		
 		dead = true;
 		move = false;
+		// From now on the item select offers its shop (myItem).
+		PlayerPrefs.SetInt("firstPlay", 1);
 		
 		if(win)
 		playSound("win");
@@ -446,15 +448,15 @@ public partial class mapGenerator : MonoBehaviour
 		battleResult.init(win ? "win" : "lose");
 	}
 	
-	// The lost level starts again for its price.
+	// The lost level starts again for its price. The fade starts at once: popupBattleResult,
+	// which runs this, hides itself right after, and that stops its coroutines.
 	public virtual IEnumerator retry(int price)
 	{
 		nbDoublon -= price;
 		PlayerPrefs.SetInt("doublon", nbDoublon);
 		
-		yield return new WaitForSeconds(0.3f);
-		
 		GameObject.Find("fondu").SendMessage("fadeIn", "game");
+		yield return null;
 	}
 	
 	// The price is staked on one toss: twice the price back, or nothing.

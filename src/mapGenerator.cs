@@ -214,7 +214,8 @@ public partial class mapGenerator:MonoBehaviour {
 		prefixResolution = GetPrefixResolution.getPrefix();
 		nbDoublon = PlayerPrefs.GetInt("doublon");
 
-		nameLevel = PlayerPrefs.GetString("typeLevel");
+		// A player who never launched a level from the map (the title's item select) plays the first.
+		nameLevel = PlayerPrefs.GetString("typeLevel", "lvl1");
 		Hashtable level = (Hashtable)paramManager.hashLevel[nameLevel];
 		typeLevel = (string)level["typeLevel"];
 		map_level = (string)level["map_level"];

@@ -52,7 +52,7 @@ public class parameterManager : MonoBehaviour{
 		doubloonAtStart = UnityBuiltins.parseInt(param.GetValue(p+"doubloonAtStart"));
 		goBackTime = UnityBuiltins.parseFloat(param.GetValue(p+"goBackTime"));
 		blastCoolDownLinked = param.GetValue(p+"blastCoolDownLinked");
-		// Indexed by the power's level, 0 to 2.
+		// Indexed by the power's level: 0 to 2 from the altar, up to 4 in the debug scene.
 		tabPaintCoolDown = intList(param.GetValue(p+"paintCoolDown"));
 		tabShuffleCoolDown = intList(param.GetValue(p+"shuffleCoolDown"));
 		tabArmorCoolDown = intList(param.GetValue(p+"armorCoolDown"));

@@ -178,31 +178,40 @@ public class GameSpecialTests
 	}
 
 	[Fact]
-	public void J33_TheItemsChosenBeforeTheRoundAreUsedFromTheirSlots()
+	public void J33_TheItemChosenInTheItemSelectIsUsedFromItsSlot()
 	{
-		var p = new Play("game", "typeLevel", "lvl2", "tutoItemSelect", "1", "option1", "banana_blast|1|blast", "banana_blast", "1", "option2", "time_blast|1|blast", "time_blast", "1");
+		var p = new Play("initManager", "tutoItemSelect", "1", "comeFrom", "1", "typeLevel", "lvl2", "banana_blast", "2");
+		p.Do("wait 1", "click bt_shop", "wait 2", "click btOption1", "wait 1", "click play", "wait 3");
+		Assert.Equal("game", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("banana_blast"));
 		Assert.Equal("items/shopItem/item_banana_blast", GameObject.Find("option1").guiTexture.texture.name);
-		// the banana blast: a banana from each of the 49 fruits
-		p.Do("wait 1", "click option1", "wait 1");
+		// the banana blast: a banana from each of the 49 fruits; the item select took the blasts already
+		p.Do("click option1", "wait 1");
 		Assert.Contains("UIbanana: \"49\"", p.Show());
 		Assert.Equal(0, PlayerPrefs.GetInt("banana_blast"));
 		Assert.Null(GameObject.Find("option1").guiTexture.texture);
-		// one blast a turn: the time blast waits for the end of the turn, then gives 5 turns
-		p.Do("click option2", "wait 1");
-		Assert.Equal(1, PlayerPrefs.GetInt("time_blast"));
+		p.NoErrors();
+	}
+
+	[Fact]
+	public void OneBlastATurn()
+	{
+		var p = new Play("game", "typeLevel", "lvl2", "tutoItemSelect", "1", "option1", "banana_blast|1|blast", "option2", "time_blast|1|blast");
+		p.Do("wait 1", "click option1", "wait 1", "click option2", "wait 1");
+		Assert.Contains("txtTurn: \"20\"", p.Show());
+		// the time blast waits for the end of the turn, then gives 5 turns
 		p.Do("drag 0_0 1_0 2_0", "wait 4", "click option2", "wait 1");
 		Assert.Contains("txtTurn: \"24\"", p.Show());
-		Assert.Equal(0, PlayerPrefs.GetInt("time_blast"));
 		p.NoErrors();
 	}
 
 	[Fact]
 	public void ASlotWaitsUntilTheItemSelectTutorialIsDone()
 	{
-		var p = new Play("game", "typeLevel", "lvl2", "option1", "banana_blast|1|blast", "banana_blast", "1");
+		var p = new Play("game", "typeLevel", "lvl2", "option1", "banana_blast|1|blast");
 		p.Do("wait 1", "click option1", "wait 1");
 		Assert.Contains("UIbanana: \"0\"", p.Show());
-		Assert.Equal(1, PlayerPrefs.GetInt("banana_blast"));
+		Assert.Equal("items/shopItem/item_banana_blast", GameObject.Find("option1").guiTexture.texture.name);
 		p.NoErrors();
 	}
 }

@@ -150,6 +150,21 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ThePaidRetryOfTheBattleResultChargesAndReplaysTheLevel()
+	{
+		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100");
+		var g = Generator();
+		g.totalTurn = 1;
+		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
+		Rect r = g.battleResult.btRetry.guiTexture.GetScreenRect();
+		p.Do("click " + (int)(r.x + r.width / 2) + "," + (int)(r.y + r.height / 2), "wait 2");
+		Assert.Equal(90, PlayerPrefs.GetInt("doublon"));
+		Assert.NotSame(g, Generator());
+		Assert.Contains("txtTurn: \"20\"", p.Show());
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void J37_TheBattleResultGivesXPAndDoubloonsAndMenuGoesThroughTheLoader()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100", "playerXP", "2500", "playerLevel", "1");
