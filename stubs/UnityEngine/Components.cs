@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Texture : Object { public int width = 64, height = 64; }
 	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
 	public class AudioClip : Object { public float length = 1; }
-	public class TextAsset : Object { public string text; public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } } }
+	public class TextAsset : Object { public string text; }
 	public class Font : Object { }
 
 	public class Material : Object
@@ -34,7 +34,6 @@ namespace UnityEngine
 			return new Rect(p.x * Screen.width - w / 2 + inset.x, p.y * Screen.height - h / 2 + inset.y, w + inset.width, h + inset.height);
 		}
 		public bool HitTest(Vector3 screenPosition) { return gameObject.activeInHierarchy && GetScreenRect().Contains(screenPosition); }
-		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
 	}
 
 	public class GUITexture : GUIElement
@@ -81,7 +80,6 @@ namespace UnityEngine
 		public void SetVertexCount(int n) { while (points.Count < n) points.Add(Vector3.zero); if (points.Count > n) points.RemoveRange(n, points.Count - n); }
 		public void SetPosition(int i, Vector3 p) { points[i] = p; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class ParticleEmitter : Component { public bool emit = true; public float minEmission, maxEmission; }
@@ -121,8 +119,6 @@ namespace UnityEngine
 			return true;
 		}
 	}
-	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class MeshCollider : Collider { }
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
@@ -138,7 +134,6 @@ namespace UnityEngine
 			angularVelocity += d;
 			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 		}
-		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
 		internal void Step(float dt)
 		{
 			if (isKinematic || freezeRotation) return;
@@ -174,7 +169,6 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 		public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(ViewportToScreenPoint(p)); }
-		public Vector3 WorldToViewportPoint(Vector3 p) { return ScreenToViewportPoint(WorldToScreenPoint(p)); }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), Vector3.forward); }
 	}
 
@@ -196,7 +190,6 @@ namespace UnityEngine
 			}
 			return hit.collider != null;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(new Ray(origin, direction), out hit); }
 		internal static void Step(float dt)
 		{
 			foreach (GameObject g in Engine.All())

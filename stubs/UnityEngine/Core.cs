@@ -142,7 +142,6 @@ namespace UnityEngine
 			return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -200,7 +199,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)r, method);
 		}
 		public void StopCoroutine(string method) { Engine.StopCoroutines(this, method); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 		public void Invoke(string method, float time) { Engine.StartTimer(time, () => { if (this) Engine.Send(gameObject, method, null, this); }); }
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -252,8 +250,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 v) { position += rotation * v; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -264,7 +260,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 		public IEnumerator GetEnumerator() { return children.Where(c => !c.destroyed).ToList().GetEnumerator(); }
 		internal IEnumerable<Transform> Descendants()
 		{

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
 		public static AsyncOperation LoadLevelAsync(string name) { Engine.pendingScene = name; return new AsyncOperation { isDone = true, progress = 1 }; }
 		public static void Quit() { Engine.quit = true; }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 	}
 
 	public static class Screen
@@ -27,8 +26,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time, deltaTime = Engine.Step;
-		public static float fixedDeltaTime = Engine.Step;
-		public static float timeScale = 1;
 	}
 
 	public enum KeyCode { None, Escape, Menu, Space, Return }
@@ -36,19 +33,18 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition;
-		static bool down, held, up;
+		static bool down, up;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static bool GetMouseButtonDown(int b) { return b == 0 && down; }
-		public static bool GetMouseButton(int b) { return b == 0 && held; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && up; }
 		public static bool GetKeyDown(KeyCode k) { return keys.Contains(k); }
 		/// <summary>The button goes down at that point for the next frame.</summary>
-		public static void Press(Vector3 p) { mousePosition = p; down = true; held = true; }
+		public static void Press(Vector3 p) { mousePosition = p; down = true; }
 		public static void Move(Vector3 p) { mousePosition = p; }
-		public static void Release(Vector3 p) { mousePosition = p; up = true; held = false; }
+		public static void Release(Vector3 p) { mousePosition = p; up = true; }
 		public static void Key(KeyCode k) { keys.Add(k); }
 		internal static void EndFrame() { down = false; up = false; keys.Clear(); }
-		internal static void Clear() { EndFrame(); held = false; mousePosition = Vector3.zero; }
+		internal static void Clear() { EndFrame(); mousePosition = Vector3.zero; }
 	}
 
 	public static class PlayerPrefs
@@ -64,9 +60,7 @@ namespace UnityEngine
 		public static void SetFloat(string k, float v) { prefs[k] = v; }
 		public static void SetString(string k, string v) { prefs[k] = v; }
 		public static bool HasKey(string k) { return prefs.ContainsKey(k); }
-		public static void DeleteKey(string k) { prefs.Remove(k); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 		public static IEnumerable<KeyValuePair<string, object>> All() { return prefs.OrderBy(p => p.Key, StringComparer.Ordinal); }
 
 		/// <summary>One pref a line: key, type (i, f, s) and value, tab-separated; line breaks in strings escaped.</summary>
@@ -128,7 +122,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object m) { Write("log: " + m); }
-		public static void LogWarning(object m) { Write("log: " + m); }
 		public static void LogError(object m) { Engine.errors.Add("" + m); Write("error: " + m); }
 		static void Write(string s) { if (Engine.output != null) Engine.output(s); }
 	}

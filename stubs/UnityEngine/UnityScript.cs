@@ -39,12 +39,6 @@ namespace UnityScript.Lang
 			items.InsertRange(start, insert);
 		}
 		public string Join(string separator) { return string.Join(separator, items.Cast<object>().Select(o => o == null ? "" : o.ToString())); }
-		public System.Array ToBuiltin(Type type)
-		{
-			System.Array a = System.Array.CreateInstance(type, items.Count);
-			for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-			return a;
-		}
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 		public override string ToString() { return Join(","); }
 	}
