@@ -5,7 +5,6 @@ using Xunit;
 public class MapTests
 {
 	/// <summary>The scene that the map asked for: the one now open, or the one not yet registered on this build.</summary>
-	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	static string Tex(string name) { return GameObject.Find(name).guiTexture.texture.name; }
 	static string IslandTex(string level, string child) { return GameObject.Find("ile_" + level).transform.Find(child).renderer.material.mainTexture.name; }
@@ -83,7 +82,7 @@ public class MapTests
 		play.Do("click lvl2", "wait 1", "click bt_play", "wait 4");
 		Assert.Equal("lvl2", PlayerPrefs.GetString("typeLevel"));
 		Assert.Equal("lvl2", PlayerPrefs.GetString("currentSavedLevel"));
-		Assert.True(Reached("game"));
+		Assert.True(Play.Reached("game"));
 	}
 
 	[Fact]
@@ -92,7 +91,7 @@ public class MapTests
 		var play = new Play("map");
 		play.Do("click imgIsland", "wait 4");
 		Assert.Equal("lvl0", PlayerPrefs.GetString("currentSavedLevel"));
-		Assert.True(Reached("storyPanel"));
+		Assert.True(Play.Reached("storyPanel"));
 	}
 
 	[Fact]
@@ -189,7 +188,7 @@ public class MapTests
 		Assert.Contains("texte: \"Now tap Play\\nto start the level.\"", play.Show());
 		play.Do("click bt_play", "wait 4");
 		Assert.Equal(1, PlayerPrefs.GetInt("tutoMapDone"));
-		Assert.True(Reached("game"));
+		Assert.True(Play.Reached("game"));
 	}
 
 	[Fact]

@@ -33,5 +33,6 @@ public class Play
 	}
 
 	public string Show() { return string.Join("\n", Do("show")); }
+	public static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 	public void NoErrors() { Assert.Empty(Engine.errors); }
 }

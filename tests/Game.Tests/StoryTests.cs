@@ -5,7 +5,6 @@ using Xunit;
 public class StoryTests
 {
 	/// <summary>The scene opened, or asked for where this branch has no builder for it.</summary>
-	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	[Fact]
 	public void NewGameShowsTheStoryThenATapSailsToTheMap()
@@ -15,7 +14,7 @@ public class StoryTests
 		Assert.Equal("storyPanel", Application.loadedLevelName);
 		Assert.Contains("storyText: \"Monkey pirates stole\\nthe bananas of the islands.\\nSail out and bring them back!\"", play.Show());
 		play.Do("click 320,480", "wait 1");
-		Assert.True(Reached("map"));
+		Assert.True(Play.Reached("map"));
 	}
 
 	[Fact]

@@ -4,7 +4,6 @@ using Xunit;
 
 public class TitleTests
 {
-	static bool Reached(string scene) { return Application.loadedLevelName == scene; }
 
 	[Fact]
 	public void StartMakesTheManagersOnceLoadsTheDataAndOpensTheTitle()
@@ -47,7 +46,7 @@ public class TitleTests
 	{
 		var play = new Play("initManager", "currentSavedLevel", saved);
 		play.Do("wait 5", "click btPlay", "wait 1");
-		Assert.True(Reached(scene));
+		Assert.True(Play.Reached(scene));
 	}
 
 	[Theory]
@@ -58,7 +57,7 @@ public class TitleTests
 	{
 		var play = new Play("initManager");
 		play.Do("wait 5", "click " + button, "wait 1");
-		Assert.True(Reached(scene));
+		Assert.True(Play.Reached(scene));
 	}
 
 	[Fact]
@@ -89,6 +88,6 @@ public class TitleTests
 		Assert.Contains("bt_chartboost", play.Show());
 		play.Do("message MainCamera fbLink 12,34", "wait 1");
 		Assert.Equal("12,34", PlayerPrefs.GetString("linkFB"));
-		Assert.True(Reached("stats"));
+		Assert.True(Play.Reached("stats"));
 	}
 }
