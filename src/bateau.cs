@@ -31,12 +31,16 @@ public class bateau : MonoBehaviour{
 		int from = nearestNode(transform.position);
 		int to = nearestNode(target);
 		int step = to > from ? 1 : -1;
+		if(from != to)
+			SendMessage("playSound", "leave");
 		for(int i = from; i != to && id == idPath; ){
 			i += step;
 			Vector3 pos = GameObject.Find("lvl" + i).transform.position;
 			iTween.MoveTo(gameObject, iTween.Hash("x", pos.x, "y", pos.y, "easeType", "linear", "time", timeByNode));
 			yield return new WaitForSeconds(timeByNode);
 		}
+		if(from != to && id == idPath)
+			SendMessage("playSound", "arrive");
 	}
 
 	private int nearestNode(Vector3 pos){

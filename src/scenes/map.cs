@@ -55,12 +55,16 @@ public static partial class scenes
 
 		m.bateau = build.ob("bateau", null, 1, -0.6f, -2);
 		build.add<bateau>(m.bateau);
+		build.audio(m.bateau);
+		build.add<shipSound>(m.bateau).soundList = new AudioClip[] { build.clip("sound/boatArrive"), build.clip("sound/boatLeave") };
+		build.add<BoxCollider>(build.ob("gfxBateau", m.bateau, 0.35f, -0.35f)).size = new Vector3(0.3f, 0.3f, 0.1f);
 		GUITexture bubble = build.texture("bulleBateau", m.bateau, 0, 0, 0, 0);
 		build.add<MeshRenderer>(bubble.gameObject).enabled = false;
 		chainBoatAnimation anim = build.add<chainBoatAnimation>(bubble.gameObject);
 		anim.animation1 = anim.animation2 = anim.animation3 = anim.animation4 = new Texture[] { build.art("map/bulleBateau") };
 		anim.animation5 = anim.animation6 = anim.animation7 = anim.animation8 = anim.animation1;
 		m.bulleBateau = bubble.gameObject;
+		m.boatBubble = (GameObject)Resources.Load("prefabs/map/boatBubble", typeof(GameObject));
 		m.fleche = build.ob("flecheIle");
 		m.barriereNuage = build.ob("barriereNuage", null, 0, 0, -3);
 		build.add<barriereNuage>(m.barriereNuage);
@@ -118,6 +122,20 @@ public static partial class scenes
 	/// <summary>A gust of wind, gone after 2 s.</summary>
 	[Prefab("prefabs/map/wind")]
 	public static GameObject wind() { GameObject g = build.ob("wind"); build.add<dieTimer>(g).dieTime = 2; return g; }
+
+	/// <summary>The bubble of a tapped boat: one of its three animations, with its sound.</summary>
+	[Prefab("prefabs/map/boatBubble")]
+	public static GameObject boatBubble()
+	{
+		GUITexture g = build.texture("boatBubble", null, 0, 0, 0, 0);
+		build.audio(g.gameObject);
+		chainBoatAnimation anim = build.add<chainBoatAnimation>(g.gameObject);
+		anim.animation1 = new Texture[] { build.art("map/boatBubble0") };
+		anim.animation2 = new Texture[] { build.art("map/boatBubble1") };
+		anim.animation3 = new Texture[] { build.art("map/boatBubble2") };
+		build.add<bubbleSound>(g.gameObject).sound = new AudioClip[] { build.clip("sound/boatBubble0"), build.clip("sound/boatBubble1"), build.clip("sound/boatBubble2") };
+		return g.gameObject;
+	}
 
 	[Prefab("prefabs/map/seagul")]
 	public static GameObject seagul() { GameObject g = build.ob("seagul"); build.add<MeshRenderer>(g); return g; }

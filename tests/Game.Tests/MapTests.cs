@@ -17,7 +17,7 @@ public class MapTests
 	{
 		var play = new Play("map");
 		string show = play.Show();
-		Assert.Contains("clickable: imgIsland lvl0 lvl1 bt_play", show);
+		Assert.Contains("clickable: imgIsland lvl0 lvl1 gfxBateau bt_play", show);
 		Assert.DoesNotContain("lvl2", show);
 		Assert.Equal("map/pastilleLock", GameObject.Find("lvl2").transform.Find("gfxpastille").renderer.material.mainTexture.name);
 		Assert.Equal(90, Engine.All().Count(g => g.name.StartsWith("ile_lvl")));
@@ -64,14 +64,29 @@ public class MapTests
 		var play = new Play("map", "currentSavedLevel", "lvl0", "star_lvl1", "1", "star_lvl2", "2", "score_lvl2", "2500", "unlock_lvl2", "1", "unlock_lvl3", "1");
 		play.Do("click lvl2", "wait 0.3");
 		Assert.True(Boat().y > Node("lvl0").y + 0.5f);
+		Assert.Equal(new[] { "sound/boatLeave" }, GameObject.Find("bateau").audio.played);
 		play.Do("wait 1");
 		Assert.Equal(Node("lvl2"), Boat());
+		Assert.Equal(new[] { "sound/boatLeave", "sound/boatArrive" }, GameObject.Find("bateau").audio.played);
 		Assert.Contains("txtScore: \"2,500\"", play.Show());
 		Assert.Equal("map/icon_collectBanana", Tex("iconType"));
 		Assert.Equal(new[] { "map/starFull", "map/starFull", "map/starEmpty" }, new[] { Tex("star0"), Tex("star1"), Tex("star2") });
 		play.Do("drag 600,850 400,850", "wait 1", "click lvl3", "wait 1");
 		Assert.Equal("map/icon_monkeyChase", Tex("iconType"));
 		Assert.Null(GameObject.Find("star0").guiTexture.texture);
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void TappingTheBoatShowsItsBubbleUntilTheNextTap()
+	{
+		var play = new Play("map", "currentSavedLevel", "lvl1", "star_lvl1", "1", "unlock_lvl2", "1", "tutoMapDone", "4");
+		play.Do("click gfxBateau", "wait 0.5");
+		GameObject bubble = GameObject.Find("boatBubble(Clone)");
+		Assert.Equal(new[] { bubble.guiTexture.texture.name.Replace("map/", "sound/") }, bubble.audio.played);
+		play.Do("click lvl2", "wait 1");
+		Assert.Null(GameObject.Find("boatBubble(Clone)"));
+		Assert.Equal(Node("lvl1"), Boat());
 		play.NoErrors();
 	}
 
