@@ -42,7 +42,6 @@ public static partial class scenes
 		m.lineMaterial = (Material)Resources.Load("materials/line", typeof(Material));
 		m.longLineMaterial = (Material)Resources.Load("materials/longLine", typeof(Material));
 		m.lineMaterialSpray = (Material)Resources.Load("materials/lineSpray", typeof(Material));
-		m.emptyOption = build.art("items/emptyOption");
 
 		// sounds
 		g.fxPlayer = build.audio(build.ob("fxPlayer", cam));
@@ -129,7 +128,6 @@ public static partial class scenes
 		fadeBoss.color = new Color(0, 0, 0, 0);
 		g.fadeBoss = fadeBoss.gameObject;
 		g.levelInfo = build.ob("levelInfo", null, 0, 1.5f);
-		build.texture("levelInfoPanel", g.levelInfo, 0.5f, 0, 0.8f, 0.3f);
 		g.txtLevelGoal = build.text("txtLevelGoal", g.levelInfo, 0.5f, 0);
 
 		// result screens first, so that a click by name finds their buttons before the pause menu's
@@ -140,7 +138,6 @@ public static partial class scenes
 
 		// pause menu (out of the scene until opened, with its sound buttons) and its "sure?" popup, off screen; the help screen
 		GameObject pause = build.ob("popupPause", null, 0, 1.5f);
-		build.texture("popupPauseBackground", pause, 0.5f, 0.5f, 0.8f, 0.6f);
 		m.btClosePause = build.texture("closePause", pause, 0.82f, 0.75f, 0.08f, 0.05f).gameObject;
 		m.btReplayPause = build.texture("btReplay", pause, 0.5f, 0.6f, 0.4f, 0.07f).gameObject;
 		m.btHelpPause = build.texture("bt_help", pause, 0.5f, 0.5f, 0.4f, 0.07f).gameObject;
@@ -152,7 +149,6 @@ public static partial class scenes
 		g.popupPause = pause;
 		pause.SetActiveRecursively(false);
 		m.popSure = build.ob("popSure", null, 0, 1.3f);
-		build.texture("popSureBackground", m.popSure, 0.5f, 0.5f, 0.7f, 0.3f);
 		m.btYES = build.texture("bt_yes", m.popSure, 0.35f, 0.45f, 0.2f, 0.07f).gameObject;
 		m.btNO = build.texture("bt_no", m.popSure, 0.65f, 0.45f, 0.2f, 0.07f).gameObject;
 		helpInGame help = pages<helpInGame>("help", "dragHelp", "help/help_", 7);
@@ -205,7 +201,6 @@ public static partial class scenes
 		p.fade = fadeEnd.gameObject;
 
 		p.content = build.ob("content", root);
-		build.texture("popupEndBackground", p.content, 0.5f, 0.7f, 0.9f, 0.5f);
 		p.blocBananaPoint = scoreRow(p.content, "info0", 0.8f, out p.txtBanana, out p.txtBananaOmbre, out p.btInfoBanana);
 		p.blocTurnPoint = scoreRow(p.content, "info1", 0.75f, out p.txtMoveLeft, out p.txtMoveLeftOmbre, out p.btInfoTurn);
 		p.blocAveragePoint = scoreRow(p.content, "info2", 0.7f, out p.txtEfficiency, out p.txtEfficiencyOmbre, out p.btInfoEfficiency);
@@ -272,7 +267,6 @@ public static partial class scenes
 		GameObject root = build.ob("popupBattleResult", null, -1, 0);
 		popupBattleResult p = build.add<popupBattleResult>(root);
 		p.generator = g; p.main = m; p.HFmanager = hf; p.fondu = fondu;
-		build.texture("battleResultBackground", root, 0.5f, 0.22f, 0.9f, 0.38f);
 		p.txtResult = build.text("txtResult", root, 0.5f, 0.38f);
 		p.txt = build.text("txt", root, 0.5f, 0.34f);
 		p.resultLog = build.ob("resultLog", root);

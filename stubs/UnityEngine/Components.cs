@@ -7,11 +7,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Texture : Object { public int width = 64, height = 64; }
-	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
-	public class AudioClip : Object { public float length = 1; }
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
+	public class AudioClip : Object { }
 	public class TextAsset : Object { public string text; }
-	public class Font : Object { }
 
 	public class Material : Object
 	{
@@ -48,9 +47,6 @@ namespace UnityEngine
 		public string text = "";
 		public Material material = new Material();
 		public Color color { get { return material.color; } set { material.color = value; } }
-		public Font font;
-		public int fontSize;
-		public float lineSpacing = 1;
 		public Vector2 pixelOffset;
 		internal override Component CopyTo(GameObject g) { GUIText c = (GUIText)base.CopyTo(g); c.material = new Material(material); return c; }
 	}
@@ -59,8 +55,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1;
-		public int fontSize;
 	}
 
 	public class Renderer : Component
@@ -68,7 +62,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material _material = new Material();
 		public Material material { get { return _material; } set { _material = value; } }
-		public Material sharedMaterial { get { return _material; } set { _material = value; } }
 		internal override Component CopyTo(GameObject g) { Renderer c = (Renderer)base.CopyTo(g); c._material = new Material(_material); return c; }
 	}
 	public class MeshRenderer : Renderer { }
@@ -88,13 +81,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public bool isPlaying;
 		/// <summary>What was played, newest last (Play with the clip's name, PlayOneShot with its clip's).</summary>
 		public List<string> played = new List<string>();
 		public void Play() { isPlaying = true; played.Add(clip == null ? "" : clip.name); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { played.Add(c == null ? "" : c.name); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
 		internal override Component CopyTo(GameObject g) { AudioSource c = (AudioSource)base.CopyTo(g); c.played = new List<string>(); return c; }
@@ -102,7 +94,7 @@ namespace UnityEngine
 
 	public static class AudioListener { public static float volume = 1; }
 
-	public class Collider : Component { public bool enabled = true; public bool isTrigger; }
+	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider
 	{
 		public Vector3 center = Vector3.zero, size = Vector3.one;
@@ -126,7 +118,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
-		public bool isKinematic, useGravity = true, freezeRotation;
+		public bool freezeRotation;
 		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
@@ -136,7 +128,7 @@ namespace UnityEngine
 		}
 		internal void Step(float dt)
 		{
-			if (isKinematic || freezeRotation) return;
+			if (freezeRotation) return;
 			if (angularVelocity.sqrMagnitude > 0)
 			{
 				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
@@ -149,7 +141,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
-		public float orthographicSize = 5, depth, fieldOfView = 60, nearClipPlane = 0.3f;
+		public float orthographicSize = 5, nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main

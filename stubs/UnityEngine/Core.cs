@@ -87,7 +87,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
@@ -159,7 +158,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions o) { gameObject.SendMessage(method, o); }
@@ -183,22 +181,20 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waiting;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
 		public Coroutine StartCoroutine(string method, object value)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), method, value != null);
 			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			return Engine.StartCoroutine(this, (IEnumerator)r, method);
+			return Engine.StartCoroutine(this, (IEnumerator)r);
 		}
-		public void StopCoroutine(string method) { Engine.StopCoroutines(this, method); }
 		public void Invoke(string method, float time) { Engine.StartTimer(time, () => { if (this) Engine.Send(gameObject, method, null, this); }); }
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -240,7 +236,6 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -249,7 +244,6 @@ namespace UnityEngine
 			Vector3 d = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public Transform Find(string path)
 		{
 			Transform t = this;

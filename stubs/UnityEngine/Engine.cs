@@ -178,7 +178,7 @@ namespace UnityEngine
 				object[] args = ps.Length == 0 ? null : new[] { Convert(value, ps[0].ParameterType) };
 				object r = null;
 				if (!Guard(() => r = m.Invoke(c, args))) continue;
-				if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, null);
+				if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			}
 			return found;
 		}
@@ -189,7 +189,7 @@ namespace UnityEngine
 			if (mi == null || mi.GetParameters().Length != 0) return null;
 			object r = null;
 			Guard(() => r = mi.Invoke(m, null));
-			if (r is IEnumerator) StartCoroutine(m, (IEnumerator)r, method);
+			if (r is IEnumerator) StartCoroutine(m, (IEnumerator)r);
 			return r;
 		}
 
@@ -205,19 +205,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, methodName = name };
+			Coroutine c = new Coroutine { owner = owner };
 			if (routine == null) { c.done = true; return c; }
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
 			return c;
-		}
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (name == null || c.methodName == name))) c.done = true;
-			coroutines.RemoveAll(c => c.done);
 		}
 
 		static bool Ready(Coroutine c, bool endOfFrame)
@@ -348,5 +343,5 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds, until; public WaitForSeconds(float s) { seconds = s; } }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class AsyncOperation : YieldInstruction { public bool isDone; public float progress; }
+	public sealed class AsyncOperation : YieldInstruction { }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get { return Engine.sceneName; } }
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
-		public static AsyncOperation LoadLevelAsync(string name) { Engine.pendingScene = name; return new AsyncOperation { isDone = true, progress = 1 }; }
+		public static AsyncOperation LoadLevelAsync(string name) { Engine.pendingScene = name; return new AsyncOperation(); }
 		public static void Quit() { Engine.quit = true; }
 	}
 
@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static float time, deltaTime = Engine.Step;
 	}
 
-	public enum KeyCode { None, Escape, Menu, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>The game scene's pause menu, bosses, first levels' tutorials and hint bubbles.</summary>
 public class GamePauseBossTutoTests
 {
-	static mapGenerator Generator() { return Camera.main.GetComponent<mapGenerator>(); }
-	static mainScript Main() { return Camera.main.GetComponent<mainScript>(); }
 	static float Y(string name) { return GameObject.Find(name).transform.position.y; }
 
 	/// <summary>A drag over three tiles that link (colour or shape, each like the one before), found on the board.</summary>
@@ -35,10 +33,10 @@ public class GamePauseBossTutoTests
 	public void J34_EscapeOpensThePauseItsHelpComesBackToItItsSoundButtonsAndCloseGivesTheBoardBack()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1", "key Escape", "wait 1");
 		Assert.Contains("closePause btReplay bt_help btMenu bt_music bt_sfx", p.Show());
-		Assert.True(g.isDead && Main().pauseOpen);
+		Assert.True(g.isDead && Play.MainScript().pauseOpen);
 		p.Do("click bt_help", "wait 1");
 		string show = p.Show();
 		Assert.Contains("title: \"How to play\"", show);
@@ -51,7 +49,7 @@ public class GamePauseBossTutoTests
 		p.Do("click closePause", "wait 1");
 		Assert.DoesNotContain("closePause", p.Show());
 		Assert.Contains("sound/closePopup", g.fxPlayer.played);
-		Assert.False(g.isDead || Main().pauseOpen);
+		Assert.False(g.isDead || Play.MainScript().pauseOpen);
 		p.Do("drag 0_0 1_0 2_0", "wait 4");
 		Assert.Contains("txtTurn: \"19\"", p.Show());
 		p.NoErrors();
@@ -78,10 +76,10 @@ public class GamePauseBossTutoTests
 	public void PauseReplayRestartsTheLevel()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 4", "click pause", "wait 1", "click btReplay", "wait 1");
 		Assert.Equal("game", Engine.sceneName);
-		Assert.NotSame(g, Generator());
+		Assert.NotSame(g, Play.Generator());
 		string show = p.Show();
 		Assert.Contains("txtTurn: \"20\"", show);
 		Assert.Contains("UIbanana: \"0\"", show);
@@ -92,7 +90,7 @@ public class GamePauseBossTutoTests
 	public void J38_ABossLevelOpensOnItsBossWhoStrikesEveryThirdTurn()
 	{
 		var p = new Play("game", "typeLevel", "lvl24");
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1");
 		string show = p.Show();
 		Assert.Contains("textName: \"Morgan the Bold\"", show);
@@ -114,7 +112,7 @@ public class GamePauseBossTutoTests
 	public void TheLastBossBeatenByTheCanonSavesItsFruitAndTheWinGoesToTheStoryEnd()
 	{
 		var p = new Play("game", "typeLevel", "lvl89");
-		var g = Generator();
+		var g = Play.Generator();
 		g.life = 1;
 		g.nbItemForChain = 3;
 		p.Do("wait 1", "click btOk", "wait 2", Chain(), "wait 6");
@@ -132,7 +130,7 @@ public class GamePauseBossTutoTests
 	public void J39_TheFirstLevelsTutorialGoesOnByTapsAndByTheShownChainOnly()
 	{
 		var p = new Play("game", "typeLevel", "lvl1");
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1");
 		Assert.Contains("texte: \"Ahoy, captain!\\nLet us gather bananas.\"", p.Show());
 		Assert.True(g.modeTutorial);
@@ -160,7 +158,7 @@ public class GamePauseBossTutoTests
 		var p = new Play("game", "typeLevel", "lvl1", "star_lvl1", "1");
 		p.Do("wait 1");
 		Assert.DoesNotContain("texte:", p.Show());
-		Assert.True(Generator().move);
+		Assert.True(Play.Generator().move);
 		p.NoErrors();
 	}
 
@@ -173,7 +171,7 @@ public class GamePauseBossTutoTests
 		p.Do("wait 3", "click cheeseCloche", "wait 1");
 		Assert.Equal(-0.4f, Y("bulleAide"), 3);
 		Assert.Equal(-0.4f, Y("bulleCloche"), 3);
-		Generator().nbCheese = 1;
+		Play.Generator().nbCheese = 1;
 		p.Do("click cheeseCloche", "wait 1");
 		Assert.Equal(0.12f, Y("bulleCloche"), 3);
 		p.Do("wait 1");

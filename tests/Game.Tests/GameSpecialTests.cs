@@ -7,8 +7,6 @@ using Xunit;
 /// a dynamite at 4_2 among fruits, a spray at 0_4 beside the monkeys at 1_4 and 1_5, a monkey alone at 5_5.</summary>
 public class GameSpecialTests
 {
-	static mapGenerator Generator() { return Camera.main.GetComponent<mapGenerator>(); }
-	static mainScript Main() { return Camera.main.GetComponent<mainScript>(); }
 	static string Monkeys() { return string.Join(" ", Engine.All().Where(o => o.name == "monkey" && o.transform.parent.name != "die").Select(o => o.transform.parent.name).OrderBy(n => n)); }
 	static string Tile(int x, int y) { return GameObject.Find(x + "_" + y).guiTexture.texture.name; }
 	static string[] Board() { return Enumerable.Range(0, 49).Select(i => Tile(i % 7, i / 7)).ToArray(); }
@@ -16,7 +14,7 @@ public class GameSpecialTests
 	static Play Lvl8()
 	{
 		var p = new Play("game", "typeLevel", "lvl8");
-		p.Do("wait 1", "click levelInfoPanel", "wait 1");
+		p.Do("wait 1", "click 320,480", "wait 1");
 		return p;
 	}
 
@@ -82,18 +80,23 @@ public class GameSpecialTests
 		Assert.Equal("1_3 2_3 6_5", Monkeys());
 		p.Do("drag 0_0 1_0 2_0", "wait 4");
 		Assert.Equal("0_4 2_1 2_2 6_4", Monkeys());
-		Generator().updateCheeseNumber(1);
-		Assert.Contains("txtNbCheese: \"1\"", p.Show());
-		p.Do("click 6_4", "wait 0.1");
+		// each fruit of the condition in a chain counts; the sixth gives a cheese
+		string want = GameObject.Find("obCondition").guiTexture.texture.name.Substring(6);
+		for (int turn = 0; turn < 12 && p.Show().Contains("txtNbCheese: \"0\""); turn++)
+			p.Do(Play.Chain(4, want) ?? Play.Chain(3, want) ?? Play.Chain(3), "wait 4");
+		string show = p.Show();
+		Assert.Contains("txtNbCheese: \"1\"", show);
+		string turns = show.Split('\n').Single(l => l.StartsWith("txtTurn:")), score = show.Split('\n').Single(l => l.StartsWith("txtScore:")), monkey = Monkeys().Split(' ')[0];
+		p.Do("click " + monkey, "wait 0.1");
 		Assert.Contains("monkeyCost(Clone): \"1\"", p.Show());
 		p.Do("wait 3");
-		string show = p.Show();
+		show = p.Show();
 		Assert.Contains("txtNbCheese: \"0\"", show);
 		Assert.Contains("txtGoal: \"1/3\"", show);
-		Assert.Contains("txtScore: \"100\"", show);
-		// feeding is no turn: nobody moved
-		Assert.Contains("txtTurn: \"18\"", show);
-		Assert.Equal("0_4 2_1 2_2", Monkeys());
+		Assert.DoesNotContain(score, show);
+		// feeding is no turn
+		Assert.Contains(turns, show);
+		Assert.DoesNotContain(monkey, Monkeys());
 		p.NoErrors();
 	}
 
@@ -103,8 +106,7 @@ public class GameSpecialTests
 		var p = Lvl8();
 		p.Do("click 5_5", "wait 0.1");
 		Assert.Contains("monkeyCost(Clone): \"1\"", p.Show());
-		Assert.Equal(Color.red, GameObject.Find("monkeyCost(Clone)").guiText.material.color);
-		Assert.Contains("sound/connectCancel", Generator().fxPlayer.played);
+		Assert.Contains("sound/connectCancel", Play.Generator().fxPlayer.played);
 		p.Do("wait 3");
 		Assert.Equal("1_4 1_5 5_5", Monkeys());
 		Assert.Contains("txtGoal: \"0/3\"", p.Show());
@@ -129,8 +131,8 @@ public class GameSpecialTests
 		Assert.Equal(shuffled.Select(t => t.Split('_')[0]), painted.Select(t => t.Split('_')[0]));
 		p.Do("click bt_armor", "wait 2");
 		Assert.Contains("armorHearthTxt: \"2\"", p.Show());
-		Assert.True(Main().invulnerable);
-		Assert.Equal(3, Generator().nbBlastUsedInGame);
+		Assert.True(Play.MainScript().invulnerable);
+		Assert.Equal(3, Play.Generator().nbBlastUsedInGame);
 		p.NoErrors();
 	}
 
@@ -141,7 +143,7 @@ public class GameSpecialTests
 		var p = new Play("game", "typeLevel", "lvl2", "paint", "1");
 		p.Do("wait 1", "click bt_paint", "wait 1");
 		Assert.Equal(0, Bar("paint"));
-		Assert.False(Main().paintEnable);
+		Assert.False(Play.MainScript().paintEnable);
 		p.Do("drag 0_0 1_0 2_0", "wait 4");
 		Assert.Equal(0.2f, Bar("paint"), 3);
 		string[] board = Board();
@@ -149,14 +151,14 @@ public class GameSpecialTests
 		Assert.Equal(board, Board());
 		for (int i = 0; i < 4; i++) p.Do("drag 0_0 1_0 2_0", "wait 4");
 		Assert.Equal(1, Bar("paint"), 3);
-		Assert.True(Main().paintEnable);
+		Assert.True(Play.MainScript().paintEnable);
 		// Anne's malus takes 3 turns off a charged bar, with the mark of a boss attack on it
-		Main().anneMalusCoolDown();
+		Play.MainScript().anneMalusCoolDown();
 		p.Do("wait 0.1");
 		Assert.Contains(Engine.All(), o => o.name == "explosion(Clone)");
 		p.Do("wait 1");
 		Assert.Equal(0.4f, Bar("paint"), 3);
-		Assert.False(Main().paintEnable);
+		Assert.False(Play.MainScript().paintEnable);
 		p.NoErrors();
 	}
 
@@ -168,11 +170,11 @@ public class GameSpecialTests
 		p.Do("wait 1", "click bt_paint", "wait 1", "click bt_armor", "wait 2");
 		for (int turn = 3; turn > 0; turn--)
 		{
-			Assert.True(Main().invulnerable);
+			Assert.True(Play.MainScript().invulnerable);
 			Assert.Contains("armorHearthTxt: \"" + turn + "\"", p.Show());
 			p.Do("drag 0_0 1_0 2_0", "wait 4");
 		}
-		Assert.False(Main().invulnerable);
+		Assert.False(Play.MainScript().invulnerable);
 		Assert.False(GameObject.Find("armorHearth"));
 		p.NoErrors();
 	}

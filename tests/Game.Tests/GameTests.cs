@@ -6,7 +6,6 @@ using Xunit;
 /// red coconut, red diamond, red pearl, blue coconut, green coconut, red coconut, blue diamond.</summary>
 public class GameTests
 {
-	static mapGenerator Generator() { return Camera.main.GetComponent<mapGenerator>(); }
 	static int Lines() { return GameObject.Find("containerLineRenderer").transform.childCount; }
 	static string Tile(string name) { return GameObject.Find(name).guiTexture.texture.name; }
 
@@ -23,10 +22,9 @@ public class GameTests
 			for (int y = 0; y < 7; y++)
 				Assert.Matches("^Items/(coconut|diamond|pearl)_(red|blue|green)$", Tile(x + "_" + y));
 		p.Do("wait 1");
-		Assert.True(Generator().launchable);
-		p.Do("click levelInfoPanel", "wait 1");
-		Assert.DoesNotContain("levelInfoPanel", p.Show());
-		Assert.True(Generator().move);
+		Assert.True(Play.Generator().launchable);
+		p.Do("click 320,480", "wait 1");
+		Assert.True(Play.Generator().move);
 		p.NoErrors();
 	}
 
@@ -36,7 +34,7 @@ public class GameTests
 		var p = new Play("game", "typeLevel", "lvl2");
 		Assert.Equal("Items/coconut_red", Tile("0_0"));
 		Assert.Equal("Items/coconut_blue", Tile("3_0"));
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1", "press 0_0", "move 1_0", "move 2_0");
 		Assert.Equal(3, g.nbItemInChain);
 		Assert.Equal(2, Lines());
@@ -57,7 +55,7 @@ public class GameTests
 	public void J29_ReleaseScoresBananasRefillsAndCountsATurnButAShortChainIsRefused()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
-		var g = Generator();
+		var g = Play.Generator();
 		p.Do("wait 1", "drag 0_0 1_0", "wait 2");
 		Assert.Contains("sound/connectCancel", g.fxPlayer.played);
 		Assert.Contains("txtTurn: \"20\"", p.Show());
@@ -88,19 +86,21 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J35_LongChainsCountTowardsAChainLevelUntilItIsWon()
+	public void J35_LongChainsCountTowardsAChainLevelUntilItIsWonAndTheWinProgressesTheMissions()
 	{
-		var p = new Play("game", "typeLevel", "lvl7");
-		var g = Generator();
+		var p = new Play("game", "typeLevel", "lvl7", "explorer_1", "4");
 		Assert.Contains("txtLevelGoal: \"Long chains to make: 3\"", p.Show());
-		g.updateChain(5);
-		g.updateChain(6);
+		p.Do("wait 1", "click 320,480", "wait 1");
+		// a chain of 5 is not long enough
+		foreach (int length in new[] { 5, 6 }) p.Do(Play.Chain(length), "wait 4");
 		Assert.Contains("txtGoal: \"1/3\"", p.Show());
-		g.updateChain(6);
-		g.updateChain(8);
-		Assert.True(g.objectifCompleted && g.dead);
+		foreach (int length in new[] { 6, 7 }) p.Do(Play.Chain(length), "wait 4");
 		p.Do("wait 3");
 		Assert.Contains("txtEtat: \"Victory!\"", p.Show());
+		// a first win: explorer_1 (5 levels) is done and its 10 doubloons paid once beside the 10 of the win, explorer_2 counts it
+		Assert.Equal(-100, PlayerPrefs.GetInt("explorer_1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("explorer_2"));
+		Assert.Equal(20, PlayerPrefs.GetInt("doublon"));
 		p.NoErrors();
 	}
 
@@ -108,7 +108,7 @@ public class GameTests
 	public void J36_AWinShowsTheTotalAndStarsKeepsTheBestRiskItStakesAndLootGoesToTheMap()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "star_lvl2", "3", "score_lvl2", "100", "doublon", "100");
-		Generator().totalBananaToCollect = 3;
+		Play.Generator().totalBananaToCollect = 3;
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
 		string show = p.Show();
 		Assert.Contains("txtEtat: \"Victory!\"", show);
@@ -118,7 +118,7 @@ public class GameTests
 		Assert.Equal(3, PlayerPrefs.GetInt("star_lvl2"));
 		Assert.Equal(3, PlayerPrefs.GetInt("nbTotalBanana"));
 		// 5033 is between the thresholds 3000 and 6000: two stars show
-		Assert.Equal(new[] { true, true, false }, Generator().endScreen.starList.Select(s => s.transform.localScale.x > 0).ToArray());
+		Assert.Equal(new[] { true, true, false }, Play.Generator().endScreen.starList.Select(s => s.transform.localScale.x > 0).ToArray());
 		// risk it stakes the 20 doubloons on a toss, with 110 after the 10 of the win
 		p.Do("click bt_riskit", "wait 1");
 		Assert.Contains(PlayerPrefs.GetInt("doublon"), new[] { 90, 130 });
@@ -131,7 +131,7 @@ public class GameTests
 	public void J36_OutOfTurnsLosesWithTheGoalsProgressAndRetryReplaysTheLevel()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "doublon", "5");
-		var g = Generator();
+		var g = Play.Generator();
 		g.totalTurn = 1;
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
 		string show = p.Show();
@@ -144,7 +144,7 @@ public class GameTests
 		Assert.Equal(-1.5f, g.battleResult.btRetry.transform.localPosition.x);
 		p.Do("click bt_retry", "wait 1");
 		Assert.Equal("game", Engine.sceneName);
-		Assert.NotSame(g, Generator());
+		Assert.NotSame(g, Play.Generator());
 		Assert.Contains("txtTurn: \"20\"", p.Show());
 		p.NoErrors();
 	}
@@ -153,13 +153,13 @@ public class GameTests
 	public void ThePaidRetryOfTheBattleResultChargesAndReplaysTheLevel()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100");
-		var g = Generator();
+		var g = Play.Generator();
 		g.totalTurn = 1;
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
 		Rect r = g.battleResult.btRetry.guiTexture.GetScreenRect();
 		p.Do("click " + (int)(r.x + r.width / 2) + "," + (int)(r.y + r.height / 2), "wait 2");
 		Assert.Equal(90, PlayerPrefs.GetInt("doublon"));
-		Assert.NotSame(g, Generator());
+		Assert.NotSame(g, Play.Generator());
 		Assert.Contains("txtTurn: \"20\"", p.Show());
 		p.NoErrors();
 	}
@@ -168,7 +168,7 @@ public class GameTests
 	public void J37_TheBattleResultGivesXPAndDoubloonsAndMenuGoesThroughTheLoader()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100", "playerXP", "2500", "playerLevel", "1");
-		Generator().totalBananaToCollect = 3;
+		Play.Generator().totalBananaToCollect = 3;
 		// four tiles: a chain longer than 3 gives 1 XP, which passes the 2500 of level 1
 		p.Do("wait 1", "drag 3_0 4_0 5_0 4_1", "wait 8");
 		string show = p.Show();

@@ -4,8 +4,6 @@ using Xunit;
 
 public class MapTests
 {
-	/// <summary>The scene that the map asked for: the one now open, or the one not yet registered on this build.</summary>
-
 	static string Tex(string name) { return GameObject.Find(name).guiTexture.texture.name; }
 	static string IslandTex(string level, string child) { return GameObject.Find("ile_" + level).transform.Find(child).renderer.material.mainTexture.name; }
 	static Vector2 Node(string level) { return GameObject.Find(level).transform.position; }

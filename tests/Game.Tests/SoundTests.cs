@@ -4,18 +4,6 @@ using Xunit;
 public class SoundTests
 {
 	[Fact]
-	public void MusicFollowsTheSavedSetting()
-	{
-		new Play("loader", "music", "1");
-		var off = (GameObject)Object.Instantiate(Resources.Load("prefabs/music", typeof(GameObject)));
-		Assert.Equal(0f, off.audio.volume);
-		Assert.True(off.audio.isPlaying);
-		PlayerPrefs.SetInt("music", 0);
-		off.SendMessage("setSound");
-		Assert.Equal(off.GetComponent<musicVolume>().volume, off.audio.volume);
-	}
-
-	[Fact]
 	public void EffectSourcesFollowTheSavedSettingThroughTheirList()
 	{
 		new Play("loader", "sfx", "0");

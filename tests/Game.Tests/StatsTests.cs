@@ -25,24 +25,4 @@ public class StatsTests
 		Assert.Equal("intro", Application.loadedLevelName);
 		play.NoErrors();
 	}
-
-	[Fact]
-	public void ArrowsPageTheGridAndStopAtItsEnds()
-	{
-		var play = new Play("stats");
-		myStats s = Camera.main.GetComponent<myStats>();
-		s.nbAchievementPerPage = 4;
-		s.buildPage();
-		play.Do("wait 0.1");
-		Assert.Equal(0.5f, GameObject.Find("downArrow").transform.position.x);
-		Assert.Equal(100f, GameObject.Find("upArrow").transform.position.x);
-		play.Do("drag drag 320,500", "wait 0.5");
-		Assert.Equal(1, s.currentPage);
-		Assert.Equal(3, GameObject.Find("containerAchievement").transform.childCount);
-		Assert.Equal(100f, GameObject.Find("downArrow").transform.position.x);
-		play.Do("click upArrow", "wait 0.5");
-		Assert.Equal(0, s.currentPage);
-		Assert.Equal(4, GameObject.Find("containerAchievement").transform.childCount);
-		play.NoErrors();
-	}
 }

@@ -4,8 +4,6 @@ using Xunit;
 
 public class StoryTests
 {
-	/// <summary>The scene opened, or asked for where this branch has no builder for it.</summary>
-
 	[Fact]
 	public void NewGameShowsTheStoryThenATapSailsToTheMap()
 	{

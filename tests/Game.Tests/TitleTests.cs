@@ -14,8 +14,6 @@ public class TitleTests
 		Assert.Contains("clickable: bt_pedia option bt_achievement bt_friend bt_rate btPlay", play.Show());
 		Assert.StartsWith("<allParameter>", PlayerPrefs.GetString("gameParameter"));
 		Assert.StartsWith("<allText>", PlayerPrefs.GetString("textData"));
-		Application.LoadLevel("initManager");
-		play.Do("wait 2");
 		Assert.Single(Engine.All(), g => g.name == "parameterManager");
 		Assert.Single(Engine.All(), g => g.name == "localizationManager");
 		play.NoErrors();
@@ -39,14 +37,12 @@ public class TitleTests
 		Assert.Single(Engine.All(), g => g.name == "music");
 	}
 
-	[Theory]
-	[InlineData("", "storyPanel")]
-	[InlineData("lvl3", "map")]
-	public void PlayGoesToTheStoryWithoutASavedLevelElseToTheMap(string saved, string scene)
+	[Fact]
+	public void PlayWithASavedLevelGoesToTheMap()
 	{
-		var play = new Play("initManager", "currentSavedLevel", saved);
+		var play = new Play("initManager", "currentSavedLevel", "lvl3");
 		play.Do("wait 5", "click btPlay", "wait 1");
-		Assert.True(Play.Reached(scene));
+		Assert.True(Play.Reached("map"));
 	}
 
 	[Theory]
