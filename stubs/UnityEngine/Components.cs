@@ -130,7 +130,10 @@ namespace UnityEngine
 		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
-			Vector3 d = mode == ForceMode.Force ? torque * (Engine.Step / mass) : mode == ForceMode.Impulse ? torque / mass : mode == ForceMode.Acceleration ? torque * Engine.Step : torque;
+			// A torque is divided by the body's inertia about each of its axes: for its box collider, mass times the other two sides squared over 12.
+			Vector3 s = Vector3.Scale(transform.lossyScale, GetComponent<BoxCollider>().size), l = Quaternion.Inverse(transform.rotation) * torque;
+			Vector3 perInertia = transform.rotation * new Vector3(l.x / (s.y * s.y + s.z * s.z), l.y / (s.x * s.x + s.z * s.z), l.z / (s.x * s.x + s.y * s.y)) * (12 / mass);
+			Vector3 d = mode == ForceMode.Force ? perInertia * Engine.Step : mode == ForceMode.Impulse ? perInertia : mode == ForceMode.Acceleration ? torque * Engine.Step : torque;
 			angularVelocity += d;
 			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 		}
