@@ -55,13 +55,20 @@ public class ItemShopTests
 	[Fact]
 	public void J42_SpinButtonTurnsTheWheelAndSavesThePrizeOfItsSector()
 	{
-		var play = new Play("shop", "spin", "2", "firstSpin", "1");
-		play.Do("click btSpin", "wait 12");
-		Assert.Equal(1, PlayerPrefs.GetInt("spin"));
-		int sector = (int)(GameObject.Find("bxw").transform.eulerAngles.z / 45);
+		var play = new Play("shop", "spin", "10", "firstSpin", "1");
 		string[] prize = { null, "wildloot_charm", "doublon", "time_blast", "xp_charm", "cheese_blast", "lifeSaver", "banana_blast" };
-		foreach (string key in prize.Skip(1))
-			Assert.Equal(key != prize[sector] ? 0 : key == "doublon" ? 20 : 1, PlayerPrefs.GetInt(key));
+		var sectors = new System.Collections.Generic.HashSet<int>();
+		for (int i = 0; i < 10; i++)
+		{
+			foreach (string key in prize.Skip(1)) PlayerPrefs.SetInt(key, 0);
+			play.Do("click btSpin", "wait 15");
+			int sector = (int)(GameObject.Find("bxw").transform.eulerAngles.z / 45);
+			sectors.Add(sector);
+			foreach (string key in prize.Skip(1))
+				Assert.Equal(key != prize[sector] ? 0 : key == "doublon" ? 20 : 1, PlayerPrefs.GetInt(key));
+		}
+		Assert.Equal(0, PlayerPrefs.GetInt("spin"));
+		Assert.True(sectors.Count > 4);
 		play.NoErrors();
 	}
 
