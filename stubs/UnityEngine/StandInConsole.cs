@@ -82,7 +82,7 @@ namespace UnityEngine
 			return "" + v;
 		}
 
-		/// <summary>The scene, its texts and what a click can hit.</summary>
+		/// <summary>The scene, its texts on screen, what a click can hit and the pictures of those.</summary>
 		public static void Show()
 		{
 			Engine.output("scene: " + Engine.sceneName);
@@ -90,11 +90,23 @@ namespace UnityEngine
 			foreach (GameObject g in live)
 			{
 				GUIText t = g.guiText;
-				if (t != null && t.enabled) Engine.output(g.name + ": " + Quote(t.text ?? ""));
+				Vector3 p = g.transform.position;
+				if (t != null && t.enabled && OnScreen(new Vector3(p.x * Screen.width, p.y * Screen.height, 0))) Engine.output(g.name + ": " + Quote(t.text ?? ""));
 				TextMesh m = g.GetComponent<TextMesh>();
-				if (m != null) Engine.output(g.name + ": " + Quote(m.text ?? ""));
+				if (m != null && Camera.main != null && OnScreen(Camera.main.WorldToScreenPoint(p))) Engine.output(g.name + ": " + Quote(m.text ?? ""));
 			}
 			Engine.output("clickable: " + string.Join(" ", live.Where(Clickable).Select(g => g.name).Distinct()));
+			Engine.output("pictures: " + string.Join(" ", live.Where(Clickable).GroupBy(g => g.name).Select(n => Picture(n.First())).Where(s => s != null)));
+		}
+
+		static bool OnScreen(Vector3 p) { return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height; }
+
+		/// <summary>NAME=TEXTURE: the texture of its GUITexture, or of the renderer of a 3D object; null without one.</summary>
+		static string Picture(GameObject g)
+		{
+			GUITexture t = g.guiTexture;
+			Texture x = t != null && t.enabled && t.color.a > 0 ? t.texture : g.renderer != null ? g.renderer.material.mainTexture : null;
+			return x == null ? null : g.name + "=" + x.name;
 		}
 
 		static bool Clickable(GameObject g)

@@ -14,6 +14,7 @@ public class GameTests
 	public void J27_TheLevelIsSetUpItsGoalShownAndATapStartsPlay()
 	{
 		var p = new Play("game", "typeLevel", "lvl4");
+		p.Do("wait 1");
 		string show = p.Show();
 		Assert.Contains("txtLevelGoal: \"Bananas to collect: 150\"", show);
 		Assert.Contains("txtGoal: \"0/150\"", show);
@@ -22,7 +23,6 @@ public class GameTests
 		for (int x = 0; x < 7; x++)
 			for (int y = 0; y < 7; y++)
 				Assert.Matches("^Items/(coconut|diamond|pearl)_(red|blue|green)$", Tile(x + "_" + y));
-		p.Do("wait 1");
 		Assert.True(Generator().launchable);
 		p.Do("click levelInfoPanel", "wait 1");
 		Assert.DoesNotContain("levelInfoPanel", p.Show());
@@ -79,9 +79,10 @@ public class GameTests
 	public void ALongChainScoresByItsLengthAndShowsItsMessage()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
-		p.Do("wait 1", "drag 0_0 1_0 0_1 1_2 1_1 2_2 3_1", "wait 5");
+		p.Do("wait 1", "drag 0_0 1_0 0_1 1_2 1_1 2_2 3_1", "wait 1");
+		Assert.Contains("txt: \"Good chain!\"", p.Show());
+		p.Do("wait 4");
 		string show = p.Show();
-		Assert.Contains("txt: \"Good chain!\"", show);
 		Assert.Contains("txtScore: \"70\"", show);
 		Assert.Contains("UIbanana: \"14\"", show);
 		p.NoErrors();
@@ -92,6 +93,7 @@ public class GameTests
 	{
 		var p = new Play("game", "typeLevel", "lvl7");
 		var g = Generator();
+		p.Do("wait 1");
 		Assert.Contains("txtLevelGoal: \"Long chains to make: 3\"", p.Show());
 		g.updateChain(5);
 		g.updateChain(6);

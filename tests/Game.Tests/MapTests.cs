@@ -180,6 +180,7 @@ public class MapTests
 	public void MapTutorialLeadsFromTheNextIslandToPlay()
 	{
 		var play = new Play("map", "currentSavedLevel", "lvl1", "star_lvl1", "1");
+		play.Do("wait 1");
 		Assert.Contains("texte: \"Ahoy! Tap the next island\\nto sail there.\"", play.Show());
 		play.Do("wait 4", "key Escape", "click lvl0", "wait 1");
 		Assert.Equal("map", Application.loadedLevelName);
@@ -195,6 +196,7 @@ public class MapTests
 	public void ATextOnlyTutorialStageEndsWhenAnIslandIsChosen()
 	{
 		var play = new Play("map", "currentSavedLevel", "lvl7", "star_lvl7", "1", "star_lvl6", "1", "lvl5_altar", "1", "tutoMapDone", "2");
+		play.Do("wait 1");
 		Assert.Contains("texte: \"Win islands to open\\nthe way ahead.\"", play.Show());
 		play.Do("wait 4", "drag 300,850 500,850", "wait 1", "click lvl6", "wait 1");
 		Assert.DoesNotContain("texte", play.Show());

@@ -93,6 +93,7 @@ public class OptionsTests
 	{
 		var play = Options("langueSelected", "German");
 		Assert.Equal("English", PlayerPrefs.GetString("langueSelected"));
+		play.Do("click bt_help", "wait 1");
 		Assert.Contains("title: \"How to play\"", play.Show());
 	}
 

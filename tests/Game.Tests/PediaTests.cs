@@ -33,8 +33,9 @@ public class PediaTests
 		foreach (string f in new[] { "banana", "dragonfruit", "grapefruit", "grapes", "mango", "pineapple", "pomegranate", "watermelon" }) { prefs.Add(f); prefs.Add("1"); }
 		var play = new Play("pedia", prefs.ToArray());
 		play.Do("wait 1", "click fruit", "wait 1");
-		Assert.Contains("title: \"Smoothie\"", play.Show());
-		Assert.Equal("pedia_fruit/assets_smoothie/mango_on", GameObject.Find("mango").guiTexture.texture.name);
+		string show = play.Show();
+		Assert.Contains("title: \"Smoothie\"", show);
+		Assert.Contains(" mango=pedia_fruit/assets_smoothie/mango_on ", show);
 		Assert.True(GameObject.Find("smoothieOn").guiTexture.enabled);
 		Assert.False(GameObject.Find("smoothieOff").guiTexture.enabled);
 		play.Do("key Escape", "wait 1");

@@ -69,6 +69,7 @@ public class TitleTests
 		Assert.Contains("bt_ok", play.Show());
 		play.Do("click bt_ok", "wait 0.5");
 		Assert.DoesNotContain("bt_ok", play.Show());
+		Assert.DoesNotContain("texteInfo", play.Show());
 	}
 
 	[Fact]
