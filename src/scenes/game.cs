@@ -89,7 +89,7 @@ public static partial class scenes
 		foreach (string n in new[] { "ombreNbBanana", "nbBanana", "multiplier", "multiplierOmbre" }) build.text(n, m.txtBanana, 0, 0);
 		m.particleGold = build.add<ParticleEmitter>(build.ob("particleGold"));
 		m.particleGold.emit = false;
-		GameObject message = build.ob("messageChain", null, 0, 250, 0);
+		GameObject message = build.ob("messageChain", null, 0, -46, 0);
 		messageInfo3D mi = build.add<messageInfo3D>(message);
 		mi.containerTxtInfo = build.ob("containerTxtInfo", message);
 		mi.txt = build.add<TextMesh>(build.ob("txt", mi.containerTxtInfo));
