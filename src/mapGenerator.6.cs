@@ -609,7 +609,7 @@ public partial class mapGenerator : MonoBehaviour
 		
 		if(main.invulnerable)
 		{
-			main.showArmor();
+			playSound("blast_heart");
 			yield break;
 		}
 		

@@ -111,6 +111,21 @@ public class GamePauseBossTutoTests
 	}
 
 	[Fact]
+	public void J32_TheArmorBlocksABossAttackAndItsTurnsRunDown()
+	{
+		var p = new Play("game", "typeLevel", "lvl12", "star_lvl12", "1", "armor", "2");
+		var g = Generator();
+		p.Do("wait 1", "click btOk", "wait 2", "click bt_armor", "wait 2");
+		Assert.Contains("armorHearthTxt: \"4\"", p.Show());
+		for (int turn = 0; turn < 3; turn++) p.Do(Chain(), "wait 6");
+		Assert.Equal(3, g.pv);
+		Assert.Contains("sound/blast_heart", g.fxPlayer.played);
+		Assert.Contains("armorHearthTxt: \"1\"", p.Show());
+		Assert.Equal(1, g.nbBlastUsedInGame);
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void TheLastBossBeatenByTheCanonSavesItsFruitAndTheWinGoesToTheStoryEnd()
 	{
 		var p = new Play("game", "typeLevel", "lvl89");
