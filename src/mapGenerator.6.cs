@@ -452,7 +452,7 @@ public partial class mapGenerator : MonoBehaviour
 	// which runs this, hides itself right after, and that stops its coroutines.
 	public virtual IEnumerator retry(int price)
 	{
-		nbDoublon -= price;
+		nbDoublon = PlayerPrefs.GetInt("doublon") - price;
 		PlayerPrefs.SetInt("doublon", nbDoublon);
 		
 		GameObject.Find("fondu").SendMessage("fadeIn", "game");
@@ -462,7 +462,7 @@ public partial class mapGenerator : MonoBehaviour
 	// The price is staked on one toss: twice the price back, or nothing.
 	public virtual void riskIt(int price)
 	{
-		nbDoublon -= price;
+		nbDoublon = PlayerPrefs.GetInt("doublon") - price;
 		if(Random.Range(0, 2) == 0)
 		nbDoublon += price*2;
 		

@@ -128,6 +128,20 @@ public class GameTests
 	}
 
 	[Fact]
+	public void J37_RiskItStakesOnTheBalanceWithTheMissionCreditOfTheWin()
+	{
+		var p = new Play("game", "typeLevel", "lvl7", "explorer_1", "4", "doublon", "50");
+		var g = Generator();
+		for (int i = 0; i < 3; i++) g.updateChain(6);
+		p.Do("wait 3");
+		// 10 for the win, 10 for the fifth island won
+		Assert.Equal(70, PlayerPrefs.GetInt("doublon"));
+		p.Do("click bt_riskit", "wait 1");
+		Assert.Contains(PlayerPrefs.GetInt("doublon"), new[] { 50, 90 });
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void J36_OutOfTurnsLosesWithTheGoalsProgressAndRetryReplaysTheLevel()
 	{
 		var p = new Play("game", "typeLevel", "lvl2", "doublon", "5");
@@ -152,13 +166,15 @@ public class GameTests
 	[Fact]
 	public void ThePaidRetryOfTheBattleResultChargesAndReplaysTheLevel()
 	{
-		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100");
+		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100", "blastuser_1", "4");
 		var g = Generator();
 		g.totalTurn = 1;
+		g.nbBlastUsedInGame = 1;
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
 		Rect r = g.battleResult.btRetry.guiTexture.GetScreenRect();
 		p.Do("click " + (int)(r.x + r.width / 2) + "," + (int)(r.y + r.height / 2), "wait 2");
-		Assert.Equal(90, PlayerPrefs.GetInt("doublon"));
+		// the fifth blast used paid 10 into the balance at the result
+		Assert.Equal(100, PlayerPrefs.GetInt("doublon"));
 		Assert.NotSame(g, Generator());
 		Assert.Contains("txtTurn: \"20\"", p.Show());
 		p.NoErrors();
