@@ -1017,6 +1017,7 @@ public class mainScript : MonoBehaviour
 							if(option1.Length > 1){
 								generatorScript.itemUsed(option1, powerBlast1);
 								option1 = "";
+								PlayerPrefs.SetString("option1", "");
 								Color colorOption1 = btOption1.color;
 								colorOption1.a = 0;
 								btOption1.color = colorOption1;
@@ -1031,6 +1032,7 @@ public class mainScript : MonoBehaviour
 							if(option2.Length > 1){
 								generatorScript.itemUsed(option2, powerBlast2);
 								option2 = "";
+								PlayerPrefs.SetString("option2", "");
 								Color colorOption2 = btOption2.color;
 								colorOption2.a = 0;
 								btOption2.color = colorOption2;

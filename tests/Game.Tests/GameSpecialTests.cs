@@ -190,6 +190,9 @@ public class GameSpecialTests
 		Assert.Contains("UIbanana: \"49\"", p.Show());
 		Assert.Equal(0, PlayerPrefs.GetInt("banana_blast"));
 		Assert.Null(GameObject.Find("option1").guiTexture.texture);
+		// used, it does not come back on a replay
+		p.Do("click pause", "wait 1", "click btReplay", "wait 1");
+		Assert.Null(GameObject.Find("option1").guiTexture.texture);
 		p.NoErrors();
 	}
 
