@@ -89,6 +89,7 @@ public class intro : MonoBehaviour
 	private int nbDoublon;
 	private bool shopHere;
 	public GUITexture btShop;
+	private bool onShop;
 	public myItem itemSelect;
 	private int nbLifeSaver;
 	//XP management
@@ -302,7 +303,7 @@ public class intro : MonoBehaviour
 			if(animationDone){
 				// A press only marks a button as pressed. The action fires only if the release
 				// lands on the same button, so sliding off a button cancels it.
-				if(Input.GetMouseButtonDown(0))
+				if(Input.GetMouseButtonDown(0) && !shopHere)
 				{
 					// The menu buttons answer only when no popup is open, and the popup buttons
 					// answer only while their popup is open.
@@ -317,7 +318,7 @@ public class intro : MonoBehaviour
 					else if (btSMS.guiTexture.HitTest(Input.mousePosition) && !onSMS && inPopPartage ) onSMS = true;
 					else if (btMail.guiTexture.HitTest(Input.mousePosition) && !onMail && inPopPartage ) onMail = true;
 					else if (btFB.guiTexture.HitTest(Input.mousePosition) && !onFB && inPopPartage ) onFB = true;
-					else if(btShop.HitTest(Input.mousePosition) && !shopHere && !inPopError && !inPopPartage ) { shopHere = true; itemSelect.init(); }
+					else if(btShop.HitTest(Input.mousePosition) && !onShop && !inPopError && !inPopPartage ) onShop = true;
 					else if(Physics.Raycast(ray, out hit, 100) && !onNewGame && !inPopPartage && !inPopError)
 					{
 						onNewGame = true;
@@ -380,6 +381,11 @@ public class intro : MonoBehaviour
 						StartCoroutine(buttonAnimation(btFB));
 						onFB = false;
 					}
+					else if(btShop.HitTest(Input.mousePosition) && onShop)
+					{
+						StartCoroutine(buttonAnimation(btShop.gameObject));
+						onShop = false;
+					}
 					else if(Physics.Raycast(ray, out hit, 100) && onNewGame && !inPopPartage && !inPopError)
 					{
 						launchGame();
@@ -399,6 +405,7 @@ public class intro : MonoBehaviour
 					onMail = false;
 					onSMS = false;
 					onChartboost = false;
+					onShop = false;
 				}
 			}
 		}
@@ -489,6 +496,11 @@ public class intro : MonoBehaviour
 		else if (bt.name == "bt_rate")
 		{
 			
+		}
+		else if (bt.name == "bt_shop")
+		{
+			shopHere = true;
+			itemSelect.init();
 		}
 		inAnimation = false;
 	}

@@ -28,6 +28,16 @@ public class ItemShopTests
 	}
 
 	[Fact]
+	public void TheShopButtonClicksThenOpensTheItemSelectAndTheTitleUnderItTakesNoPress()
+	{
+		var play = ItemSelect();
+		Assert.Contains("sound/clic", Camera.main.audio.played);
+		play.Do("click bt_achievement", "click option", "click btPlay", "wait 1");
+		Assert.Equal("intro", Engine.sceneName);
+		play.NoErrors();
+	}
+
+	[Fact]
 	public void ItemsAboveThePlayerLevelAreLocked()
 	{
 		ItemSelect("playerLevel", "2");
