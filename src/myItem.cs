@@ -322,9 +322,9 @@ public class myItem : MonoBehaviour
 										child.guiText.text = "0";
 									}
 								} else if (child.name == "cadenas") {
-									// A visible padlock on the centred item stops the assignment
-									// and leaves the rest of this handler undone.
+									// A visible padlock on the centred item stops the assignment.
 									if (child.guiTexture.enabled == true) {
+										onOption1 = false;
 										return;
 									}
 									if (type != "blast") {
@@ -358,6 +358,7 @@ public class myItem : MonoBehaviour
 									}
 								} else if (child.name == "cadenas") {
 									if (child.guiTexture.enabled == true) {
+										onOption1 = false;
 										return;
 									}
 									if (type != "blast") {
@@ -399,6 +400,7 @@ public class myItem : MonoBehaviour
 									}
 								} else if (child.name == "cadenas") {
 									if (child.guiTexture.enabled == true) {
+										onOption2 = false;
 										return;
 									}
 									if (type != "blast") {
@@ -430,6 +432,7 @@ public class myItem : MonoBehaviour
 									}
 								} else if (child.name == "cadenas") {
 									if (child.guiTexture.enabled == true) {
+										onOption2 = false;
 										return;
 									}
 									if (type != "blast") {

@@ -49,6 +49,19 @@ public class ItemShopTests
 	}
 
 	[Fact]
+	public void ALockedItemRefusedBySlot1LeavesTheItemItHolds()
+	{
+		var play = ItemSelect("playerLevel", "3", "banana_blast", "1", "wildloot_charm", "1");
+		play.Do("click btOption1");
+		for (int i = 0; i < 4; i++) play.Do("drag 500,605 300,605", "wait 0.5");
+		Assert.Contains("txtItemName: \"Wild loot charm\"", play.Show());
+		Assert.True(Padlock("item4"));
+		play.Do("click btOption1", "click play", "wait 1");
+		Assert.Equal("banana_blast|1|blast", PlayerPrefs.GetString("option1"));
+		play.NoErrors();
+	}
+
+	[Fact]
 	public void FirstVisitTutorialFillsBothSlotsThenTheShopOpensTheWheel()
 	{
 		var play = new Play("initManager", "comeFrom", "1");
