@@ -532,6 +532,7 @@ public class piratepedia : MonoBehaviour
 						iTween.MoveTo(sheet, iTween.Hash("x", 2, "easeType", "EaseOutSine", "time", 0.15f));
 						iTween.MoveTo(allBtBoss, iTween.Hash("x", 2, "easeType", "EaseOutSine", "time", 0.3f));
 						iTween.MoveTo(smoothie, iTween.Hash("x", 0.5f, "easeType", "EaseOutSine", "time", 0.3f));
+						onSheetBoss = false;
 					}
 					
 					showDecoPage(false);

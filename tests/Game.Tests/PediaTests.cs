@@ -27,6 +27,15 @@ public class PediaTests
 	}
 
 	[Fact]
+	public void J15_TheSmoothieOpenedFromABossSheetComesBackToTheListWhereEscapeLeaves()
+	{
+		var play = new Play("pedia", "star_lvl12", "1", "star_lvl24", "1");
+		play.Do("wait 1", "click boss1", "wait 1", "click fruit", "wait 1", "click fruit", "wait 1", "key Escape", "wait 1");
+		Assert.Equal("intro", Application.loadedLevelName);
+		play.NoErrors();
+	}
+
+	[Fact]
 	public void AllEightFruitsLightTheSmoothiePage()
 	{
 		var prefs = new System.Collections.Generic.List<string>();
