@@ -7,28 +7,6 @@ public class GamePauseBossTutoTests
 {
 	static float Y(string name) { return GameObject.Find(name).transform.position.y; }
 
-	/// <summary>A drag over three tiles that link (colour or shape, each like the one before), found on the board.</summary>
-	static string Chain()
-	{
-		for (int i = 0; i < 49; i++)
-			for (int j = 0; j < 49; j++)
-				for (int k = 0; k < 49; k++)
-					if (k != i && Link(i, j) && Link(j, k)) return "drag " + Cell(i) + " " + Cell(j) + " " + Cell(k);
-		return null;
-	}
-	static string Cell(int i) { return i % 7 + "_" + i / 7; }
-	static bool Link(int a, int b)
-	{
-		if (a == b || System.Math.Abs(a % 7 - b % 7) > 1 || System.Math.Abs(a / 7 - b / 7) > 1) return false;
-		string[] s = Parts(a), t = Parts(b);
-		return s != null && t != null && (s[0] == t[0] || s[1] == t[1]);
-	}
-	static string[] Parts(int a)
-	{
-		string n = GameObject.Find(Cell(a)).guiTexture.texture?.name ?? "";
-		return n.StartsWith("Items/") && n.Contains("_") ? n.Substring(6).Split('_') : null;
-	}
-
 	[Fact]
 	public void J34_EscapeOpensThePauseItsHelpComesBackToItItsSoundButtonsAndCloseGivesTheBoardBack()
 	{
@@ -99,12 +77,27 @@ public class GamePauseBossTutoTests
 		Assert.False(g.move);
 		p.Do("click btOk", "wait 2");
 		Assert.True(g.move);
-		for (int turn = 0; turn < 3; turn++) p.Do(Chain(), "wait 6");
+		for (int turn = 0; turn < 3; turn++) p.Do(Play.Chain(3), "wait 6");
 		Assert.Equal(2, g.pv);
 		Assert.Equal(3, g.life);
 		Assert.Contains("sound/monkey_morgan", g.fxPlayer.played);
 		Assert.Contains("sound/loseLife", g.fxPlayer.played);
 		Assert.True(g.move);
+		p.NoErrors();
+	}
+
+	[Fact]
+	public void J32_TheArmorBlocksABossAttackAndItsTurnsRunDown()
+	{
+		var p = new Play("game", "typeLevel", "lvl12", "star_lvl12", "1", "armor", "2");
+		var g = Play.Generator();
+		p.Do("wait 1", "click btOk", "wait 2", "click bt_armor", "wait 2");
+		Assert.Contains("armorHearthTxt: \"4\"", p.Show());
+		for (int turn = 0; turn < 3; turn++) p.Do(Play.Chain(3), "wait 6");
+		Assert.Equal(3, g.pv);
+		Assert.Contains("sound/blast_heart", g.fxPlayer.played);
+		Assert.Contains("armorHearthTxt: \"1\"", p.Show());
+		Assert.Equal(1, g.nbBlastUsedInGame);
 		p.NoErrors();
 	}
 
@@ -115,7 +108,7 @@ public class GamePauseBossTutoTests
 		var g = Play.Generator();
 		g.life = 1;
 		g.nbItemForChain = 3;
-		p.Do("wait 1", "click btOk", "wait 2", Chain(), "wait 6");
+		p.Do("wait 1", "click btOk", "wait 2", Play.Chain(3), "wait 6");
 		Assert.Contains("txt: \"Dragon fruit\"", p.Show());
 		Assert.Equal(1, PlayerPrefs.GetInt("dragonfruit"));
 		Assert.Equal(1, g.nbBossKill);

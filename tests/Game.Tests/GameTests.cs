@@ -90,7 +90,7 @@ public class GameTests
 	[Fact]
 	public void J35_LongChainsCountTowardsAChainLevelUntilItIsWonAndTheWinProgressesTheMissions()
 	{
-		var p = new Play("game", "typeLevel", "lvl7", "explorer_1", "4");
+		var p = new Play("game", "typeLevel", "lvl7", "explorer_1", "4", "doublon", "50");
 		p.Do("wait 1");
 		Assert.Contains("txtLevelGoal: \"Long chains to make: 3\"", p.Show());
 		p.Do("click 320,480", "wait 1");
@@ -103,7 +103,10 @@ public class GameTests
 		// a first win: explorer_1 (5 levels) is done and its 10 doubloons paid once beside the 10 of the win, explorer_2 counts it
 		Assert.Equal(-100, PlayerPrefs.GetInt("explorer_1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("explorer_2"));
-		Assert.Equal(20, PlayerPrefs.GetInt("doublon"));
+		Assert.Equal(70, PlayerPrefs.GetInt("doublon"));
+		// risk it stakes 20 on the balance with that credit
+		p.Do("click bt_riskit", "wait 1");
+		Assert.Contains(PlayerPrefs.GetInt("doublon"), new[] { 50, 90 });
 		p.NoErrors();
 	}
 
@@ -155,13 +158,15 @@ public class GameTests
 	[Fact]
 	public void ThePaidRetryOfTheBattleResultChargesAndReplaysTheLevel()
 	{
-		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100");
+		var p = new Play("game", "typeLevel", "lvl2", "doublon", "100", "blastuser_1", "4");
 		var g = Play.Generator();
 		g.totalTurn = 1;
+		g.nbBlastUsedInGame = 1;
 		p.Do("wait 1", "drag 0_0 1_0 2_0", "wait 6");
 		Rect r = g.battleResult.btRetry.guiTexture.GetScreenRect();
 		p.Do("click " + (int)(r.x + r.width / 2) + "," + (int)(r.y + r.height / 2), "wait 2");
-		Assert.Equal(90, PlayerPrefs.GetInt("doublon"));
+		// the fifth blast used paid 10 into the balance at the result
+		Assert.Equal(100, PlayerPrefs.GetInt("doublon"));
 		Assert.NotSame(g, Play.Generator());
 		Assert.Contains("txtTurn: \"20\"", p.Show());
 		p.NoErrors();

@@ -28,6 +28,16 @@ public class ItemShopTests
 	}
 
 	[Fact]
+	public void TheShopButtonClicksThenOpensTheItemSelectAndTheTitleUnderItTakesNoPress()
+	{
+		var play = ItemSelect();
+		Assert.Contains("sound/clic", Camera.main.audio.played);
+		play.Do("click bt_achievement", "click option", "click btPlay", "wait 1");
+		Assert.Equal("intro", Engine.sceneName);
+		play.NoErrors();
+	}
+
+	[Fact]
 	public void ItemsAboveThePlayerLevelAreLocked()
 	{
 		ItemSelect("playerLevel", "2");
@@ -36,6 +46,19 @@ public class ItemShopTests
 		Assert.True(Padlock("item3"));
 		Assert.Equal("", Count("item3"));
 		Assert.Equal("0,0,1,1,1,1", PlayerPrefs.GetString("unlocked"));
+	}
+
+	[Fact]
+	public void ALockedItemRefusedBySlot1LeavesTheItemItHolds()
+	{
+		var play = ItemSelect("playerLevel", "3", "banana_blast", "1", "wildloot_charm", "1");
+		play.Do("click btOption1");
+		for (int i = 0; i < 4; i++) play.Do("drag 500,605 300,605", "wait 0.5");
+		Assert.Contains("txtItemName: \"Wild loot charm\"", play.Show());
+		Assert.True(Padlock("item4"));
+		play.Do("click btOption1", "click play", "wait 1");
+		Assert.Equal("banana_blast|1|blast", PlayerPrefs.GetString("option1"));
+		play.NoErrors();
 	}
 
 	[Fact]

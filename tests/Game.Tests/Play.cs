@@ -43,7 +43,7 @@ public class Play
 	/// holding the fruit named (as "pearl_green"), if the board has one.</summary>
 	public static string Chain(int length, string with = "")
 	{
-		string[] fruit = Enumerable.Range(0, 49).Select(t => GameObject.Find(t % 7 + "_" + t / 7).guiTexture.texture.name).Select(n => Regex.IsMatch(n, "^Items/[a-z]+_[a-z]+$") ? n.Substring(6) : null).ToArray();
+		string[] fruit = Enumerable.Range(0, 49).Select(t => GameObject.Find(t % 7 + "_" + t / 7).guiTexture.texture?.name ?? "").Select(n => Regex.IsMatch(n, "^Items/[a-z]+_[a-z]+$") ? n.Substring(6) : null).ToArray();
 		for (int t = 0; t < 49; t++)
 		{
 			var path = new List<int> { t };
