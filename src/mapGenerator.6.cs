@@ -486,6 +486,7 @@ public partial class mapGenerator : MonoBehaviour
 	public virtual void activePopupPause()
 	{
 		popupPause.SetActiveRecursively(true);
+		popupPause.BroadcastMessage("initSoundBT");
 		showPopupPause();
 	}
 	

@@ -64,8 +64,6 @@ public class soundButton : MonoBehaviour {
 		
 			if (guiTexture.HitTest (Input.mousePosition) && onButton ) {
 				
-				onButton = false;
-				
 				if(sound == 0){
 					guiTexture.texture = textureOff;
 					PlayerPrefs.SetInt(type,1);
@@ -95,6 +93,8 @@ public class soundButton : MonoBehaviour {
 				}
 				
 			}
+			// Every release clears the press, so a release on the button after a press elsewhere does nothing.
+			onButton = false;
 		
 		}
 	}

@@ -9,6 +9,8 @@ public static partial class scenes
 		ensureManagers();
 		GameObject cam = build.camera();
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
 		achievementScreen s = build.add<achievementScreen>(cam);
 		s.backSound = build.clip("sound/back");
 		s.fondu = fade("fondu", null);

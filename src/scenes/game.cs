@@ -52,10 +52,10 @@ public static partial class scenes
 		for (int i = 0; i < fx.Length; i++) g.soundFXlist[i] = build.clip("sound/" + fx[i]);
 		g.monkeySoundList = new[] { build.clip("sound/monkeyLaugh") };
 		g.monkeyEatList = new[] { build.clip("sound/monkeyEat") };
-		// what the sound buttons and the headphones (soundControl) tell: the camera passes setSound to the players
+		// what the sound buttons and the headphones (soundControl) tell: the camera passes setSound to the players, popupEnd and the canon
 		build.add<sfxVolume>(g.fxPlayer.gameObject);
 		build.add<sfxVolume>(g.monkeyPlayer.gameObject);
-		build.add<allGameSFXsource>(cam).listSFX = new[] { g.fxPlayer.gameObject, g.monkeyPlayer.gameObject };
+		allGameSFXsource sfx = build.add<allGameSFXsource>(cam);
 		build.add<soundControl>(cam);
 		GameObject musicGame = build.ob("musicGame");
 		build.audio(musicGame).clip = build.clip("sound/musicGame");
@@ -137,6 +137,7 @@ public static partial class scenes
 		g.battleResult = battleResult(g, m, hf, fondu);
 		g.bossPopup = popupBoss(g, m, hf);
 		g.bossCanon = canon(g.explosion);
+		sfx.listSFX = new[] { g.fxPlayer.gameObject, g.monkeyPlayer.gameObject, g.endScreen.gameObject, g.bossCanon.gameObject };
 
 		// pause menu (out of the scene until opened, with its sound buttons) and its "sure?" popup, off screen; the help screen
 		GameObject pause = build.ob("popupPause", null, 0, 1.5f);
@@ -195,6 +196,7 @@ public static partial class scenes
 	{
 		GameObject root = build.ob("popupEnd");
 		build.audio(root);
+		build.add<sfxVolume>(root);
 		popupEnd p = build.add<popupEnd>(root);
 		p.clicSound = build.clip("sound/click");
 		p.starSound = build.clip("sound/star");
@@ -323,6 +325,7 @@ public static partial class scenes
 	{
 		canon c = build.add<global::canon>(build.texture("canon", null, 0.5f, -0.1f, 0.15f, 0.1f).gameObject);
 		build.audio(c.gameObject);
+		build.add<sfxVolume>(c.gameObject);
 		c.soundExplosion = build.clip("sound/explosion");
 		c.explosion = explosion;
 		c.ball = prefab("prefabs/game/canonBall");

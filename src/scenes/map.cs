@@ -13,6 +13,11 @@ public static partial class scenes
 		GameObject cam = build.camera();
 		cam.camera.orthographicSize = 3;
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
+		GameObject musicPlayer = build.ob("musicPlayer");
+		build.audio(musicPlayer).clip = build.clip("sound/musicMap");
+		build.add<musicVolume>(musicPlayer);
 		gameMap1 m = build.add<gameMap1>(cam);
 		m.sound = new AudioClip[10];
 		for (int i = 0; i < m.sound.Length; i++) m.sound[i] = build.clip("sound/map" + i);
@@ -147,6 +152,7 @@ public static partial class scenes
 	{
 		GameObject g = build.ob("altar");
 		build.audio(g);
+		build.add<sfxVolume>(g);
 		altar a = build.add<altar>(g);
 		a.btPaint = build.texture("itemPaint", g, -0.25f, 0.1f, 0.2f, 0.12f).gameObject;
 		a.btArmor = build.texture("itemArmor", g, 0, 0.1f, 0.2f, 0.12f).gameObject;

@@ -2,7 +2,8 @@ using UnityEngine;
 
 public static partial class scenes
 {
-	/// <summary>The title's music: one looping source whose volume musicVolume sets from PlayerPrefs "music".</summary>
+	/// <summary>The title's music: one looping source whose volume musicVolume sets from PlayerPrefs "music"; garlemexVers keeps
+	/// it across scene loads until the map or the game destroys it.</summary>
 	[Prefab("prefabs/music")]
 	public static GameObject music()
 	{
@@ -10,6 +11,7 @@ public static partial class scenes
 		build.audio(g).loop = true;
 		g.GetComponent<AudioSource>().clip = build.clip("sound/music");
 		build.add<musicVolume>(g);
+		build.add<garlemexVers>(g).garlemexVersion = true;
 		return g;
 	}
 }

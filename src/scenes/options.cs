@@ -27,7 +27,7 @@ public static partial class scenes
 		o.confirmSound = build.clip("sound/confirm");
 		o.cancelSound = build.clip("sound/cancel");
 		o.fondu = fade("fondu", null);
-		// The title's music does not come along (nothing keeps it): the sound buttons find the options' own.
+		// Opened by name, the scene has no title music: the sound buttons find the options' own.
 		if (GameObject.Find("music") == null) Object.Instantiate(Resources.Load("prefabs/music", typeof(GameObject))).name = "music";
 
 		o.btBack = build.texture("btBack", null, 0.12f, 0.94f, 0.16f, 0.06f).gameObject;

@@ -10,6 +10,8 @@ public static partial class scenes
 		ensureManagers();
 		GameObject cam = build.camera();
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
 		piratepedia p = build.add<piratepedia>(cam);
 		p.clickSound = build.clip("sound/clic");
 		p.clickBack = build.clip("sound/back");

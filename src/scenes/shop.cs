@@ -8,6 +8,8 @@ public static partial class scenes
 		ensureManagers();
 		GameObject cam = build.camera();
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
 		spin s = build.add<spin>(cam);
 		s.cameraSpin = cam.camera;
 		s.HFmanager = build.add<ReportHF>(cam);
@@ -24,6 +26,7 @@ public static partial class scenes
 		build.add<Rigidbody>(s.bxw).angularDrag = 0.5f;
 		build.add<BoxCollider>(s.bxw).size = new Vector3(4, 4, 1);
 		build.audio(s.bxw);
+		build.add<sfxVolume>(s.bxw);
 
 		s.title = build.text("title", null, 0.5f, 0.95f);
 		s.txtDoublon = build.text("txtDoublon", null, 0.2f, 0.9f).gameObject;

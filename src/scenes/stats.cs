@@ -9,6 +9,8 @@ public static partial class scenes
 		ensureManagers();
 		GameObject cam = build.camera();
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
 		myStats s = build.add<myStats>(cam);
 		s.soundClic = build.clip("sound/clic");
 		s.soundClicBack = build.clip("sound/back");

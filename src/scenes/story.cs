@@ -11,11 +11,16 @@ public static partial class scenes
 	static void storyScene(string textKey, string nextScene)
 	{
 		ensureManagers();
-		story s = build.add<story>(build.camera());
+		GameObject cam = build.camera();
+		build.add<soundControl>(cam);
+		story s = build.add<story>(cam);
 		s.textKey = textKey;
 		s.nextScene = nextScene;
 		s.fondu = fade("fondu", null);
 		s.storyText = build.text("storyText", null, 0.5f, 0.6f);
 		s.tapText = build.text("tapText", null, 0.5f, 0.1f);
+		GameObject musicGame = build.ob("musicGame");
+		build.audio(musicGame).clip = build.clip("sound/musicGame");
+		build.add<musicVolume>(musicGame);
 	}
 }

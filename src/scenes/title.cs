@@ -25,6 +25,8 @@ public static partial class scenes
 		GameObject cam = build.camera();
 		cam.camera.orthographicSize = 160;
 		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
 		global::intro t = build.add<global::intro>(cam);
 		t.clicSound = build.clip("sound/clic");
 		t.clicSoundNewGame = build.clip("sound/clicNewGame");
