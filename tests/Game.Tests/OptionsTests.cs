@@ -105,11 +105,12 @@ public class OptionsTests
 	}
 
 	[Fact]
-	public void ReleasingOnBackAfterPressingElsewhereStays()
+	public void ReleasingOnBackOrASoundButtonAfterPressingElsewhereDoesNothing()
 	{
 		var play = Options();
-		play.Do("drag btBack 320,100", "drag 320,100 btBack", "wait 1");
+		play.Do("drag btBack 320,100", "drag 320,100 btBack", "drag bt_sfx 320,100", "drag 320,100 bt_sfx", "wait 1");
 		Assert.Equal("options", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("sfx"));
 		play.Do("click btBack", "wait 1");
 		Assert.Equal("intro", Application.loadedLevelName);
 	}
