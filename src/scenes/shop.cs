@@ -37,7 +37,6 @@ public static partial class scenes
 		s.btBack = build.texture("btBack", null, 0.15f, 0.06f, 0.2f, 0.06f).gameObject;
 
 		s.popupBuy = build.ob("popupBuy", null, -1, 0);
-		build.texture("popup", s.popupBuy, 0.5f, 0.5f, 0.8f, 0.6f);
 		s.btBuy1 = build.texture("btBuy1", s.popupBuy, 0.5f, 0.65f, 0.5f, 0.1f).gameObject;
 		s.btBuy2 = build.texture("btBuy2", s.popupBuy, 0.5f, 0.5f, 0.5f, 0.1f).gameObject;
 		s.btBuy3 = build.texture("btBuy3", s.popupBuy, 0.5f, 0.35f, 0.5f, 0.1f).gameObject;

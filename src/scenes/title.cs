@@ -52,11 +52,9 @@ public static partial class scenes
 		t.fadeError = build.texture("fadeError", null, 0.5f, 0.5f, 1, 1).gameObject;
 		t.fadeError.guiTexture.color = new Color(0, 0, 0, 0);
 		t.popError = build.ob("popupError", null, 0, 1);
-		build.texture("popup", t.popError, 0.5f, 0.5f, 0.8f, 0.4f);
 		t.texteInfo = build.text("texteInfo", t.popError, 0.5f, 0.55f);
 		t.btOK = build.texture("bt_ok", t.popError, 0.5f, 0.36f, 0.25f, 0.06f).gameObject;
 		t.popPartage = build.ob("popupPartage", null, 0, 1);
-		build.texture("popup", t.popPartage, 0.5f, 0.5f, 0.8f, 0.4f);
 		t.btMail = build.texture("bt_mail", t.popPartage, 0.3f, 0.5f, 0.15f, 0.08f).gameObject;
 		t.btSMS = build.texture("bt_sms", t.popPartage, 0.5f, 0.5f, 0.15f, 0.08f).gameObject;
 		t.btFB = build.texture("bt_fb", t.popPartage, 0.7f, 0.5f, 0.15f, 0.08f).gameObject;
