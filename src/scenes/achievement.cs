@@ -7,10 +7,7 @@ public static partial class scenes
 	public static void achievement()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
+		GameObject cam = soundCamera();
 		achievementScreen s = build.add<achievementScreen>(cam);
 		s.backSound = build.clip("sound/back");
 		s.fondu = fade("fondu", null);

@@ -10,11 +10,8 @@ public static partial class scenes
 	public static void map()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
+		GameObject cam = soundCamera();
 		cam.camera.orthographicSize = 3;
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
 		GameObject musicPlayer = build.ob("musicPlayer");
 		build.audio(musicPlayer).clip = build.clip("sound/musicMap");
 		build.add<musicVolume>(musicPlayer);

@@ -14,4 +14,14 @@ public static partial class scenes
 		build.add<garlemexVers>(g).garlemexVersion = true;
 		return g;
 	}
+
+	/// <summary>A scene's main camera with its effect source, which follows the sfx setting, and the headphones message's receiver.</summary>
+	static GameObject soundCamera()
+	{
+		GameObject cam = build.camera();
+		build.audio(cam);
+		build.add<sfxVolume>(cam);
+		build.add<soundControl>(cam);
+		return cam;
+	}
 }

@@ -14,10 +14,7 @@ public static partial class scenes
 			build.add<yieldAndLoad>(build.camera()).where = "options";
 			return;
 		}
-		GameObject cam = build.camera();
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
+		GameObject cam = soundCamera();
 		option o = build.add<option>(cam);
 		o.clicSound = build.clip("sound/clic");
 		o.backSound = build.clip("sound/back");

@@ -8,10 +8,7 @@ public static partial class scenes
 	public static void pedia()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
+		GameObject cam = soundCamera();
 		piratepedia p = build.add<piratepedia>(cam);
 		p.clickSound = build.clip("sound/clic");
 		p.clickBack = build.clip("sound/back");

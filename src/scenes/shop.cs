@@ -6,10 +6,7 @@ public static partial class scenes
 	public static void shop()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
+		GameObject cam = soundCamera();
 		spin s = build.add<spin>(cam);
 		s.cameraSpin = cam.camera;
 		s.HFmanager = build.add<ReportHF>(cam);

@@ -7,10 +7,7 @@ public static partial class scenes
 	public static void stats()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
+		GameObject cam = soundCamera();
 		myStats s = build.add<myStats>(cam);
 		s.soundClic = build.clip("sound/clic");
 		s.soundClicBack = build.clip("sound/back");

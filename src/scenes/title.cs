@@ -22,11 +22,8 @@ public static partial class scenes
 	public static void intro()
 	{
 		ensureManagers();
-		GameObject cam = build.camera();
+		GameObject cam = soundCamera();
 		cam.camera.orthographicSize = 160;
-		build.audio(cam);
-		build.add<sfxVolume>(cam);
-		build.add<soundControl>(cam);
 		global::intro t = build.add<global::intro>(cam);
 		t.clicSound = build.clip("sound/clic");
 		t.clicSoundNewGame = build.clip("sound/clicNewGame");
