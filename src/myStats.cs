@@ -290,8 +290,8 @@ public class myStats : MonoBehaviour
        
         initXPbar();
        
-       // Page 0 shows only the down arrow, page 1 shows both, later pages only make the up arrow
-       // visible and keep the down arrow wherever it was left.
+       // Page 0 shows only the down arrow, later pages show both; the last page hides the down
+       // arrow again below.
        if(currentPage == 0)
         {
             var newPosX = 0.5F ;
@@ -318,6 +318,11 @@ public class myStats : MonoBehaviour
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
+            var newPosX = 0.5F ;
+            var currentArrowPos = downArrow.transform.position ;
+            currentArrowPos.x = newPosX ;
+            downArrow.transform.position = currentArrowPos ;
+            
             var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
             currentArrowPos1.x = newPosX1 ;
@@ -451,6 +456,11 @@ public class myStats : MonoBehaviour
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
+            var newPosX = 0.5F ;
+            var currentArrowPos = downArrow.transform.position ;
+            currentArrowPos.x = newPosX ;
+            downArrow.transform.position = currentArrowPos ;
+            
             var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
             currentArrowPos1.x = newPosX1 ;

@@ -25,4 +25,22 @@ public class StatsTests
 		Assert.Equal("intro", Application.loadedLevelName);
 		play.NoErrors();
 	}
+
+	[Fact]
+	public void PagingUpFromTheLastPageBringsTheDownArrowBack()
+	{
+		var play = new Play("stats");
+		play.Do("wait 1");
+		var stats = Camera.main.GetComponent<myStats>();
+		stats.nbAchievementPerPage = 2;
+		stats.buildPage();
+		play.Do("click downArrow", "wait 0.5", "click downArrow", "wait 0.5", "click downArrow", "wait 0.5");
+		Assert.Equal(100f, GameObject.Find("downArrow").transform.position.x);
+		play.Do("click upArrow", "wait 0.5");
+		Assert.Equal(2, stats.currentPage);
+		Assert.Equal(0.5f, GameObject.Find("downArrow").transform.position.x);
+		play.Do("drag 320,300 320,500", "wait 0.5");
+		Assert.Equal(3, stats.currentPage);
+		play.NoErrors();
+	}
 }
