@@ -133,13 +133,13 @@ public class achievementList : MonoBehaviour
 				inDragY = viewDelta.y - initScrollY;			
 				// The finger's movement since last frame becomes a signed, squared and scaled
 				// speed that is kept after release for the inertial glide. Going up gives a
-				// negative value, going down a positive one.
+				// positive value, going down a negative one, as the list follows the finger.
 				Vector3 v = new Vector3(posEnd.x, posEnd.y, transform.position.z) - myCamera.camera.ScreenToViewportPoint(Input.mousePosition);
 			
 				if(v.y <= 0){
-					magnitude = -v.sqrMagnitude * 10;
-				}else{
 					magnitude = v.sqrMagnitude * 10;
+				}else{
+					magnitude = -v.sqrMagnitude * 10;
 				}				
 								
 				posEnd = myCamera.camera.ScreenToViewportPoint(Input.mousePosition);
@@ -161,7 +161,7 @@ public class achievementList : MonoBehaviour
 						setContainerY(0);
 					}
 					//fin du recentre
-					magnitude = magnitude / 2 * -1;
+					magnitude = magnitude / 2;
 						
 					
 					lissage = Mathf.SmoothDamp(lissage, (containerAchievement.transform.position.y + magnitude), ref zVelocity, 0.02f);				

@@ -104,6 +104,7 @@ public class credit : UnityEngine.MonoBehaviour {
 			// button closes instead of changing page.
 			if (( navHelpClose.enabled && navHelpClose.HitTest (( UnityEngine.Vector3 )finalDrag) && ! inAnimation)) {
 				StartCoroutine ( buttonAnimation ( navHelpClose.gameObject ) ) ;
+				onDrag = false ;
 			} else if ( onDrag) {
 				// Swipe distance is measured as a fraction of screen width, so the 0.1 threshold
 				// means a tenth of the screen on any resolution; only the horizontal part counts.

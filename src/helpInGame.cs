@@ -132,6 +132,7 @@ public class helpInGame : MonoBehaviour{
 			
 			if(navHelpClose.enabled && navHelpClose.HitTest(touchPos) && !inAnimation) {
 				StartCoroutine(buttonAnimation(navHelpClose.gameObject));
+				onDrag = false;
 			}
 			else if(onDrag){
 				Vector2 currentDrag = Input.mousePosition;
