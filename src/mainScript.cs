@@ -450,6 +450,14 @@ public class mainScript : MonoBehaviour
 
 	public virtual void anneMalusCoolDown(){
 		Array tab = new Array();
+		
+		// Linked cooldowns share one counter: each power-up's charge is read from it here, and
+		// the malus is written back to it below.
+		if(coolDownLinked){
+			currentTurnForCoolDownPaint = Mathf.Min(currentTurnForCoolDown, totalTurnPaint);
+			currentTurnForCoolDownShuffle = Mathf.Min(currentTurnForCoolDown, totalTurnShuffle);
+			currentTurnForCoolDownArmor = Mathf.Min(currentTurnForCoolDown, totalTurnArmor);
+		}
 
 		// The malus only hits power-ups that have built up at least 3 turns of charge, so the
 		// counter never goes below zero. Example: a charge of 5 drops to 2, and the bar drops to 2
@@ -474,6 +482,8 @@ public class mainScript : MonoBehaviour
 			
 			if(target == "paint"){
 				currentTurnForCoolDownPaint -= 3;
+				if(coolDownLinked)
+					currentTurnForCoolDown = currentTurnForCoolDownPaint;
 				paintEnable = false;
 				float newValue = currentTurnForCoolDownPaint * ratioScaleCoolDownPaint;
 				
@@ -489,6 +499,8 @@ public class mainScript : MonoBehaviour
 				
 			}else if(target == "shuffle"){
 				currentTurnForCoolDownShuffle -= 3;
+				if(coolDownLinked)
+					currentTurnForCoolDown = currentTurnForCoolDownShuffle;
 				shuffleEnable = false;
 				float newValue = currentTurnForCoolDownShuffle * ratioScaleCoolDownShuffle;
 				
@@ -504,6 +516,8 @@ public class mainScript : MonoBehaviour
 				
 			}else if(target == "armor"){
 				currentTurnForCoolDownArmor -= 3;
+				if(coolDownLinked)
+					currentTurnForCoolDown = currentTurnForCoolDownArmor;
 				armorEnable = false;
 				float newValue = currentTurnForCoolDownArmor * ratioScaleCoolDownArmor;
 				

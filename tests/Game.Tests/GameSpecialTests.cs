@@ -163,6 +163,19 @@ public class GameSpecialTests
 	}
 
 	[Fact]
+	public void AnnesMalusOnLinkedCooldownsLastsPastTheNextTurn()
+	{
+		var p = new Play("game", "typeLevel", "lvl2", "paint", "1");
+		GameObject.Find("parameterManager").GetComponent<parameterManager>().blastCoolDownLinked = "true";
+		p.Do("wait 1", "click pause", "wait 1", "click btReplay", "wait 2");
+		Play.MainScript().anneMalusCoolDown();
+		p.Do("wait 1", Play.Chain(3), "wait 4");
+		Assert.Equal(0.6f, Bar("paint"), 3);
+		Assert.False(Play.MainScript().paintEnable);
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void ArmorProtectsForItsTurns()
 	{
 		// armor level 1 lasts 3 turns; painting first makes the bottom row chain again and again
