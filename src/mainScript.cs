@@ -1517,8 +1517,9 @@ public class mainScript : MonoBehaviour
 					}
 				}
 			}
-		}else{
-			// Once the game ends or input is disabled, the current chain is resolved exactly once.
+		}else if(!inAnimation){
+			// Once the game ends or input is disabled, the current chain is resolved exactly once;
+			// a button's short press animation is not an end.
 			if(!sceneCleared){
 				StartCoroutine(clearAction());
 				sceneCleared = true;

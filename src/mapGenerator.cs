@@ -306,7 +306,7 @@ public partial class mapGenerator:MonoBehaviour {
 	}
 
 	public virtual void setPirateHere (bool b) {
-		pirateHere = true;
+		pirateHere = b;
 		helpHere = false;
 	}
 

@@ -104,10 +104,10 @@ public class popupBoss : MonoBehaviour
             textName.text = bossName;
             descr.text = bossDescr;
 
-            // elite is only ever enabled here, never disabled, so it stays on for later non-elite
-            // bosses.
             if (boolElite)
                 elite.enabled = true;
+            else
+                elite.enabled = false;
         }
         else if (t == "bossEnd")
 
@@ -180,7 +180,7 @@ public class popupBoss : MonoBehaviour
                 StartCoroutine(buttonAnimation(btOk));
                 onOk = false;
             }
-           
+            onOk = false;
         }
 
 
