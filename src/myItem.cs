@@ -813,6 +813,8 @@ public class myItem : MonoBehaviour
 			}else{
 				selectedStringOption = string.Empty;
 			}
+		}else{
+			yield return new WaitForSeconds (0.15f);
 		}
 		
 		// The next drag and snap-back are measured from where this tween ends.

@@ -153,4 +153,13 @@ public class ItemShopTests
 		Assert.Equal("lvl3", PlayerPrefs.GetString("typeLevel"));
 		Assert.Equal("game", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void ANewDragWaitsForTheCarouselToSnapBackSoItemsStayOnTheGrid()
+	{
+		var play = ItemSelect();
+		play.Do("drag 500,605 460,605 420,605", "drag 500,605 400,605 300,605", "wait 1", "drag 500,605 400,605 300,605", "wait 1");
+		Assert.Equal(0.2f, GameObject.Find("coverFlow").transform.position.x, 4);
+		Assert.Contains("txtItemName: \"Red blast\"", play.Show());
+	}
 }
