@@ -100,9 +100,9 @@ public class shopList : MonoBehaviour{
 				inDragY = ctMouseClickDrag.y - initScrollY;
 				//Calculate magnitude for inertia
 				var vector = new Vector3(posEnd.x, posEnd.y, transform.position.z) - myCamera.camera.ScreenToViewportPoint(Input.mousePosition);
-				// Squared drag distance times 10 keeps its sign from the direction, giving fling
+				// Squared drag distance times 10, positive when the finger moved up, gives the fling
 				// speed for the release.
-				if(vector.y <= 0)magnitude = -vector.sqrMagnitude*10; else magnitude = vector.sqrMagnitude*10;
+				if(vector.y <= 0)magnitude = vector.sqrMagnitude*10; else magnitude = -vector.sqrMagnitude*10;
 				posEnd = myCamera.camera.ScreenToViewportPoint(Input.mousePosition);
 			}else if(!scrolling && lengthScore>5){
 				// Inertia decays by /1.1 per frame inside the bounds; at an edge it is clamped and

@@ -155,6 +155,16 @@ public class ItemShopTests
 	}
 
 	[Fact]
+	public void J45_AnUpwardFlingOfTheLevelListCoastsOnUpward()
+	{
+		var play = new Play("shopList");
+		play.Do("wait 0.2", "drag 200,200 200,600", "wait 1", "drag 200,200 200,400 200,600");
+		float released = GameObject.Find("containerAchievement").transform.position.y;
+		play.Do("wait 0.2");
+		Assert.True(GameObject.Find("containerAchievement").transform.position.y > released + 0.1f);
+	}
+
+	[Fact]
 	public void ANewDragWaitsForTheCarouselToSnapBackSoItemsStayOnTheGrid()
 	{
 		var play = ItemSelect();
