@@ -829,13 +829,13 @@ public class myItem : MonoBehaviour
 		iTween.Stop (bt);
 		
 		DateTime dt = new DateTime();
-		// Only the day of the month is compared. Playing again on the day stored earlier raises
-		// the streak, and any other day resets it to 0. At 10 or more, the "diehard" progress is
-		// reported as 100.
+		// Only the day of the month is compared. Playing on the day after the one stored raises
+		// the streak, playing again on the same day keeps it, and any other day resets it to 0.
+		// At 10 or more, the "diehard" progress is reported as 100.
 		int day = DateTime.Now.Day;
 		int currentDay = PlayerPrefs.GetInt ("currentDay");
 
-		if (currentDay == day) {
+		if (currentDay == DateTime.Now.AddDays (-1).Day) {
 			int dayInRow = PlayerPrefs.GetInt ("dayInRow");
 			dayInRow ++;
 
@@ -845,7 +845,7 @@ public class myItem : MonoBehaviour
 
 			PlayerPrefs.SetInt ("dayInRow", dayInRow);
 			PlayerPrefs.SetInt ("currentDay", day);
-		}else{
+		}else if (currentDay != day){
 			PlayerPrefs.SetInt ("dayInRow", 0);
 			PlayerPrefs.SetInt ("currentDay", day);
 		}
