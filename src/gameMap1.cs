@@ -1265,7 +1265,7 @@ public class gameMap1 : MonoBehaviour
 				}
 				else if (inTuto3)
 				{
-					if (hit.collider.name == "lvl5")
+					if (hitName == "lvl5")
 					{
 						islandPressed = hitName;
 					}
