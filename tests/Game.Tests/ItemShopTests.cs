@@ -153,4 +153,23 @@ public class ItemShopTests
 		Assert.Equal("lvl3", PlayerPrefs.GetString("typeLevel"));
 		Assert.Equal("game", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void J45_AnUpwardFlingOfTheLevelListCoastsOnUpward()
+	{
+		var play = new Play("shopList");
+		play.Do("wait 0.2", "drag 200,200 200,600", "wait 1", "drag 200,200 200,400 200,600");
+		float released = GameObject.Find("containerAchievement").transform.position.y;
+		play.Do("wait 0.2");
+		Assert.True(GameObject.Find("containerAchievement").transform.position.y > released + 0.1f);
+	}
+
+	[Fact]
+	public void ANewDragWaitsForTheCarouselToSnapBackSoItemsStayOnTheGrid()
+	{
+		var play = ItemSelect();
+		play.Do("drag 500,605 460,605 420,605", "drag 500,605 400,605 300,605", "wait 1", "drag 500,605 400,605 300,605", "wait 1");
+		Assert.Equal(0.2f, GameObject.Find("coverFlow").transform.position.x, 4);
+		Assert.Contains("txtItemName: \"Red blast\"", play.Show());
+	}
 }
