@@ -32,6 +32,7 @@ public class sablierAnimation : MonoBehaviour
     private Vector3 scaleOrigine;
     private float randTimer;
     private bool oneShot;
+    private int rolledLoop = -1;
 
     public void Awake()
     {
@@ -73,6 +74,7 @@ public class sablierAnimation : MonoBehaviour
         selectedAnimation = (Array)(System.Array)this.listAnimation[id];
         this.totalCells = this.selectedAnimation.length;
         oldTime = Time.time;
+        rolledLoop = -1;
     }
     public void setLoopMode(bool @bool)
     {
@@ -107,12 +109,14 @@ public class sablierAnimation : MonoBehaviour
         int index = ((int)(elapsed * fps));
         if (loopMode)
         {
+            int loop = index / this.totalCells;
             index = index % this.totalCells;
 
-            // On the last frame the next clip is picked: after a warning always back to the normal
-            // loop, otherwise a random chance of a warning.
-            if (index == this.totalCells - 1)
+            // On the first Update of the last frame the next clip is picked, once a loop: after a
+            // warning always back to the normal loop, otherwise a random chance of a warning.
+            if (index == this.totalCells - 1 && loop != rolledLoop)
             {
+                rolledLoop = loop;
                 if (!oneShot)
                 {
                     // on prend leng maximum, si on est a 1 de run max on baisse les chances, si a 2, on baisse moins ...

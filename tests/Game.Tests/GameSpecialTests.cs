@@ -51,7 +51,7 @@ public class GameSpecialTests
 		p.Do("drag 0_4 1_4 1_5", "wait 4");
 		// 50 points a monkey; the monkey alone moved one step on this turn
 		Assert.Contains("txtScore: \"100\"", p.Show());
-		Assert.Equal("4_5", Monkeys());
+		Assert.Equal("5_4", Monkeys());
 		p.NoErrors();
 	}
 
@@ -60,11 +60,11 @@ public class GameSpecialTests
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
 		p.Do("wait 1", "drag 0_0 1_0 0_1 1_2 1_1 2_2 3_1", "wait 5");
-		// a chain of 7 (5 to 9) leaves a x2 on a new tile: the green pearl at 1_4
+		// a chain of 7 (5 to 9) leaves a x2 on a new tile: the red pearl at 0_5
 		GameObject bonus = Engine.All().Single(o => o.name == "bonusEffect(Clone)").transform.parent.gameObject;
-		Assert.Equal("1_4", bonus.name);
+		Assert.Equal("0_5", bonus.name);
 		Assert.Equal(2, bonus.GetComponent<elementScript>().bonusPower);
-		p.Do("drag 0_4 1_4 2_4", "wait 4");
+		p.Do("drag 0_4 0_5 1_5", "wait 4");
 		Assert.Contains("txtScore: \"130\"", p.Show());
 		p.NoErrors();
 	}
@@ -77,9 +77,9 @@ public class GameSpecialTests
 		Assert.Matches("^Items/(coconut|diamond|pearl)_(red|blue|green)$", GameObject.Find("obCondition").guiTexture.texture.name);
 		Assert.Contains("txtObCondition: \"0/6\"", p.Show());
 		p.Do("drag 0_0 1_0 2_0", "wait 4");
-		Assert.Equal("1_3 2_3 6_5", Monkeys());
+		Assert.Equal("1_2 1_3 5_4", Monkeys());
 		p.Do("drag 0_0 1_0 2_0", "wait 4");
-		Assert.Equal("0_4 2_1 2_2 6_4", Monkeys());
+		Assert.Equal("1_0 1_3 4_3 6_4", Monkeys());
 		// each fruit of the condition in a chain counts; the sixth gives a cheese
 		string want = GameObject.Find("obCondition").guiTexture.texture.name.Substring(6);
 		for (int turn = 0; turn < 12 && p.Show().Contains("txtNbCheese: \"0\""); turn++)

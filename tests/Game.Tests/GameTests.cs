@@ -30,6 +30,26 @@ public class GameTests
 	}
 
 	[Fact]
+	public void TheHourglassWarnsOnceInFiftyLoopsWhileMoreThanTwoTurnsAreLeft()
+	{
+		var p = new Play("game", "typeLevel", "lvl2");
+		p.Do("wait 1", "click 320,480");
+		Random.seed = 1;
+		int warnings = 0;
+		bool shown = false;
+		// 200 s of frames at 30 a second: 1000 loops of the hourglass's two cells at 10 fps, about 20 warnings
+		for (int f = 0; f < 6000; f++)
+		{
+			Engine.Frame();
+			bool warning = Tile("sablier").StartsWith("ui/sablierWarning");
+			if (warning && !shown) warnings++;
+			shown = warning;
+		}
+		Assert.InRange(warnings, 10, 32);
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void J28_AChainLinksColourOrShapeStepsBackAndCutsBackOnHold()
 	{
 		var p = new Play("game", "typeLevel", "lvl2");
