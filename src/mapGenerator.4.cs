@@ -58,7 +58,7 @@ public partial class mapGenerator : MonoBehaviour
 				
 				else if(itemType == "dynamite" || itemType == "spray")
                 {
-                 	//do nothing
+                 	nameObjectToInstantiate = itemConv[0]+"";
 				}
                 else
                 {
@@ -71,13 +71,11 @@ public partial class mapGenerator : MonoBehaviour
 				
 				if(itemType != "monkey")
                 {
-				 	// Non-monkey tiles read their texture from obElement by the built name;
-				 	// dynamite and spray look up a null name.
+				 	// Non-monkey tiles read their texture from obElement by the built name.
 				 	textureElement = (Texture2D)obElement[nameObjectToInstantiate];
 				 } else {
-               		// All monkeys share the first entry of monkeyItem; the variant suffix only
-               		// affects the prefab name built above.
-               		accessMonkey = (GameObject)monkeyItem[0];
+               		// Monkey types start at 1, so type 1 takes the first entry of monkeyItem.
+               		accessMonkey = (GameObject)monkeyItem[(int)itemConv[1] - 1];
                  }
 				//create plank
 				GameObject plank = (GameObject)Instantiate(element, new Vector3(1000,1000,0), Quaternion.identity);

@@ -129,9 +129,9 @@ public partial class mapGenerator : MonoBehaviour {
 				} else if(Equals(simplifyConversion[0], "bananabunch")) {
 					elementName = simplifyConversion[0] + "";
 				} else if(Equals(simplifyConversion[0], "dynamite")) {
-					// rien
+					elementName = simplifyConversion[0] + "";
 				} else if(Equals(simplifyConversion[0], "spray")) {
-					// rien
+					elementName = simplifyConversion[0] + "";
 				} else {
 					elementName = simplifyConversion[1] + "_" + simplifyConversion[0];
 				}

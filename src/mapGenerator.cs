@@ -552,7 +552,7 @@ public partial class mapGenerator:MonoBehaviour {
 					elementToLoad = (Texture2D)obElement[strItemToLoad];
 				}
 				else {
-					obToLoad = (GameObject)monkeyItem[0];
+					obToLoad = (GameObject)monkeyItem[(int)arItem[1] - 1];
 				}
 				// Spawned far off screen so nothing shows until its local position is set below.
 				GameObject ob = (GameObject)Instantiate(element, new Vector3 (1000, 1000, 0), Quaternion.identity);
