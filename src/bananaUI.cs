@@ -5,14 +5,16 @@ using System.Collections;
 public class bananaUI : MonoBehaviour{
 	public Texture2D[] listAnimation;
 	private bool boolAnimation;
+	private bool running;
 	
 	/// <summary>
-	/// Clearing the stop flag before starting lets a stopped banana animate again; each call starts
-	/// another coroutine, so calling it twice runs two loops.
+	/// Clearing the stop flag before starting lets a stopped banana animate again; a loop still
+	/// running goes on, so there is never a second one.
 	/// </summary>
 	public virtual void yoyo(){
 		boolAnimation = false;
-		StartCoroutine(animation());
+		if(!running)
+			StartCoroutine(animation());
 	}
 	
 	/// <summary>
@@ -20,6 +22,7 @@ public class bananaUI : MonoBehaviour{
 	/// least eight textures or it throws.
 	/// </summary>
 	public virtual IEnumerator animation(){
+		running = boolAnimation == false;
 		if(boolAnimation == false){
 
 			GetComponent<GUITexture>().texture = listAnimation[0];
