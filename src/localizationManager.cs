@@ -80,7 +80,6 @@ public class localizationManager : MonoBehaviour{
 		
 		//credits
 		listCreditText = getTextLocalizedTab("localization_159");
-		string helpTextString = (string)getTextLocalized("localization_172");
 		
 		// Other scripts can poll this flag; it is set only after every table is filled.
 		loaded = true;
@@ -100,8 +99,7 @@ public class localizationManager : MonoBehaviour{
 		UnityScript.Lang.Array tb = t.Split('_');
 		for(var i=0;i<tb.length;i++){
 			var text = tb[i] as string;
-			var spliTab = textSplitter(text);
-			tb[i] = spliTab;
+			tb[i] = textSplitter(text);
 		}
 		return tb;
 	}
