@@ -96,7 +96,7 @@ public class intro : MonoBehaviour
 	public int playerXP;
 	public int playerLevel = 1;
 	public GameObject loading;
-	public UnityScript.Lang.Array currentAchieviementDone = new UnityScript.Lang.Array();
+	public UnityScript.Lang.Array currentAchievementDone = new UnityScript.Lang.Array();
 	//spin management
 	public int nbSpin;
 	public GUITexture badgeSpin;
@@ -151,7 +151,7 @@ public class intro : MonoBehaviour
 			String finalText = null;
 			for (int tt = 0; tt < currentSplitText.Length; tt++)
 			{
-				String currentText = (String)currentSplitText[tt];
+				String currentText = currentSplitText[tt];
 				if (tt > 0)
 				{
 					finalText = finalText+"\n"+currentText;
@@ -569,8 +569,7 @@ public class intro : MonoBehaviour
 	public virtual void fbLink(UnityScript.Lang.Array id)
 	{
 		inAnimation = true;
-		String theId = id.ToString();
-		PlayerPrefs.SetString("linkFB", theId);
+		PlayerPrefs.SetString("linkFB", id.ToString());
 		fondu.SendMessage("fadeIn", "stats");
 	}
 
