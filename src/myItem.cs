@@ -527,9 +527,8 @@ public class myItem : MonoBehaviour
 			// The carousel follows the finger at two thirds of its travel. For example, a force of
 			// 0.15 moves the target 0.1 left of initPos.
 			lissage = Mathf.SmoothDamp (lissage, (initPos + ((initPosDrag - Input.mousePosition.x / Screen.width) * -1 / 1.5f)), ref zVelocity, 0.3f);
-			float v = lissage;
 			pv = coverFlow.transform.position;
-			pv.x = v;
+			pv.x = lissage;
 			coverFlow.transform.position = pv;
 			
 			// Past 20% of the screen width, the carousel steps one item. 0.3 is one item's width
@@ -560,9 +559,8 @@ public class myItem : MonoBehaviour
 	/// </summary>
 	public IEnumerator  setItems (){
 		idItem = 0;
-		float v = 0.5f;
 		Vector3 pv = coverFlow.transform.position;
-		pv.x = v;
+		pv.x = 0.5f;
 		coverFlow.transform.position = pv;
 		bool buyable  = false;
 		
@@ -663,15 +661,13 @@ public class myItem : MonoBehaviour
 				foreach (Transform obItem in itemToScale.transform) {
 					if (obItem.name == "purse") {
 						if ((int)arItemOwn[0] == 0) {
-							var dv = 0.5f;
-							var dPc = obItem.guiTexture.color;
-							dPc.a = dv;
-							obItem.guiTexture.color = dPc;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0.5f;
+							obItem.guiTexture.color = purseColor;
 						} else {
-							var dv2 = 0;
-							var dPc2 = obItem.guiTexture.color;
-							dPc2.a = dv2;
-							obItem.guiTexture.color = dPc2;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0;
+							obItem.guiTexture.color = purseColor;
 						}
 					}
 				}
@@ -683,9 +679,8 @@ public class myItem : MonoBehaviour
 		itemToScale.guiTexture.texture = textureItemOver;
 		
 		selectedItem = itemToScale;
-		var v2 = 0.5f;
 		var pv2 = coverFlow.transform.position;
-		pv2.x = v2;
+		pv2.x = 0.5f;
 		coverFlow.transform.position = pv2;
 		
 		// The name, description and selection string are taken from entry 0 here, whatever idItem
@@ -709,18 +704,16 @@ public class myItem : MonoBehaviour
 			initPos = 0.5f;
 			
 			if (idItem > 0) {
-				var v3 = initPos;
 				var pv3 = coverFlow.transform.position;
-				pv3.x = v3;
+				pv3.x = initPos;
 				coverFlow.transform.position = pv3;
 
 				// Scrolls to the saved item, 0.3 per index. For example, index 2 moves to 0.5-0.6
 				// = -0.1.
 				StartCoroutine (tweenTo (initPos - 0.3f*idItem, true));
 			}else{
-				var v4 = 0.5f;
 				var pv4 = coverFlow.transform.position;
-				pv4.x = v4;
+				pv4.x = 0.5f;
 				coverFlow.transform.position = pv4;
 
 				yield return new WaitForSeconds (0.3f);
@@ -751,10 +744,9 @@ public class myItem : MonoBehaviour
 
 					foreach (Transform obItem in itemToInitScale.transform) {
 						if (obItem.name == "purse") {
-							var dv = 0;
-							var dPc = obItem.guiTexture.color;
-							dPc.a = dv;
-							obItem.guiTexture.color = dPc;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0;
+							obItem.guiTexture.color = purseColor;
 						}
 					}
 				}
@@ -792,10 +784,9 @@ public class myItem : MonoBehaviour
 			if (buyable) {
 				foreach (Transform obItem in itemToScale.transform) {
 					if (obItem.name == "purse") {
-						var dv = 0.5f;
-						var dPc = obItem.guiTexture.color;
-						dPc.a = dv;
-						obItem.guiTexture.color = dPc;
+						var purseColor = obItem.guiTexture.color;
+						purseColor.a = 0.5f;
+						obItem.guiTexture.color = purseColor;
 					}
 				}
 			}
