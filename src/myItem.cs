@@ -562,7 +562,6 @@ public class myItem : MonoBehaviour
 		Vector3 pv = coverFlow.transform.position;
 		pv.x = 0.5f;
 		coverFlow.transform.position = pv;
-		bool buyable  = false;
 		
 		coverFlow.transform.localScale = new Vector3 (1, 1, 1);
 		
@@ -791,7 +790,6 @@ public class myItem : MonoBehaviour
 				}
 			}
 
-			int nbCurrentItem = (int)arItemOwn[idItem];
 			txtItemName.text = (string)listRealName[idItem];
 			descrText.text = (string)arDescrItem[idItem];
 
@@ -819,7 +817,6 @@ public class myItem : MonoBehaviour
 		yield return new WaitForSeconds (0.2f);
 		iTween.Stop (bt);
 		
-		DateTime dt = new DateTime();
 		// Only the day of the month is compared. Playing on the day after the one stored raises
 		// the streak, playing again on the same day keeps it, and any other day resets it to 0.
 		// At 10 or more, the "diehard" progress is reported as 100.
