@@ -724,17 +724,17 @@ public class myItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the carousel to x. When b is true, it also shrinks the old enlarged item, grows the
-	/// one at idItem, and refreshes the selection text and strings. inMove blocks input until it
-	/// ends.
+	/// Moves the carousel to x. When changeItem is true, it also shrinks the old enlarged item,
+	/// grows the one at idItem, and refreshes the selection text and strings. inMove blocks input
+	/// until it ends.
 	/// </summary>
-	public IEnumerator  tweenTo (float x, bool b){
+	public IEnumerator  tweenTo (float x, bool changeItem){
 		inMove = true;
 		drag = false;
 		
 		GameObject itemToScale = default(GameObject);
 
-		if (b) {
+		if (changeItem) {
 			for (int i=0; i<listName.length; i++) {
 				GameObject itemToInitScale = GameObject.Find ("item"+idItem);
 				if (itemToInitScale.transform.localScale.x > initSizeItem.x){
@@ -758,7 +758,7 @@ public class myItem : MonoBehaviour
 
 		iTween.MoveTo(coverFlow, iTween.Hash("x", x, "easeType", "easeOutSine", "time", 0.15f));
 
-		if (b) {
+		if (changeItem) {
 			iTween.ScaleTo(itemToScale, iTween.Hash("x", itemToScale.transform.localScale.x*1.25f, "y", itemToScale.transform.localScale.y*1.25f, "easeType", "easeOutSine", "islocal", true, "time", 0.15f));
 			selectedItem = itemToScale;
 			
