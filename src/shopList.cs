@@ -128,9 +128,9 @@ public class shopList : MonoBehaviour{
 
 				// The short 0.02 s smoothing lets inertia move the list almost directly.
 				lissage = Mathf.SmoothDamp(lissage, containerAchievement.transform.position.y + magnitude, ref zVelocity, 0.02f);
-				var trucBiz = containerAchievement.transform.position;
-				trucBiz.y = lissage;
-				containerAchievement.transform.position = trucBiz;
+				var positionInertia = containerAchievement.transform.position;
+				positionInertia.y = lissage;
+				containerAchievement.transform.position = positionInertia;
 			}
 			
 			//display only around screen
