@@ -158,7 +158,6 @@ public class shopList : MonoBehaviour{
 		var nb = listShop.Count;
 		
 		lengthScore = nb;
-		bool exist;
 		lengthScroll = heightPlanche*nb-1;
 		for(var i = 0; i<nb; i++){
 			// Levels must be keyed "lvl0" to "lvl(n-1)" with no gaps, or hashData is null.
@@ -173,7 +172,6 @@ public class shopList : MonoBehaviour{
 				newPlanche.transform.localPosition = pos;
 			}else{
 				newPlanche = GameObject.Find("plancheShop"+i);
-				exist = true;
 			}
 			foreach(Transform picture in newPlanche.transform){
 				//NAME
@@ -199,7 +197,6 @@ public class shopList : MonoBehaviour{
 					}
 				}
 			}
-			exist = false;
 		}
 	}
 	
