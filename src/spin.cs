@@ -149,7 +149,7 @@ public class spin : MonoBehaviour
 		/// </summary>
 		public virtual string textSplitter(String t)
 	    {
-			Array splitString = (Array)t.Split('|');
+			Array splitString = t.Split('|');
 			String concatString = null;
 			
 			if(splitString.length > 1)
