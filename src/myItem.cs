@@ -527,9 +527,8 @@ public class myItem : MonoBehaviour
 			// The carousel follows the finger at two thirds of its travel. For example, a force of
 			// 0.15 moves the target 0.1 left of initPos.
 			lissage = Mathf.SmoothDamp (lissage, (initPos + ((initPosDrag - Input.mousePosition.x / Screen.width) * -1 / 1.5f)), ref zVelocity, 0.3f);
-			float v = lissage;
 			pv = coverFlow.transform.position;
-			pv.x = v;
+			pv.x = lissage;
 			coverFlow.transform.position = pv;
 			
 			// Past 20% of the screen width, the carousel steps one item. 0.3 is one item's width
@@ -560,11 +559,9 @@ public class myItem : MonoBehaviour
 	/// </summary>
 	public IEnumerator  setItems (){
 		idItem = 0;
-		float v = 0.5f;
 		Vector3 pv = coverFlow.transform.position;
-		pv.x = v;
+		pv.x = 0.5f;
 		coverFlow.transform.position = pv;
-		bool buyable  = false;
 		
 		coverFlow.transform.localScale = new Vector3 (1, 1, 1);
 		
@@ -663,15 +660,13 @@ public class myItem : MonoBehaviour
 				foreach (Transform obItem in itemToScale.transform) {
 					if (obItem.name == "purse") {
 						if ((int)arItemOwn[0] == 0) {
-							var dv = 0.5f;
-							var dPc = obItem.guiTexture.color;
-							dPc.a = dv;
-							obItem.guiTexture.color = dPc;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0.5f;
+							obItem.guiTexture.color = purseColor;
 						} else {
-							var dv2 = 0;
-							var dPc2 = obItem.guiTexture.color;
-							dPc2.a = dv2;
-							obItem.guiTexture.color = dPc2;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0;
+							obItem.guiTexture.color = purseColor;
 						}
 					}
 				}
@@ -683,9 +678,8 @@ public class myItem : MonoBehaviour
 		itemToScale.guiTexture.texture = textureItemOver;
 		
 		selectedItem = itemToScale;
-		var v2 = 0.5f;
 		var pv2 = coverFlow.transform.position;
-		pv2.x = v2;
+		pv2.x = 0.5f;
 		coverFlow.transform.position = pv2;
 		
 		// The name, description and selection string are taken from entry 0 here, whatever idItem
@@ -709,18 +703,16 @@ public class myItem : MonoBehaviour
 			initPos = 0.5f;
 			
 			if (idItem > 0) {
-				var v3 = initPos;
 				var pv3 = coverFlow.transform.position;
-				pv3.x = v3;
+				pv3.x = initPos;
 				coverFlow.transform.position = pv3;
 
 				// Scrolls to the saved item, 0.3 per index. For example, index 2 moves to 0.5-0.6
 				// = -0.1.
 				StartCoroutine (tweenTo (initPos - 0.3f*idItem, true));
 			}else{
-				var v4 = 0.5f;
 				var pv4 = coverFlow.transform.position;
-				pv4.x = v4;
+				pv4.x = 0.5f;
 				coverFlow.transform.position = pv4;
 
 				yield return new WaitForSeconds (0.3f);
@@ -732,17 +724,17 @@ public class myItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the carousel to x. When b is true, it also shrinks the old enlarged item, grows the
-	/// one at idItem, and refreshes the selection text and strings. inMove blocks input until it
-	/// ends.
+	/// Moves the carousel to x. When changeItem is true, it also shrinks the old enlarged item,
+	/// grows the one at idItem, and refreshes the selection text and strings. inMove blocks input
+	/// until it ends.
 	/// </summary>
-	public IEnumerator  tweenTo (float x, bool b){
+	public IEnumerator  tweenTo (float x, bool changeItem){
 		inMove = true;
 		drag = false;
 		
 		GameObject itemToScale = default(GameObject);
 
-		if (b) {
+		if (changeItem) {
 			for (int i=0; i<listName.length; i++) {
 				GameObject itemToInitScale = GameObject.Find ("item"+idItem);
 				if (itemToInitScale.transform.localScale.x > initSizeItem.x){
@@ -751,10 +743,9 @@ public class myItem : MonoBehaviour
 
 					foreach (Transform obItem in itemToInitScale.transform) {
 						if (obItem.name == "purse") {
-							var dv = 0;
-							var dPc = obItem.guiTexture.color;
-							dPc.a = dv;
-							obItem.guiTexture.color = dPc;
+							var purseColor = obItem.guiTexture.color;
+							purseColor.a = 0;
+							obItem.guiTexture.color = purseColor;
 						}
 					}
 				}
@@ -767,7 +758,7 @@ public class myItem : MonoBehaviour
 
 		iTween.MoveTo(coverFlow, iTween.Hash("x", x, "easeType", "easeOutSine", "time", 0.15f));
 
-		if (b) {
+		if (changeItem) {
 			iTween.ScaleTo(itemToScale, iTween.Hash("x", itemToScale.transform.localScale.x*1.25f, "y", itemToScale.transform.localScale.y*1.25f, "easeType", "easeOutSine", "islocal", true, "time", 0.15f));
 			selectedItem = itemToScale;
 			
@@ -792,15 +783,13 @@ public class myItem : MonoBehaviour
 			if (buyable) {
 				foreach (Transform obItem in itemToScale.transform) {
 					if (obItem.name == "purse") {
-						var dv = 0.5f;
-						var dPc = obItem.guiTexture.color;
-						dPc.a = dv;
-						obItem.guiTexture.color = dPc;
+						var purseColor = obItem.guiTexture.color;
+						purseColor.a = 0.5f;
+						obItem.guiTexture.color = purseColor;
 					}
 				}
 			}
 
-			int nbCurrentItem = (int)arItemOwn[idItem];
 			txtItemName.text = (string)listRealName[idItem];
 			descrText.text = (string)arDescrItem[idItem];
 
@@ -828,7 +817,6 @@ public class myItem : MonoBehaviour
 		yield return new WaitForSeconds (0.2f);
 		iTween.Stop (bt);
 		
-		DateTime dt = new DateTime();
 		// Only the day of the month is compared. Playing on the day after the one stored raises
 		// the streak, playing again on the same day keeps it, and any other day resets it to 0.
 		// At 10 or more, the "diehard" progress is reported as 100.
