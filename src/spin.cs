@@ -61,7 +61,7 @@ public class spin : MonoBehaviour
 		private string txtWin;
 		private string txtLose;
 		public GUIText title;
-		private Array currentAchieviementDone = new Array();
+		private Array currentAchievementDone = new Array();
 		public AudioClip spinSound;
 		private float incSpinSound = 0.02f;
 		private bool soundLaunch;
