@@ -295,7 +295,7 @@ public class gameMap1 : MonoBehaviour
 		}
 		checkBossKilled2();
 		GameObject music = GameObject.Find("music");
-		if ((bool)music)
+		if (music)
 		{
 			UnityEngine.Object.Destroy(music);
 		}
@@ -1604,7 +1604,7 @@ public class gameMap1 : MonoBehaviour
 				}
 			}
 			GameObject isNew = GameObject.Find("new_" + t);
-			if ((bool)isNew)
+			if (isNew)
 			{
 				// Selecting a level dismisses its "new" badge for good.
 				PlayerPrefs.SetInt("newPanel_" + t, 0);
