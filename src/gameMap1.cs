@@ -1004,8 +1004,7 @@ public class gameMap1 : MonoBehaviour
 		// inZoom stops it repeating.
 		while (Camera.main.orthographicSize > 0.9f)
 		{
-			float newSize = Mathf.SmoothDamp(Camera.main.orthographicSize, 1f, ref xVelocity, smoothTime);
-			Camera.main.orthographicSize = newSize;
+			Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, 1f, ref xVelocity, smoothTime);
 			if (!inZoom && !(Camera.main.orthographicSize >= 1.2f))
 			{
 				fadeIn.SendMessage("fadeIn", "storyPanel");
@@ -1041,8 +1040,7 @@ public class gameMap1 : MonoBehaviour
 			iTween.MoveTo(gameObject, iTween.Hash("x", pos.x, "y", pos.y - 0.32f, "easeType", "easeOutSine", "time", 0.5f));
 			while (Camera.main.orthographicSize > 0.9f)
 			{
-				float newSize = Mathf.SmoothDamp(Camera.main.orthographicSize, 1f, ref xVelocity, smoothTime);
-				Camera.main.orthographicSize = newSize;
+				Camera.main.orthographicSize = Mathf.SmoothDamp(Camera.main.orthographicSize, 1f, ref xVelocity, smoothTime);
 				if (!inZoom && !(Camera.main.orthographicSize >= 1.2f))
 				{
 					fadeIn.SendMessage("fadeIn", "game");
@@ -1277,9 +1275,8 @@ public class gameMap1 : MonoBehaviour
 			}
 			else if (!inTuto1 && !inTuto2 && !inTuto3 && !classementOpen && !boatBubbleHere)
 			{
-				Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				lastTypeScroll = "libre";
-				init = worldPoint;
+				init = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				lissageMap = transform.position;
 				magnitude = 0f;
 				scrollManuel = true;
@@ -1399,8 +1396,7 @@ public class gameMap1 : MonoBehaviour
 		{
 			Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Vector3 dragDelta = new Vector3(mouseWorld.x - init.x, 0f, -10f);
-			Vector3 currentPos = transform.position;
-			Vector3 scrollTarget = new Vector3(currentPos.x - dragDelta.x, 0f, -10f);
+			Vector3 scrollTarget = new Vector3(transform.position.x - dragDelta.x, 0f, -10f);
 			lissageMap = Vector3.SmoothDamp(lissageMap, scrollTarget, ref velocity, 0.1f);
 			// Drag clamps in order: 0, map length, then the barrier limit.
 			if (!(lissageMap.x >= 0f))
