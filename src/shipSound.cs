@@ -8,9 +8,8 @@ public class shipSound : MonoBehaviour
     /// <summary>
     /// "arrive" plays soundList[0], "leave" soundList[1]; other strings play nothing.
     /// </summary>
-    public void playSound(string s)
+    public void playSound(string sound)
     {
-        string sound = s;
         if (sound == "arrive")
         {
             audio.PlayOneShot(this.soundList[0]);
