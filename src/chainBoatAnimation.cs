@@ -56,12 +56,12 @@ public class chainBoatAnimation : MonoBehaviour{
 		oldTime = Time.time;
 	}
 	
-	public virtual void setLoopMode(bool @bool){
-		loopMode = @bool;
+	public virtual void setLoopMode(bool loop){
+		loopMode = loop;
 	}
 	
-	public virtual void setInvert(bool @bool){
-		invert = @bool;
+	public virtual void setInvert(bool inverted){
+		invert = inverted;
 	}
 	
 	public virtual void SetSpriteAnimation(Array selectedAnimation, int fps){		 
