@@ -361,8 +361,6 @@ public partial class mapGenerator:MonoBehaviour {
 		main.clearData();
 		for (int h=0; h < heightMap; h++){
 			for (int w=0; w < widthMap; w++){
-				int colorDetect = color;
-				int typeDetect = type;
 				int item = (int)((Array)((Array)arMap[h])[w])[0];
 				// Only cells whose first value is below 10 are touched by either pass; all other
 				// cells keep their data and texture.
@@ -371,10 +369,10 @@ public partial class mapGenerator:MonoBehaviour {
 						// A negative color or type means that part of the cell is left as it is,
 						// so a call with one of them negative recolours or retypes only the other.
 						if (color >= 0){
-							((Array)((Array)arMap[h])[w])[0] = colorDetect;
+							((Array)((Array)arMap[h])[w])[0] = color;
 						}
 						if (type >= 0){
-							((Array)((Array)arMap[h])[w])[1] = typeDetect;
+							((Array)((Array)arMap[h])[w])[1] = type;
 						}
 						// Cells are found through the "w_h" tag given to them in createMap, so
 						// this only works after the grid has been built.
@@ -552,7 +550,7 @@ public partial class mapGenerator:MonoBehaviour {
 					elementToLoad = (Texture2D)obElement[strItemToLoad];
 				}
 				else {
-					obToLoad = (GameObject)monkeyItem[(int)arItem[1] - 1];
+					obToLoad = monkeyItem[(int)arItem[1] - 1];
 				}
 				// Spawned far off screen so nothing shows until its local position is set below.
 				GameObject ob = (GameObject)Instantiate(element, new Vector3 (1000, 1000, 0), Quaternion.identity);
@@ -560,7 +558,7 @@ public partial class mapGenerator:MonoBehaviour {
 					ob.SendMessage("setMyObject", arItem[1]);
 					if (animateGridFall){
 						Array arDataOb = new Array(arItem[0], arItem[1], item[0], item[1]);
-						ob.SendMessage("whoIam", (object)arDataOb);
+						ob.SendMessage("whoIam", arDataOb);
 					}
 				}
 				// The name and tag "w_h" are what FindWithTag looks up later; Unity throws when a
@@ -575,8 +573,7 @@ public partial class mapGenerator:MonoBehaviour {
 						// Counts of monkeys and bunches on screen grow here only; clearing them is
 						// left to whoever resets the level.
 						monkeyOnScreen++;
-						int neededCheese = 1;
-						ob.SendMessage("setNeeded", neededCheese);
+						ob.SendMessage("setNeeded", 1);
 					}
 					else bunchOnScreen++;
 					foreach (Transform t in ob.transform){

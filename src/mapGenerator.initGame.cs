@@ -75,7 +75,7 @@ public partial class mapGenerator : MonoBehaviour
 				 	textureElement = (Texture2D)obElement[nameObjectToInstantiate];
 				 } else {
                		// Monkey types start at 1, so type 1 takes the first entry of monkeyItem.
-               		accessMonkey = (GameObject)monkeyItem[(int)itemConv[1] - 1];
+               		accessMonkey = monkeyItem[(int)itemConv[1] - 1];
                  }
 				//create plank
 				GameObject plank = (GameObject)Instantiate(element, new Vector3(1000,1000,0), Quaternion.identity);
@@ -112,9 +112,8 @@ public partial class mapGenerator : MonoBehaviour
 						monkeyOnScreen++;
 						
 						//set need in blink monkey set by constantmechante
-						int needIs = 1;
 						// Every monkey placed by this grid needs exactly one item.
-						plank.SendMessage("setNeeded",needIs); //Stock la needed
+						plank.SendMessage("setNeeded",1); //Stock la needed
 					
 					}
 					else{
@@ -160,11 +159,10 @@ public partial class mapGenerator : MonoBehaviour
 				{
 				
 					var initPosSpray = new Vector3(1000,1000,1);
-					var rotation = Quaternion.identity;
 					
 					// The spray effect is parented to the plank, then placed at its local origin
 					// so it stays centered on the tile.
-					GameObject spraySeven = (GameObject) Instantiate((GameObject) Resources.Load("prefabs/shiny_spray", typeof(GameObject)), initPosSpray , rotation);
+					GameObject spraySeven = (GameObject) Instantiate(Resources.Load("prefabs/shiny_spray", typeof(GameObject)), initPosSpray , Quaternion.identity);
 					spraySeven.transform.parent = plank.transform;
 					
 					Vector3 sprayPosition = spraySeven.transform.localPosition;
@@ -191,7 +189,7 @@ public partial class mapGenerator : MonoBehaviour
                 	// The effect is pushed 10 along z from the plank's position.
                 	initPosEffect.z +=10;
                 	
-					GameObject bonusEffect = (GameObject) Instantiate((GameObject) Resources.Load("prefabs/bonusEffect", typeof(GameObject)), initPosEffect, Quaternion.identity);
+					GameObject bonusEffect = (GameObject) Instantiate(Resources.Load("prefabs/bonusEffect", typeof(GameObject)), initPosEffect, Quaternion.identity);
 					bonusEffect.transform.parent = plank.transform;
 					
 					foreach (Transform child in plank.transform) {

@@ -441,10 +441,9 @@ public partial class mapGenerator : MonoBehaviour
 		allDisable=true;
 		move = false;
 		iTween.Stop(tapToContinue);
-		float sc=1.2f;
 		Vector3 posBtnTuto=tapToContinue.transform.position;
 		// The continue button is placed back at y=1.2 after its tween is stopped.
-		posBtnTuto.y=sc;
+		posBtnTuto.y=1.2f;
 		tapToContinue.transform.position=posBtnTuto;
 
 		var arrow=GameObject.Find("arrow");

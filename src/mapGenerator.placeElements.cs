@@ -143,7 +143,7 @@ public partial class mapGenerator : MonoBehaviour {
 				} else {
 					// Monkey types start at 1, so they index monkeyItem from 0, and type 4 reads
 					// its fifth entry.
-					monkeyTexture = monkeyItem[(typePower - 1)] as GameObject;
+					monkeyTexture = monkeyItem[(typePower - 1)];
 				}
 				
 				// Spawned off-screen at 1000,1000 so nothing shows before it is parented and
@@ -218,9 +218,8 @@ public partial class mapGenerator : MonoBehaviour {
 
 					foreach(Transform child in elementClone.transform) {
 						if(child.name == "plank") {
-							GUITexture @ref = child.guiTexture;
 							child.name = "bonus";
-							@ref.texture = null;
+							child.guiTexture.texture = null;
 						}
 					}
 					elementClone.SendMessage("setBonus", tempElem[2]);
@@ -240,10 +239,9 @@ public partial class mapGenerator : MonoBehaviour {
 				if(!Equals(simplifyConversion[0], "monkey")) {
 					elementClone.guiTexture.texture = elementTexture;
 					// Non-monkey pieces start at half alpha.
-					float temp = 0.5f;
-					Color tempRef = elementClone.guiTexture.color;
-					tempRef.a = temp;
-					elementClone.guiTexture.color = tempRef;
+					Color pieceColor = elementClone.guiTexture.color;
+					pieceColor.a = 0.5f;
+					elementClone.guiTexture.color = pieceColor;
 				} else {
 					Vector3 coordMonkey = elementClone.transform.position;
 					GameObject monkeyCorpsClone = Instantiate(monkeyTexture, coordMonkey, Quaternion.identity) as GameObject;
@@ -251,18 +249,16 @@ public partial class mapGenerator : MonoBehaviour {
 					elementClone.BroadcastMessage("setAnimation", 3);
 				}
 								
-				float temp1 = xPosition;
-				Vector3 temp2 = elementClone.transform.localPosition;
-				temp2.x = temp1;
+				Vector3 piecePosition = elementClone.transform.localPosition;
+				piecePosition.x = xPosition;
 				
-				elementClone.transform.localPosition = temp2;
+				elementClone.transform.localPosition = piecePosition;
 				
 				// Every piece starts at local y 1.3 and slides linearly to its row over 0.35 s.
-				float temp3 = 1.3f;
-				Vector3 temp4 = elementClone.transform.localPosition;
-				temp4.y = temp3;
+				piecePosition = elementClone.transform.localPosition;
+				piecePosition.y = 1.3f;
 				
-				elementClone.transform.localPosition = temp4;
+				elementClone.transform.localPosition = piecePosition;
 				
 				iTween.MoveTo (elementClone, iTween.Hash("y", yPosition, "easeType", "linear", "islocal", true, "time", 0.35f));
 				
