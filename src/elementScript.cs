@@ -38,7 +38,7 @@ public class elementScript : UnityEngine.MonoBehaviour {
 		nextY =  ((int)(ar [1])) ;
 	}
 	public virtual  UnityScript.Lang.Array  getID (  ) {
-		return  new UnityScript.Lang.Array ((object[])new object[]{idColor,idType})  ;
+		return  new UnityScript.Lang.Array (new object[]{idColor,idType})  ;
 	}
 	public virtual void  setMyObject ( string s ) {
 		myObject = s;
@@ -46,7 +46,7 @@ public class elementScript : UnityEngine.MonoBehaviour {
 	}
 	public virtual System.Collections.IEnumerator  yieldFunction (  ) {
 		// The first sparkle waits a random 1 to 29 whole seconds; the int Range excludes 30.
-		yield return new UnityEngine.WaitForSeconds (  (( float )UnityEngine.Random.Range ( 1 , 30 )) ) ;
+		yield return new UnityEngine.WaitForSeconds (  UnityEngine.Random.Range ( 1 , 30 ) ) ;
 		// Faded pieces (alpha 0.4 or less) skip the sparkle and stop the loop, since replayShiny
 		// is not reached.
 		if (( guiTexture.color.a > 0.4f )) {
@@ -56,7 +56,7 @@ public class elementScript : UnityEngine.MonoBehaviour {
 	public virtual System.Collections.IEnumerator  shiny (  ) {
 		UnityEngine.Vector3  pos =  transform.position ;
 		pos.z = (pos.z + 1) ;
-		UnityEngine.GameObject  s =  ( ( UnityEngine.GameObject ) UnityEngine.Object.Instantiate (  (( UnityEngine.GameObject )UnityEngine.Resources.Load (("prefabs/shiny_" + myObject), typeof(UnityEngine.GameObject) )) , pos , UnityEngine.Quaternion.identity )) ;
+		UnityEngine.GameObject  s =  ( ( UnityEngine.GameObject ) UnityEngine.Object.Instantiate (  UnityEngine.Resources.Load (("prefabs/shiny_" + myObject), typeof(UnityEngine.GameObject) ) , pos , UnityEngine.Quaternion.identity )) ;
 		s.transform.parent =  transform ;
 		yield return new UnityEngine.WaitForSeconds ( 1 ) ;
 		// Each sparkle schedules the next, so it keeps going for as long as the piece stays
@@ -121,7 +121,7 @@ public class elementScript : UnityEngine.MonoBehaviour {
 		while ( childEnumerator.MoveNext (  ) ) {
 			 UnityEngine.Transform  ob =  (( UnityEngine.Transform )childEnumerator.Current) ;
 			UnityEngine.Object.Destroy ( ob.gameObject ) ;
-			UnityScript.Lang.UnityRuntimeServices.Update(childEnumerator, (object)ob);
+			UnityScript.Lang.UnityRuntimeServices.Update(childEnumerator, ob);
 		}
 		UnityEngine.Vector3  pos =  transform.position;
 		// A fixed z of 560 sets the flying banana's draw order against other GUI layers.

@@ -27,20 +27,17 @@ public class messageInfo3D : MonoBehaviour{
 		txt.text = t;
 		txt_ombre.text = txt.text;
 		//init place
-		var initY = 46;
 		var myPosition = containerTxtInfo.transform.localPosition;
-		myPosition.y = initY;
+		myPosition.y = 46;
 		containerTxtInfo.transform.localPosition = myPosition;
 		
 		initSize = containerTxtInfo.transform.localScale;
 		// Starts at three times size and bounces back to the saved scale over 0.6 s.
-		var newScaleX = containerTxtInfo.transform.localScale.x*3;
 		var newScale = containerTxtInfo.transform.localScale;
-		newScale.x = newScaleX;
+		newScale.x = containerTxtInfo.transform.localScale.x*3;
 		containerTxtInfo.transform.localScale = newScale;
-		var newScaleY = containerTxtInfo.transform.localScale.y*3;
 		newScale = containerTxtInfo.transform.localScale;
-		newScale.y = newScaleY;
+		newScale.y = containerTxtInfo.transform.localScale.y*3;
 		containerTxtInfo.transform.localScale = newScale;
 		
 		iTween.ScaleTo(containerTxtInfo, iTween.Hash("x", initSize.x,"y", initSize.y, "easeType", "EaseOutBounce", "time", 0.6f));
@@ -51,9 +48,8 @@ public class messageInfo3D : MonoBehaviour{
 		containerTxtInfo.transform.localScale = initSize;
 		// This uses world position while the start height is local, so the hidden spot depends on
 		// the parent transform.
-		var initY2 = 250;
 		var myPosition2 = containerTxtInfo.transform.position;
-		myPosition2.y = initY2;
+		myPosition2.y = 250;
 		containerTxtInfo.transform.position = myPosition2;
 		if(id>0 && id<3){
 			particle.emit =false;
