@@ -528,8 +528,8 @@ public partial class mapGenerator:MonoBehaviour {
 				string strItemToLoad = null;
 				// Cell centres sit half a spacing in from the edge: with spacing 0.1, column 0 is
 				// at 0.05 and column 3 at 0.35.
-				float tempX = spacingElementX / 2 + spacingElementX * w;
-				float tempY = spacingElementY / 2 + spacingElementY * h;
+				float cellX = spacingElementX / 2 + spacingElementX * w;
+				float cellY = spacingElementY / 2 + spacingElementY * h;
 				switch (((string)arItem[0]))
 				{
 					case "monkey":
@@ -651,7 +651,7 @@ public partial class mapGenerator:MonoBehaviour {
 					typeMonkey.BroadcastMessage("setAnimation", 3);
 				}
 				Vector3 obPos = ob.transform.localPosition;
-				obPos.x = tempX;
+				obPos.x = cellX;
 				ob.transform.localPosition = obPos;
 				if (animateGridFall){
 					obPos = ob.transform.localPosition;
@@ -660,12 +660,12 @@ public partial class mapGenerator:MonoBehaviour {
 					// full grid takes 0.02 s times the cell count to appear.
 					obPos.y = 1.3f;
 					ob.transform.localPosition = obPos;
-					iTween.MoveTo(ob, iTween.Hash("y", tempY, "easeType", "linear", "islocal", true, "time", .3f));
+					iTween.MoveTo(ob, iTween.Hash("y", cellY, "easeType", "linear", "islocal", true, "time", .3f));
 					yield return new WaitForSeconds(.02f);
 				}
 				else {
 					obPos = ob.transform.localPosition;
-					obPos.y = tempY;
+					obPos.y = cellY;
 					ob.transform.localPosition = obPos;
 				}
 			}

@@ -773,7 +773,7 @@ public partial class mapGenerator : MonoBehaviour
 		         // item[0] is the type code: under 10 is an item, 10 a monkey, 11 wildloot, 12
 		         // dynamite, 13 cheese/spray.
 		         Array item = ((arMap[yLine] as Array)[xLine] as Array);
-		         int str0 = System.Convert.ToInt32(item[0]);
+		         int typeCode = System.Convert.ToInt32(item[0]);
 		         
 		         GameObject ob = GameObject.FindWithTag(""+xLine+"_"+yLine);
 		         
@@ -781,7 +781,7 @@ public partial class mapGenerator : MonoBehaviour
 		         bananaRain(1,new Vector2(ob.transform.position.x, ob.transform.position.y), true);
 		         
 		         //item element
-		         if(str0 < 10)
+		         if(typeCode < 10)
 		         {
 						Array arItem = itemConversion(item);
 						 
@@ -820,7 +820,7 @@ public partial class mapGenerator : MonoBehaviour
 		        		}
 		        		scoreForThisTurn += main.elementScore;
 		         }
-		         else if(str0 == 10)
+		         else if(typeCode == 10)
 		         {
 		            //delete monkey in monkeyInGrid
 					for(int j = 0; j < monkeyInGrid.length; j++)
@@ -880,14 +880,14 @@ public partial class mapGenerator : MonoBehaviour
 						}
 					}
 		         }
-		         else if(str0 == 11)
+		         else if(typeCode == 11)
 		         {
 		         	bunchOnScreen--;
 		         	wildlootOnChain = true;
 		         	if(isDynamite)
 		         	bonusDestroyWithDynamite = true;
 		         }
-		         else if(str0 == 12)
+		         else if(typeCode == 12)
 		         {
 		         	if(!dinamyteDisable)
 		         	{
@@ -897,7 +897,7 @@ public partial class mapGenerator : MonoBehaviour
 	                explodeAround(xLine, yLine);
 		         	}
 		         }
-		         else if(str0 == 13)
+		         else if(typeCode == 13)
 		         {
 		         	sprayOnScreen--;
 		         	cheeseOnChain = true;
@@ -916,7 +916,7 @@ public partial class mapGenerator : MonoBehaviour
 		         	
 		         	// Items turn into banana loot; monkeys and anything hit by a boss action just
 		         	// die.
-		         	if(str0 != 10 && !isBossAction)
+		         	if(typeCode != 10 && !isBossAction)
 		         	ob.SendMessage("transformInBanana", "Items"+prefixResolution+"/bananaloot");
 		         	else
 		         	ob.SendMessage("die");

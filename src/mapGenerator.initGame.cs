@@ -162,15 +162,15 @@ public partial class mapGenerator : MonoBehaviour
 					
 					// The spray effect is parented to the plank, then placed at its local origin
 					// so it stays centered on the tile.
-					GameObject spraySeven = (GameObject) Instantiate(Resources.Load("prefabs/shiny_spray", typeof(GameObject)), initPosSpray , Quaternion.identity);
-					spraySeven.transform.parent = plank.transform;
+					GameObject sprayEffect = (GameObject) Instantiate(Resources.Load("prefabs/shiny_spray", typeof(GameObject)), initPosSpray , Quaternion.identity);
+					sprayEffect.transform.parent = plank.transform;
 					
-					Vector3 sprayPosition = spraySeven.transform.localPosition;
+					Vector3 sprayPosition = sprayEffect.transform.localPosition;
 					sprayPosition.x = 0;
-					spraySeven.transform.localPosition = sprayPosition;
-					sprayPosition = spraySeven.transform.localPosition;
+					sprayEffect.transform.localPosition = sprayPosition;
+					sprayPosition = sprayEffect.transform.localPosition;
 					sprayPosition.y = 0;
-					spraySeven.transform.localPosition = sprayPosition;
+					sprayEffect.transform.localPosition = sprayPosition;
 					
 					foreach (Transform child in plank.transform) {
 						if(child.name == "plank")

@@ -7,14 +7,14 @@ public partial class mapGenerator : MonoBehaviour {
 
 	private IEnumerator placeElements() {
 
-		for(int x = 0; x < heightMap; x++) {
+		for(int y = 0; y < heightMap; y++) {
 
-				for(int y = 0; y < widthMap; y++) {
+				for(int x = 0; x < widthMap; x++) {
 
 					// Only cells holding 0 are refilled, and each refilled cell is replaced by a
 					// three-slot Array of colour, type and multiplier, so this check is false for
 					// it on later passes.
-					if(RuntimeServices.EqualityOperator((arMap[x] as Array)[y], 0)) {
+					if(RuntimeServices.EqualityOperator((arMap[y] as Array)[x], 0)) {
 		
 		int colorPower = 0;
 		int typePower = 0;
@@ -32,14 +32,14 @@ public partial class mapGenerator : MonoBehaviour {
 		
 		// Monkeys never spawn in rows 0 to 2, nor while the repellent or the cheese blast is
 		// active, even when dropRate picks them.
-		if(drop == "monkey" && x > 2 && !monkeyRepellent && currentBlastInAction != "cheese_blast") {
+		if(drop == "monkey" && y > 2 && !monkeyRepellent && currentBlastInAction != "cheese_blast") {
 			colorPower = 10;
 			// Random.Range with ints excludes the max, so this yields 1 or 2, and 2 is remapped,
 			// giving monkey type 1 or 4.
 			typePower = Random.Range(1, 3);
 			if(typePower == 2) {typePower = 4;}
 			Array cell = new Array(3);
-			(arMap[x] as Array)[y] = cell;
+			(arMap[y] as Array)[x] = cell;
 			cell[0] = colorPower;
 			cell[1] = typePower;
 			cell[2] = 0;
@@ -108,24 +108,24 @@ public partial class mapGenerator : MonoBehaviour {
 				}
 		}
 			Array cell = new Array(3);
-			(arMap[x] as Array)[y] = cell;
+			(arMap[y] as Array)[x] = cell;
 			cell[0] = colorPower;
 			cell[1] = typePower;
 			if(extra) {cell[2] = multiplierPower;}
 			else {cell[2] = 0;}
-			// Entries are stored as column, row, colour, type, with y first, unlike the row-first
+			// Entries are stored as column, row, colour, type: the column first, unlike the row-first
 			// arMap indexing.
-			addedElements.Push(new int[]{y, x, colorPower, typePower});
+			addedElements.Push(new int[]{x, y, colorPower, typePower});
 		}
-				Array tempElem = ( (arMap[x] as Array)[y] as Array );
+				Array tempElem = ( (arMap[y] as Array)[x] as Array );
 				Array simplifyConversion = itemConversion(tempElem);
-				float xPosition = spacingElementX/2 + spacingElementX*y;
-				float yPosition = spacingElementY/2 + spacingElementY*x;
+				float xPosition = spacingElementX/2 + spacingElementX*x;
+				float yPosition = spacingElementY/2 + spacingElementY*y;
 
 				if(Equals(simplifyConversion[0], "monkey")) {
 					playSound("monkeyLaugh");
 					elementName = "prefabs/monkey" + simplifyConversion[1];
-					monkeyInGrid.Push(new Array(y, x, 0));
+					monkeyInGrid.Push(new Array(x, y, 0));
 				} else if(Equals(simplifyConversion[0], "bananabunch")) {
 					elementName = simplifyConversion[0] + "";
 				} else if(Equals(simplifyConversion[0], "dynamite")) {
@@ -137,13 +137,13 @@ public partial class mapGenerator : MonoBehaviour {
 				}
 				
 				Texture2D elementTexture = null;
-				GameObject monkeyTexture = null;
+				GameObject monkeyPrefab = null;
 				if(!Equals(simplifyConversion[0], "monkey")) {
 					elementTexture = obElement[elementName] as Texture2D;
 				} else {
 					// Monkey types start at 1, so they index monkeyItem from 0, and type 4 reads
 					// its fifth entry.
-					monkeyTexture = monkeyItem[(typePower - 1)];
+					monkeyPrefab = monkeyItem[(typePower - 1)];
 				}
 				
 				// Spawned off-screen at 1000,1000 so nothing shows before it is parented and
@@ -156,8 +156,8 @@ public partial class mapGenerator : MonoBehaviour {
 				elementClone.SendMessage("whoIam", elemInfo);
 				}
 				
-				elementClone.name = y + "_" + x;
-				elementClone.tag = y + "_" + x;
+				elementClone.name = x + "_" + y;
+				elementClone.tag = x + "_" + y;
 				
 				if(Equals(simplifyConversion[0], "monkey") || Equals(simplifyConversion[0], "bananabunch")) {
 					int nbInside;
@@ -244,7 +244,7 @@ public partial class mapGenerator : MonoBehaviour {
 					elementClone.guiTexture.color = pieceColor;
 				} else {
 					Vector3 coordMonkey = elementClone.transform.position;
-					GameObject monkeyCorpsClone = Instantiate(monkeyTexture, coordMonkey, Quaternion.identity) as GameObject;
+					GameObject monkeyCorpsClone = Instantiate(monkeyPrefab, coordMonkey, Quaternion.identity) as GameObject;
 					monkeyCorpsClone.transform.parent = elementClone.transform;
 					elementClone.BroadcastMessage("setAnimation", 3);
 				}
