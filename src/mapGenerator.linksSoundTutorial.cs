@@ -32,10 +32,10 @@ public partial class mapGenerator : MonoBehaviour
 
 
 
-		// NW
+		// SW
 		if(c.y>0){
 			// Every neighbour read is guarded against the grid edges. On a corner tile, for
-			// example (0,0), only E, S and SE are tested.
+			// example (0,0), only E, N and NE are tested.
 			if(c.x>0){
 				var DLitem = (arMap[(int)(c.y-1)] as Array)[(int)(c.x-1)] as Array;
 				var arDLitem=itemConversion(DLitem);
@@ -71,7 +71,7 @@ public partial class mapGenerator : MonoBehaviour
 						arPossibility.Push(new Array(new Vector2(c.x+1, c.y-1), arDRitem));
 				}
 			}
-			// N
+			// S
 			var Ditem = (arMap[(int)(c.y-1)] as Array)[(int)c.x] as Array;
 			var arDitem=itemConversion(Ditem);
 			if((object.Equals(arDitem[0], arItem[0]) && (shapeOrColor==0 || shapeOrColor==2))
@@ -121,9 +121,9 @@ public partial class mapGenerator : MonoBehaviour
 
 
 
-		// SW
+		// NW
 		if(c.y<heightMap-1){
-			// heightMap-1 is the last row. The SW, SE and S tests need y+1 to exist.
+			// heightMap-1 is the last row. The NW, NE and N tests need y+1 to exist.
 			if(c.x>0){
 				var ULitem = (arMap[(int)(c.y+1)] as Array)[(int)(c.x-1)] as Array;
 				var arULitem=itemConversion(ULitem);
@@ -153,7 +153,7 @@ public partial class mapGenerator : MonoBehaviour
 						arPossibility.Push(new Array(new Vector2(c.x+1, c.y+1), arURitem));
 				}
 			}
-			// S
+			// N
 			var Uitem = (arMap[(int)(c.y+1)] as Array)[(int)c.x] as Array;
 			var arUitem=itemConversion(Uitem);
 			if((object.Equals(arUitem[0], arItem[0]) && (shapeOrColor==0 || shapeOrColor==2))
