@@ -361,8 +361,6 @@ public partial class mapGenerator:MonoBehaviour {
 		main.clearData();
 		for (int h=0; h < heightMap; h++){
 			for (int w=0; w < widthMap; w++){
-				int colorDetect = color;
-				int typeDetect = type;
 				int item = (int)((Array)((Array)arMap[h])[w])[0];
 				// Only cells whose first value is below 10 are touched by either pass; all other
 				// cells keep their data and texture.
@@ -371,10 +369,10 @@ public partial class mapGenerator:MonoBehaviour {
 						// A negative color or type means that part of the cell is left as it is,
 						// so a call with one of them negative recolours or retypes only the other.
 						if (color >= 0){
-							((Array)((Array)arMap[h])[w])[0] = colorDetect;
+							((Array)((Array)arMap[h])[w])[0] = color;
 						}
 						if (type >= 0){
-							((Array)((Array)arMap[h])[w])[1] = typeDetect;
+							((Array)((Array)arMap[h])[w])[1] = type;
 						}
 						// Cells are found through the "w_h" tag given to them in createMap, so
 						// this only works after the grid has been built.
@@ -530,8 +528,8 @@ public partial class mapGenerator:MonoBehaviour {
 				string strItemToLoad = null;
 				// Cell centres sit half a spacing in from the edge: with spacing 0.1, column 0 is
 				// at 0.05 and column 3 at 0.35.
-				float tempX = spacingElementX / 2 + spacingElementX * w;
-				float tempY = spacingElementY / 2 + spacingElementY * h;
+				float cellX = spacingElementX / 2 + spacingElementX * w;
+				float cellY = spacingElementY / 2 + spacingElementY * h;
 				switch (((string)arItem[0]))
 				{
 					case "monkey":
@@ -552,7 +550,7 @@ public partial class mapGenerator:MonoBehaviour {
 					elementToLoad = (Texture2D)obElement[strItemToLoad];
 				}
 				else {
-					obToLoad = (GameObject)monkeyItem[(int)arItem[1] - 1];
+					obToLoad = monkeyItem[(int)arItem[1] - 1];
 				}
 				// Spawned far off screen so nothing shows until its local position is set below.
 				GameObject ob = (GameObject)Instantiate(element, new Vector3 (1000, 1000, 0), Quaternion.identity);
@@ -560,7 +558,7 @@ public partial class mapGenerator:MonoBehaviour {
 					ob.SendMessage("setMyObject", arItem[1]);
 					if (animateGridFall){
 						Array arDataOb = new Array(arItem[0], arItem[1], item[0], item[1]);
-						ob.SendMessage("whoIam", (object)arDataOb);
+						ob.SendMessage("whoIam", arDataOb);
 					}
 				}
 				// The name and tag "w_h" are what FindWithTag looks up later; Unity throws when a
@@ -575,8 +573,7 @@ public partial class mapGenerator:MonoBehaviour {
 						// Counts of monkeys and bunches on screen grow here only; clearing them is
 						// left to whoever resets the level.
 						monkeyOnScreen++;
-						int neededCheese = 1;
-						ob.SendMessage("setNeeded", neededCheese);
+						ob.SendMessage("setNeeded", 1);
 					}
 					else bunchOnScreen++;
 					foreach (Transform t in ob.transform){
@@ -654,7 +651,7 @@ public partial class mapGenerator:MonoBehaviour {
 					typeMonkey.BroadcastMessage("setAnimation", 3);
 				}
 				Vector3 obPos = ob.transform.localPosition;
-				obPos.x = tempX;
+				obPos.x = cellX;
 				ob.transform.localPosition = obPos;
 				if (animateGridFall){
 					obPos = ob.transform.localPosition;
@@ -663,12 +660,12 @@ public partial class mapGenerator:MonoBehaviour {
 					// full grid takes 0.02 s times the cell count to appear.
 					obPos.y = 1.3f;
 					ob.transform.localPosition = obPos;
-					iTween.MoveTo(ob, iTween.Hash("y", tempY, "easeType", "linear", "islocal", true, "time", .3f));
+					iTween.MoveTo(ob, iTween.Hash("y", cellY, "easeType", "linear", "islocal", true, "time", .3f));
 					yield return new WaitForSeconds(.02f);
 				}
 				else {
 					obPos = ob.transform.localPosition;
-					obPos.y = tempY;
+					obPos.y = cellY;
 					ob.transform.localPosition = obPos;
 				}
 			}
