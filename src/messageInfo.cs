@@ -23,23 +23,19 @@ public class messageInfo : MonoBehaviour{
 		txt.text = t;
 		txt_ombre.text = txt.text;
 		//init place
-		var initY = 0.7f;
 		var myPosition = transform.position;
-		myPosition.y = initY;
+		myPosition.y = 0.7f;
 		transform.position = myPosition;
-		var initX = 0.5f;
 		myPosition = transform.position;
-		myPosition.x = initX;
+		myPosition.x = 0.5f;
 		transform.position = myPosition;
 		
 		initSize = transform.localScale;
-		var newScaleX = transform.localScale.x*2;
 		var newScale = transform.localScale;
-		newScale.x = newScaleX;
+		newScale.x = transform.localScale.x*2;
 		transform.localScale = newScale;
-		var newScaleY = transform.localScale.y*2;
 		newScale = transform.localScale;
-		newScale.y = newScaleY;
+		newScale.y = transform.localScale.y*2;
 		transform.localScale = newScale;
 		
 		iTween.ScaleTo(this.gameObject, iTween.Hash("x", initSize.x,"y", initSize.y, "easeType", "EaseOutSine", "time", 0.1f));
@@ -47,9 +43,8 @@ public class messageInfo : MonoBehaviour{
 		// The size is restored explicitly in case the tween did not finish.
 		transform.localScale = initSize;
 		// y = 10 is far above the 0..1 viewport, hiding the message without disabling it.
-		var initY2 = 10;
 		var myPosition2 = transform.position;
-		myPosition2.y = initY2;
+		myPosition2.y = 10;
 		transform.position = myPosition2;
 	}
 }
