@@ -80,19 +80,16 @@ public class piratepedia : MonoBehaviour
 		// the defeated ones, so Awake has to run before Start.
 		for (int i=0; i<bossButtonList.Length; i++)
 		{
-			float a = 0;
 			Color myColor = bossButtonList[i].color;
-			myColor.b = a;
+			myColor.b = 0;
 			bossButtonList[i].color = myColor;
 			
-			float x = a;
 			Color myColor2 = bossButtonList[i].color;
-			myColor2.g = x;
+			myColor2.g = 0;
 			bossButtonList[i].color = myColor2;
 			
-			float y = x;
 			Color myColor3 = bossButtonList[i].color;
-			myColor3.r = y;
+			myColor3.r = 0;
 			bossButtonList[i].color = myColor3;
 
 			textNameList[i].text = "???";
@@ -108,9 +105,8 @@ public class piratepedia : MonoBehaviour
 		// Stored so the next scene can tell it was entered from this screen (value 3).
 		PlayerPrefs.SetInt("comeFrom", 3);
 		
-		float y3 = 1.5f;
 		Vector3 myPosition3 = btBack.transform.position;
-		myPosition3.y = y3;
+		myPosition3.y = 1.5f;
 		btBack.transform.position = myPosition3;
 		
 		sizeBtBack = btBack.transform.localScale;
@@ -124,14 +120,12 @@ public class piratepedia : MonoBehaviour
 		initPosDecoPage2 = decoPage2.transform.localPosition;
 		
 		//move away "pirates" and "ennemy" text 
-		int x = 0;
 		Vector3 newPosition = decoPage2.transform.localPosition;
-		newPosition.x = x;
+		newPosition.x = 0;
 		decoPage2.transform.localPosition = newPosition;
 		
-		int y = x;
 		Vector3 newPosition2 = decoPage1.transform.localPosition;
-		newPosition2.x = y;
+		newPosition2.x = 0;
 		decoPage1.transform.localPosition = newPosition2;
 		
 		initPosDecoFruitPage1 = decoFruitPage1.transform.localPosition;
@@ -139,24 +133,20 @@ public class piratepedia : MonoBehaviour
 		initPosDecoFruitPage3 = decoFruitPage3.transform.localPosition;
 		initPosDecoFruitPage4 = decoFruitPage4.transform.localPosition;
 
-		int x2 = 0;
 		Vector3 newPosition3 = decoFruitPage4.transform.localPosition;
-		newPosition3.x = x2;
+		newPosition3.x = 0;
 		decoFruitPage4.transform.localPosition = newPosition3;
 		
-		int y2 = x2;
 		Vector3 newPosition4 = decoFruitPage3.transform.localPosition;
-		newPosition4.x = y2;
+		newPosition4.x = 0;
 		decoFruitPage3.transform.localPosition = newPosition4;
 		
-		int z = y2;
 		Vector3 newPosition5 = decoFruitPage2.transform.localPosition;
-		newPosition5.x = z;
+		newPosition5.x = 0;
 		decoFruitPage2.transform.localPosition = newPosition5;
 		
-		int w = z;
 		Vector3 newPosition6 = decoFruitPage1.transform.localPosition;
-		newPosition6.x = w;
+		newPosition6.x = 0;
 		decoFruitPage1.transform.localPosition = newPosition6;
 		
 		checkAndSetBoss();
@@ -249,19 +239,16 @@ public class piratepedia : MonoBehaviour
 		// cleared; clearing a later boss level alone still lights button 0.
 		for (int i=0; i<id; i++)
 		{
-			float a = 0.5f;
 			Color myColor = bossButtonList[i].color;
-			myColor.b = a;
+			myColor.b = 0.5f;
 			bossButtonList[i].color = myColor;
 			
-			float x = a;
 			Color myColor2 = bossButtonList[i].color;
-			myColor2.g = x;
+			myColor2.g = 0.5f;
 			bossButtonList[i].color = myColor2;
 			
-			float y = x;
 			Color myColor3 = bossButtonList[i].color;
-			myColor3.r = y;
+			myColor3.r = 0.5f;
 			bossButtonList[i].color = myColor3;
 
 			// Index i must stay within bossButtonList, textNameList and the localized name list;
@@ -378,9 +365,8 @@ public class piratepedia : MonoBehaviour
 					onBossButton[i] = 0;
 					StartCoroutine(buttonAnimation(tt.gameObject, i));
 					
-					float y3 = 0.94f;
 					Vector3 myPosition3 = btBack.transform.position;
-					myPosition3.y = y3;
+					myPosition3.y = 0.94f;
 					btBack.transform.position = myPosition3;
 				}
 			}
@@ -524,9 +510,8 @@ public class piratepedia : MonoBehaviour
 					{
 						// Opening the smoothie from a boss sheet hides the back button (y = 1.5,
 						// off screen) and also slides the sheet away.
-						float y4 = 1.5f;
 						Vector3 myPosition4 = btBack.transform.position;
-						myPosition4.y = y4;
+						myPosition4.y = 1.5f;
 						btBack.transform.position = myPosition4;
 
 						iTween.MoveTo(sheet, iTween.Hash("x", 2, "easeType", "EaseOutSine", "time", 0.15f));
@@ -561,9 +546,8 @@ public class piratepedia : MonoBehaviour
 		{
 			bt.transform.localScale = sizeBtBack;
 			
-			float y4 = 1.5f;
 			Vector3 myPosition4 = bt.transform.position;
-			myPosition4.y = y4;
+			myPosition4.y = 1.5f;
 			bt.transform.position = myPosition4;
 
 			showDecoPageFruit(false);
@@ -586,9 +570,8 @@ public class piratepedia : MonoBehaviour
 	{
 		bt.transform.localScale = sizeBtBack;
 		
-		float y4 = 1.5f;
 		Vector3 myPosition4 = bt.transform.position;
-		myPosition4.y = y4;
+		myPosition4.y = 1.5f;
 		bt.transform.position = myPosition4;
 
 		showDecoPageFruit(false);
