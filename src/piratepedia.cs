@@ -99,8 +99,8 @@ public class piratepedia : MonoBehaviour
 	public virtual void  Start()
 	{
 		smoothieOn.enabled = false;
-		paramManager = (parameterManager)((GameObject) GameObject.Find("parameterManager")).GetComponent(typeof(parameterManager));
-		locaManager = (localizationManager)((GameObject) GameObject.Find("localizationManager")).GetComponent(typeof(localizationManager));
+		paramManager = (parameterManager)GameObject.Find("parameterManager").GetComponent(typeof(parameterManager));
+		locaManager = (localizationManager)GameObject.Find("localizationManager").GetComponent(typeof(localizationManager));
 		
 		// Stored so the next scene can tell it was entered from this screen (value 3).
 		PlayerPrefs.SetInt("comeFrom", 3);
@@ -460,9 +460,9 @@ public class piratepedia : MonoBehaviour
 				
 				currentId = id;
 				
-				currentPortrait = (Texture2D)bossPedia[id];
-				sheetBossHead.texture = (Texture2D)currentPortrait;
-				sheetBossIsland.texture = (Texture2D)islandPedia[id];
+				currentPortrait = bossPedia[id];
+				sheetBossHead.texture = currentPortrait;
+				sheetBossIsland.texture = islandPedia[id];
 				
 				sheetBossName.text = (string)locaManager.monkeyBossNameSplitted[id];
 				
@@ -525,7 +525,7 @@ public class piratepedia : MonoBehaviour
 					yield return new WaitForSeconds(0.3f);
 					showDecoPageFruit(true);
 					titleText.text = (string)locaManager.getTextLocalized("localization_62");
-					bt.guiTexture.texture = (Texture2D)texBtBoss;
+					bt.guiTexture.texture = texBtBoss;
 					this.onSmoothiePage = true;
 				}
 				else
@@ -537,7 +537,7 @@ public class piratepedia : MonoBehaviour
 					yield return new WaitForSeconds(0.3f);
 					showDecoPage(true);
 					titleText.text = (string)locaManager.getTextLocalized("localization_61");
-					bt.guiTexture.texture = (Texture2D)texBtSmoothie;
+					bt.guiTexture.texture = texBtSmoothie;
 					this.onSmoothiePage = false;
 				}
 			}
@@ -596,7 +596,7 @@ public class piratepedia : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		showDecoPage(true);
 		titleText.text = (string)locaManager.getTextLocalized("localization_61");
-		bt.guiTexture.texture = (Texture2D)texBtSmoothie;
+		bt.guiTexture.texture = texBtSmoothie;
 		this.onSmoothiePage = false;
 	}
 	
