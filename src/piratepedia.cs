@@ -324,8 +324,8 @@ public class piratepedia : MonoBehaviour
 		{
 			for (int i=0; i<bossButtonList.Length; i++)
 			{
-				GUITexture tt = bossButtonList[i];
-				if (tt.HitTest(Input.mousePosition))
+				GUITexture bossButton = bossButtonList[i];
+				if (bossButton.HitTest(Input.mousePosition))
 				{
 					// Only buttons brightened by checkAndSetBoss are pressable: Awake sets locked
 					// ones to black (0) and unlocked ones to 0.5, so 0.2 separates the two states.
@@ -355,15 +355,15 @@ public class piratepedia : MonoBehaviour
 		{
 			for (int i=0; i<bossButtonList.Length; i++)
 			{
-				GUITexture tt = bossButtonList[i];
-				if (tt.HitTest(Input.mousePosition) && (int)onBossButton[i] == 1)
+				GUITexture bossButton = bossButtonList[i];
+				if (bossButton.HitTest(Input.mousePosition) && (int)onBossButton[i] == 1)
 				{
 					// Before the sheet opens, the back button is moved to y = 0.94 so it shows;
 					// every way back puts it at 1.5 again.
 					sizeBtBoss = bossButtonList[i].transform.localScale;
 					
 					onBossButton[i] = 0;
-					StartCoroutine(buttonAnimation(tt.gameObject, i));
+					StartCoroutine(buttonAnimation(bossButton.gameObject, i));
 					
 					Vector3 myPosition3 = btBack.transform.position;
 					myPosition3.y = 0.94f;
