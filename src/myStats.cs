@@ -105,8 +105,7 @@ public class myStats : MonoBehaviour
 		foreach (Transform tr in txtDoublon.transform)
 		{
 		    
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nb ;
+            tr.guiText.text = ""+nb ;
         }
 
 	}
@@ -279,8 +278,7 @@ public class myStats : MonoBehaviour
         foreach (Transform tr in nbPirateKill.transform)
 		{
 		   
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nbPirateKill.guiText.text ;
+            tr.guiText.text = ""+nbPirateKill.guiText.text ;
         }
         
         var lastScore  = PlayerPrefs.GetInt("localHighScore");
@@ -294,38 +292,32 @@ public class myStats : MonoBehaviour
        // arrow again below.
        if(currentPage == 0)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-			var newPosX1 = 100F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 100F ;
             upArrow.transform.position = currentArrowPos1 ;
         }
         else if(currentPage == 1)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ; 
         }
         
@@ -378,9 +370,8 @@ public class myStats : MonoBehaviour
             // overriding the placement done above for page 0 or 1.
             if(i == listAchievement.length-1)
             {
-                var newPosX = 100 ;
                 var currentArrowPos = downArrow.transform.position ;
-                currentArrowPos.x = newPosX ;
+                currentArrowPos.x = 100 ;
                 downArrow.transform.position = currentArrowPos ;
                 break ;
             }
@@ -420,8 +411,7 @@ public class myStats : MonoBehaviour
         
         foreach (Transform tr in nbPirateKill.transform)
 		{
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nbPirateKill.guiText.text ;
+            tr.guiText.text = ""+nbPirateKill.guiText.text ;
         }
         
         var bestScore  = System.Int32.Parse(""+hash["bestScore"]) ;
@@ -433,37 +423,31 @@ public class myStats : MonoBehaviour
        
         if(currentPage == 0)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 100F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 100F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else if(currentPage == 1)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ; 
         }
         
@@ -506,9 +490,8 @@ public class myStats : MonoBehaviour
             
             if(i == listAchievement.length-1)
             {
-                var newPosX = 100 ;
                 var currentArrowPos = downArrow.transform.position ;
-                currentArrowPos.x = newPosX ;
+                currentArrowPos.x = 100 ;
                 downArrow.transform.position = currentArrowPos ;
                 break ;
             }
