@@ -83,8 +83,6 @@ public class myStats : MonoBehaviour
         initSizeClose = btClosePopup.transform.localScale;
         initSizeArrow = downArrow.transform.localScale;
         
-        var _nbDoublon = PlayerPrefs.GetInt("doubloonEarned");
-
         playerXP = PlayerPrefs.GetInt("playerXP");
         playerLevel=PlayerPrefs.GetInt("playerLevel");
         
@@ -577,7 +575,6 @@ public class myStats : MonoBehaviour
 		
 		var firstIdFB = PlayerPrefs.GetString("linkFB");
 		print(firstIdFB);
-		var idFB = new Array(firstIdFB.Split(","[0])) ;
         buildPage();
 	}
 	
