@@ -160,10 +160,10 @@ public class myStats : MonoBehaviour
                 Vector2 endDrag = Input.mousePosition ;
                 // Drag distance is measured as a fraction of screen height, so the 0.1 threshold
                 // means a swipe of a tenth of the screen whatever the resolution.
-                var ip = endDrag.y/Screen.height-startDrag.y/Screen.height  ;
+                var diffY = endDrag.y/Screen.height-startDrag.y/Screen.height  ;
                 
                 // Swiping upward (positive y delta) pages down, swiping downward pages up.
-                if(ip > 0.1F)
+                if(diffY > 0.1F)
                 {
                     // An arrow parked at x = 100 is off screen and means no page in that
                     // direction; paging by drag is allowed only when the matching arrow is
@@ -171,7 +171,7 @@ public class myStats : MonoBehaviour
                     if(downArrow.transform.position.x < 1)
                         StartCoroutine(buttonAnimation(downArrow.gameObject)); 
                         
-                }else if(ip < -0.1F)
+                }else if(diffY < -0.1F)
                 {
                     if(upArrow.transform.position.x < 1)
                         StartCoroutine(buttonAnimation(upArrow.gameObject));    
