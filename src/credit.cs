@@ -99,16 +99,16 @@ public class credit : UnityEngine.MonoBehaviour {
 				onDrag = true ;
 			}
 		} else if (UnityEngine.Input.GetMouseButtonUp (0)) {
-			UnityEngine.Vector2  finalDrag =  (( UnityEngine.Vector2 )UnityEngine.Input.mousePosition) ;
+			UnityEngine.Vector2  finalDrag =  UnityEngine.Input.mousePosition ;
 			// A release over the close button wins over a swipe, so a drag that ends on the close
 			// button closes instead of changing page.
-			if (( navHelpClose.enabled && navHelpClose.HitTest (( UnityEngine.Vector3 )finalDrag) && ! inAnimation)) {
+			if (( navHelpClose.enabled && navHelpClose.HitTest (finalDrag) && ! inAnimation)) {
 				StartCoroutine ( buttonAnimation ( navHelpClose.gameObject ) ) ;
 				onDrag = false ;
 			} else if ( onDrag) {
 				// Swipe distance is measured as a fraction of screen width, so the 0.1 threshold
 				// means a tenth of the screen on any resolution; only the horizontal part counts.
-				float  diffX =  ((((( UnityEngine.Vector2 )UnityEngine.Input.mousePosition).x / UnityEngine.Screen.width) - (startDrag.x / UnityEngine.Screen.width))) ;
+				float  diffX =  (((UnityEngine.Input.mousePosition.x / UnityEngine.Screen.width) - (startDrag.x / UnityEngine.Screen.width))) ;
 				// Dragging right goes back a page; at page 0 the swipe is ignored but onDrag is
 				// still cleared below.
 				if ((diffX > 0.1f)) {
@@ -143,7 +143,7 @@ public class credit : UnityEngine.MonoBehaviour {
 	}
 	public virtual void  killMeAfter (  ) {
 		killMe = true ;
-		UnityEngine.Camera.main.SendMessage ("setMove", ( bool )false);
+		UnityEngine.Camera.main.SendMessage ("setMove", false);
 	}
 	public virtual System.Collections.IEnumerator  closeHelp (  ) {
 		iTween.MoveTo ( this.gameObject , iTween.Hash ( "y" ,  1 , "easeType" ,  "linear" , "time" ,  0.4f  )) ;
