@@ -55,7 +55,6 @@ public class credit : UnityEngine.MonoBehaviour {
 		// Each '|' in the text becomes a line break; text without '|' comes back unchanged.
 		UnityScript.Lang.Array  tab  = ( UnityScript.Lang.Array )t.Split ('|') ;
 		string  res =  null ;
-		string p1 ;
 		if ((tab.length > 1)) {
 			for ( int i = 0 ; (i < tab.length) ; i ++) {
 				string  item =  (( string )tab [i]) ;
@@ -65,11 +64,10 @@ public class credit : UnityEngine.MonoBehaviour {
 					res =  (res + item) ;
 				}
 			}
-			p1 = res ;
+			return res ;
 		} else {
-			p1 = t ;
+			return t ;
 		}
-		return p1;
 	}
 	public virtual void  setPastille (  ) {
 		// The finger hint hides for good once the player leaves the first page; going back to page
