@@ -214,16 +214,16 @@ public class option : MonoBehaviour{
 				// and it is kept within the ends of the array.
 				if(currentIdLangue < flagLangue.Length - 1 && (XY.x - currentPosLangue) >= Xcran){
 					currentIdLangue++;
-					Vector3 pNewinf = btLangue.transform.localPosition;
-					pNewinf.x = Xcran * currentIdLangue;
-					btLangue.transform.localPosition = pNewinf;
+					Vector3 posBtLangue = btLangue.transform.localPosition;
+					posBtLangue.x = Xcran * currentIdLangue;
+					btLangue.transform.localPosition = posBtLangue;
 					btLangue.guiTexture.texture = flagLangue[currentIdLangue];
 					audio.PlayOneShot(slideSound);
 				}else if(currentIdLangue > 0 && (XY.x - currentPosLangue) <= -Xcran){
 					currentIdLangue--;
-					Vector3 pNewsup = btLangue.transform.localPosition;
-					pNewsup.x = Xcran * currentIdLangue;
-					btLangue.transform.localPosition = pNewsup;
+					Vector3 posBtLangue = btLangue.transform.localPosition;
+					posBtLangue.x = Xcran * currentIdLangue;
+					btLangue.transform.localPosition = posBtLangue;
 					btLangue.guiTexture.texture = flagLangue[currentIdLangue];
 					audio.PlayOneShot(slideSound);
 				}
