@@ -239,8 +239,8 @@ public class option : MonoBehaviour{
 	void validLanguage(){
 		PlayerPrefs.SetString("langueSelected",nomLangue[currentIdLangue]);
 		PlayerPrefs.SetInt("id_langue",currentIdLangue);
-		// "kill" is the argument passed to the fader, presumably so the scene reloads in the new
-		// language.
+		// The fader opens the "kill" scene, which drops the managers so that initManager loads them
+		// again in the new language.
 		fondu.SendMessage("fadeIn","kill");
 	}
 	
