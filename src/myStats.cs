@@ -83,8 +83,6 @@ public class myStats : MonoBehaviour
         initSizeClose = btClosePopup.transform.localScale;
         initSizeArrow = downArrow.transform.localScale;
         
-        var _nbDoublon = PlayerPrefs.GetInt("doubloonEarned");
-
         playerXP = PlayerPrefs.GetInt("playerXP");
         playerLevel=PlayerPrefs.GetInt("playerLevel");
         
@@ -105,8 +103,7 @@ public class myStats : MonoBehaviour
 		foreach (Transform tr in txtDoublon.transform)
 		{
 		    
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nb ;
+            tr.guiText.text = ""+nb ;
         }
 
 	}
@@ -163,10 +160,10 @@ public class myStats : MonoBehaviour
                 Vector2 endDrag = Input.mousePosition ;
                 // Drag distance is measured as a fraction of screen height, so the 0.1 threshold
                 // means a swipe of a tenth of the screen whatever the resolution.
-                var ip = endDrag.y/Screen.height-startDrag.y/Screen.height  ;
+                var diffY = endDrag.y/Screen.height-startDrag.y/Screen.height  ;
                 
                 // Swiping upward (positive y delta) pages down, swiping downward pages up.
-                if(ip > 0.1F)
+                if(diffY > 0.1F)
                 {
                     // An arrow parked at x = 100 is off screen and means no page in that
                     // direction; paging by drag is allowed only when the matching arrow is
@@ -174,7 +171,7 @@ public class myStats : MonoBehaviour
                     if(downArrow.transform.position.x < 1)
                         StartCoroutine(buttonAnimation(downArrow.gameObject)); 
                         
-                }else if(ip < -0.1F)
+                }else if(diffY < -0.1F)
                 {
                     if(upArrow.transform.position.x < 1)
                         StartCoroutine(buttonAnimation(upArrow.gameObject));    
@@ -279,8 +276,7 @@ public class myStats : MonoBehaviour
         foreach (Transform tr in nbPirateKill.transform)
 		{
 		   
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nbPirateKill.guiText.text ;
+            tr.guiText.text = ""+nbPirateKill.guiText.text ;
         }
         
         var lastScore  = PlayerPrefs.GetInt("localHighScore");
@@ -294,38 +290,32 @@ public class myStats : MonoBehaviour
        // arrow again below.
        if(currentPage == 0)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-			var newPosX1 = 100F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 100F ;
             upArrow.transform.position = currentArrowPos1 ;
         }
         else if(currentPage == 1)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ; 
         }
         
@@ -378,9 +368,8 @@ public class myStats : MonoBehaviour
             // overriding the placement done above for page 0 or 1.
             if(i == listAchievement.length-1)
             {
-                var newPosX = 100 ;
                 var currentArrowPos = downArrow.transform.position ;
-                currentArrowPos.x = newPosX ;
+                currentArrowPos.x = 100 ;
                 downArrow.transform.position = currentArrowPos ;
                 break ;
             }
@@ -420,8 +409,7 @@ public class myStats : MonoBehaviour
         
         foreach (Transform tr in nbPirateKill.transform)
 		{
-		    var titleT = tr.guiText ;
-            titleT.guiText.text = ""+nbPirateKill.guiText.text ;
+            tr.guiText.text = ""+nbPirateKill.guiText.text ;
         }
         
         var bestScore  = System.Int32.Parse(""+hash["bestScore"]) ;
@@ -433,37 +421,31 @@ public class myStats : MonoBehaviour
        
         if(currentPage == 0)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 100F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 100F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else if(currentPage == 1)
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ;
         }else
         {
-            var newPosX = 0.5F ;
             var currentArrowPos = downArrow.transform.position ;
-            currentArrowPos.x = newPosX ;
+            currentArrowPos.x = 0.5F ;
             downArrow.transform.position = currentArrowPos ;
             
-            var newPosX1 = 0.5F ;
             var currentArrowPos1 = upArrow.transform.position ;
-            currentArrowPos1.x = newPosX1 ;
+            currentArrowPos1.x = 0.5F ;
             upArrow.transform.position = currentArrowPos1 ; 
         }
         
@@ -506,9 +488,8 @@ public class myStats : MonoBehaviour
             
             if(i == listAchievement.length-1)
             {
-                var newPosX = 100 ;
                 var currentArrowPos = downArrow.transform.position ;
-                currentArrowPos.x = newPosX ;
+                currentArrowPos.x = 100 ;
                 downArrow.transform.position = currentArrowPos ;
                 break ;
             }
@@ -594,7 +575,6 @@ public class myStats : MonoBehaviour
 		
 		var firstIdFB = PlayerPrefs.GetString("linkFB");
 		print(firstIdFB);
-		var idFB = new Array(firstIdFB.Split(","[0])) ;
         buildPage();
 	}
 	
