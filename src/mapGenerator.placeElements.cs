@@ -142,7 +142,7 @@ public partial class mapGenerator : MonoBehaviour {
 					elementTexture = obElement[elementName] as Texture2D;
 				} else {
 					// Monkey types start at 1, so they index monkeyItem from 0, and type 4 reads
-					// its fifth entry.
+					// its fourth entry.
 					monkeyPrefab = monkeyItem[(typePower - 1)];
 				}
 				
