@@ -914,7 +914,7 @@ public class gameMap1 : MonoBehaviour
 			inTuto5 = true;
 			phaseTuto = 4;
 		}
-		currentBubble = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/bulleUp", typeof(GameObject)), new Vector3(0.5f, 1.15f, 300f), Quaternion.identity);
+		currentBubble = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/bulleUp", typeof(GameObject)), new Vector3(0.5f, 1.15f, 300f), Quaternion.identity);
 		foreach (Transform child in currentBubble.transform)
 		{
 			if (child.name == "texte")
@@ -998,7 +998,7 @@ public class gameMap1 : MonoBehaviour
 				pos = child.position;
 			}
 		}
-		GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
+		GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
 		iTween.MoveTo(gameObject, iTween.Hash("x", pos.x, "y", pos.y - 0.32f, "easeType", "easeOutSine", "time", 0.5f));
 		// Zooms toward size 1. The fade is sent once, when the size first drops below 1.2, and
 		// inZoom stops it repeating.
@@ -1036,7 +1036,7 @@ public class gameMap1 : MonoBehaviour
 					pos = child.position;
 				}
 			}
-			GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
+			GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
 			iTween.MoveTo(gameObject, iTween.Hash("x", pos.x, "y", pos.y - 0.32f, "easeType", "easeOutSine", "time", 0.5f));
 			while (Camera.main.orthographicSize > 0.9f)
 			{
@@ -1052,7 +1052,7 @@ public class gameMap1 : MonoBehaviour
 		else if (PlayerPrefs.GetInt(str + "_altar") < 1)
 		{
 			bateau.SendMessage("disableMove");
-			GameObject obAltar = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/UI/altar", typeof(GameObject)), new Vector3(0.5f, 1.5f, 0f), Quaternion.identity);
+			GameObject obAltar = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/UI/altar", typeof(GameObject)), new Vector3(0.5f, 1.5f, 0f), Quaternion.identity);
 			// The panel receives the tutorial flag.
 			obAltar.SendMessage("init", modeTutorial);
 			yield return new WaitForSeconds(0.1f);
@@ -1727,7 +1727,7 @@ public class gameMap1 : MonoBehaviour
 		bt.transform.localScale = initScale;
 		if (bt.name == "bt_home")
 		{
-			GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
+			GameObject fadeIn = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/fonduIn", typeof(GameObject)), new Vector3(0.5f, 0.5f, 5000f), Quaternion.identity);
 			fadeIn.SendMessage("fadeIn", "intro");
 		}
 		else if (bt.name == "fleche")
@@ -1746,7 +1746,7 @@ public class gameMap1 : MonoBehaviour
 			}
 			else if (list == null)
 			{
-				list = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
+				list = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 				yield return list;
 				list.SendMessage("buildLocalLeaderBoard", selectedLevel);
 				classement.guiTexture.texture = texClassementClose;
@@ -1786,7 +1786,7 @@ public class gameMap1 : MonoBehaviour
 
 	public virtual IEnumerator showLeaderBoardWithoutGC()
 	{
-		list = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
+		list = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 		yield return list;
 		list.SendMessage("buildLocalLeaderBoard", selectedLevel);
 		loadingScoreboard = false;
@@ -1800,7 +1800,7 @@ public class gameMap1 : MonoBehaviour
 		{
 			if (ar.Count > 0)
 			{
-				list = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
+				list = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 				yield return list;
 				scoreboard scList = (scoreboard)list.GetComponent(typeof(scoreboard));
 				scList.GCfriends(ar, selectedLevel);
@@ -1808,7 +1808,7 @@ public class gameMap1 : MonoBehaviour
 			}
 			else
 			{
-				list = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
+				list = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/UI/scrollList", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 				yield return list;
 				list.SendMessage("buildLocalLeaderBoard", selectedLevel);
 				loadingScoreboard = false;

@@ -916,7 +916,7 @@ public class myItem : MonoBehaviour
 		}
 		
 		if (!isBubble) {
-			currentBubble = (GameObject)Instantiate ((GameObject)Resources.Load("prefabs/bulle4", typeof(GameObject)), new Vector3 (xx, 1, 2009), Quaternion.identity);
+			currentBubble = (GameObject)Instantiate (Resources.Load("prefabs/bulle4", typeof(GameObject)), new Vector3 (xx, 1, 2009), Quaternion.identity);
 			currentBubble.name = "bulle";
 			
 			foreach (Transform texte in currentBubble.transform) {
@@ -948,7 +948,7 @@ public class myItem : MonoBehaviour
 		}
 		
 		if (coordAr.length > 1) {
-			GameObject arrow = (GameObject)Instantiate ((GameObject)Resources.Load("prefabs/arrow"+typeArrow, typeof(GameObject)), new Vector3 (float.Parse (strXX), float.Parse (strYY), 4000), Quaternion.identity);
+			GameObject arrow = (GameObject)Instantiate (Resources.Load("prefabs/arrow"+typeArrow, typeof(GameObject)), new Vector3 (float.Parse (strXX), float.Parse (strYY), 4000), Quaternion.identity);
 			arrow.name = "arrow";
 		}
 		
