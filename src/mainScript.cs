@@ -231,15 +231,13 @@ public class mainScript : MonoBehaviour
 			levelShuffleDisable = true;
 			shuffleEnable = false;
 			
-			float yyy = 100f;
-			Vector3 pos111 = coolDownShuffle.transform.parent.gameObject.transform.position;
-			pos111.y = yyy;
-			coolDownShuffle.transform.parent.gameObject.transform.position = pos111;
+			Vector3 groupPosition = coolDownShuffle.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownShuffle.transform.parent.gameObject.transform.position = groupPosition;
 		}else{
 			levelShuffle = PlayerPrefs.GetInt("shuffle");
-			int w2 = 1;
 			Vector3 newScale2 = coolDownShuffle.transform.localScale;
-			newScale2.y = w2;
+			newScale2.y = 1;
 			coolDownShuffle.transform.localScale = newScale2;
 			gfxShuffle.enabled = true;
 		}
@@ -248,16 +246,14 @@ public class mainScript : MonoBehaviour
 			levelPaintDisable = true;
 			paintEnable = false;
 			
-			float yy = 100f;
-			Vector3 pos11 = coolDownPaint.transform.parent.gameObject.transform.position;
-			pos11.y = yy;
-			coolDownPaint.transform.parent.gameObject.transform.position = pos11;
+			Vector3 groupPosition = coolDownPaint.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownPaint.transform.parent.gameObject.transform.position = groupPosition;
 			
 		}else{
 			levelPaint = PlayerPrefs.GetInt("paint");
-			int w1 = 1;
 			Vector3 newScale1 = coolDownPaint.transform.localScale;
-			newScale1.y = w1;
+			newScale1.y = 1;
 			coolDownPaint.transform.localScale = newScale1;
 			gfxPaint.enabled = true;
 		}
@@ -266,15 +262,13 @@ public class mainScript : MonoBehaviour
 			levelArmorDisable = true;
 			armorEnable = false;
 			
-			float yyyy = 100f;
-			Vector3 pos1111 = coolDownArmor.transform.parent.gameObject.transform.position;
-			pos1111.y = yyyy;
-			coolDownArmor.transform.parent.gameObject.transform.position = pos1111;
+			Vector3 groupPosition = coolDownArmor.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownArmor.transform.parent.gameObject.transform.position = groupPosition;
 		}else{
 			levelArmor = PlayerPrefs.GetInt("armor");
-			int w3 = 1;
 			Vector3 newScale3 = coolDownArmor.transform.localScale;
-			newScale3.y = w3;
+			newScale3.y = 1;
 			coolDownArmor.transform.localScale = newScale3;
 			gfxArmor.enabled = true;
 		}
@@ -415,9 +409,8 @@ public class mainScript : MonoBehaviour
 		if(s == "paint"){
 			paintEnable = false;
 			currentTurnForCoolDownPaint = 0;
-			int w = 0;
 			Vector3 newScale = coolDownPaint.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownPaint.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownPaint, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -426,9 +419,8 @@ public class mainScript : MonoBehaviour
 		}else if(s == "shuffle"){
 			shuffleEnable = false;
 			currentTurnForCoolDownShuffle = 0;
-			int w = 0;
 			Vector3 newScale = coolDownShuffle.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownShuffle.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownShuffle, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -437,9 +429,8 @@ public class mainScript : MonoBehaviour
 		}else if(s == "armor"){
 			armorEnable = false;
 			currentTurnForCoolDownArmor = 0;
-			int w = 0;
 			Vector3 newScale = coolDownArmor.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownArmor.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownArmor, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -549,17 +540,16 @@ public class mainScript : MonoBehaviour
 		shuffleEnable = false;
 		armorEnable = false;
 		
-		int w = 0;
 		Vector3 newScale = coolDownArmor.transform.localScale;
-		newScale.y = w;
+		newScale.y = 0;
 		coolDownArmor.transform.localScale = newScale;
 		
 		Vector3 newScale2 = coolDownShuffle.transform.localScale;
-		newScale2.y = w;
+		newScale2.y = 0;
 		coolDownShuffle.transform.localScale = newScale2;
 		
 		Vector3 newScale1 = coolDownPaint.transform.localScale;
-		newScale1.y = w;
+		newScale1.y = 0;
 		coolDownPaint.transform.localScale = newScale1;
 	}
 
@@ -1536,9 +1526,8 @@ public class mainScript : MonoBehaviour
 			GameObject ob = lineFaded[bb] as GameObject;
 			if(ob != null){
 				iTween.Stop(ob);
-				int a2 = 1;
 				Color newA = ob.renderer.material.color;
-				newA.a = a2;
+				newA.a = 1;
 				ob.renderer.material.color = newA;
 			}
 			
