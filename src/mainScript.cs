@@ -227,7 +227,7 @@ public class mainScript : MonoBehaviour
 		
 		// Power-ups that are not owned are moved off screen at y = 100 and marked disabled, so the
 		// input code ignores them.
-		if(!PlayerPrefs.HasKey(("shuffle"))){
+		if(!PlayerPrefs.HasKey("shuffle")){
 			levelShuffleDisable = true;
 			shuffleEnable = false;
 			
@@ -242,7 +242,7 @@ public class mainScript : MonoBehaviour
 			gfxShuffle.enabled = true;
 		}
 		
-		if(!PlayerPrefs.HasKey(("paint"))){
+		if(!PlayerPrefs.HasKey("paint")){
 			levelPaintDisable = true;
 			paintEnable = false;
 			
@@ -258,7 +258,7 @@ public class mainScript : MonoBehaviour
 			gfxPaint.enabled = true;
 		}
 		
-		if(!PlayerPrefs.HasKey(("armor"))){
+		if(!PlayerPrefs.HasKey("armor")){
 			levelArmorDisable = true;
 			armorEnable = false;
 			
@@ -1779,13 +1779,13 @@ public class mainScript : MonoBehaviour
 			}
 			
 			if(generatorScript.nbItemInChain >= 3){
-				banana += (int)multiplier;
+				banana += multiplier;
 				// Each banana bunch in the chain adds a flat 50 on top of the chain's tabBanana
 				// reward. Example: a 5-tile chain whose tabBanana[4] is 30, holding 2 bunches,
 				// gives 30 + 100 = 130.
 				bananaBunch = 50 * totalBananaBunch;
 				banana += bananaBunch;
-				obBananaGain.BroadcastMessage("go",(int)multiplier + bananaBunch);
+				obBananaGain.BroadcastMessage("go",multiplier + bananaBunch);
 				setBananaText();
 			}
 		}else{
