@@ -347,19 +347,16 @@ public class mainScript : MonoBehaviour
 		
 		currentLineMaterial = lineMaterial;
 		
-		GUIText ob = null;
 		UIbanana.guiText.text = "0";
 		
 		foreach(Transform ombre in UIbanana.transform){
-			ob = ombre.guiText;
-			ob.guiText.text = "0";
+			ombre.guiText.text = "0";
 		}
 		
 		txtScore.guiText.text = "0";
 		
 		foreach(Transform ombre in txtScore.transform){
-			ob = ombre.guiText;
-			ob.guiText.text = "0";
+			ombre.guiText.text = "0";
 		}
 		
 		armorHearth.SetActiveRecursively(false);
@@ -1789,7 +1786,6 @@ public class mainScript : MonoBehaviour
 				setBananaText();
 			}
 		}else{
-			GUIText ob = null;
 			if(obTxtBanana){
 				// This hides the floating label and sets the reference to null, but the next lines
 				// still write through obTxtBanana. They would throw unless the chain is 3 or
@@ -1864,8 +1860,7 @@ public class mainScript : MonoBehaviour
 	public virtual void setBanana(){
 		UIbanana.guiText.text = "" + banana;
 		foreach(Transform ombre in UIbanana.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + banana;
+			ombre.guiText.text = "" + banana;
 		}
 	}
 
@@ -1883,15 +1878,13 @@ public class mainScript : MonoBehaviour
 				UIbanana.guiText.text = "" + i;
 				generatorScript.updateBananaCollect(i);
 				foreach(Transform ombre in UIbanana.transform){
-					GUIText ob = ombre.guiText;
-					ob.guiText.text = "" + i;
+					ombre.guiText.text = "" + i;
 				}
 			}
 		}else{
 			UIbanana.guiText.text = "" + banana;
 			foreach(Transform ombre in UIbanana.transform){
-				GUIText ob = ombre.guiText;
-				ob.guiText.text = "" + banana;
+				ombre.guiText.text = "" + banana;
 			}
 			
 		}
@@ -1901,8 +1894,7 @@ public class mainScript : MonoBehaviour
 	public virtual void setScore(){
 		txtScore.guiText.text = "" + score;
 		foreach(Transform ombre in txtScore.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + score;
+			ombre.guiText.text = "" + score;
 		}
 	}
 
@@ -1939,8 +1931,7 @@ public class mainScript : MonoBehaviour
 			inc += incMode;
 			txtScore.guiText.text = "" + (oldScore + inc);
 			foreach(Transform ombre in txtScore.transform){
-				GUIText ob = ombre.guiText;
-				ob.guiText.text = "" + (oldScore + inc);
+				ombre.guiText.text = "" + (oldScore + inc);
 			}
 			
 			
@@ -1948,8 +1939,7 @@ public class mainScript : MonoBehaviour
 		}
 		txtScore.guiText.text = "" + score;
 		foreach(Transform ombre in txtScore.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + score;
+			ombre.guiText.text = "" + score;
 		}
 		txtScore.SendMessage("init");
 	}
