@@ -209,7 +209,7 @@ public class mainScript : MonoBehaviour
 	bool coolDownLinked;
 	bool chainColored;
 	public bool pauseOpen;
-	bool inAnimation; //button is scal
+	bool inAnimation; //a button's press animation runs
 	public string currentScreen = "";
 
 	public virtual void Awake(){
@@ -1222,18 +1222,18 @@ public class mainScript : MonoBehaviour
 							// is held, or plays the refusal animation. In both cases slideOrigine
 							// is set so that the same drag cannot start again on this tile.
 							if(needBanana > 0){
-								Vector3 id = ob.transform.position;
-								id.z = 800;
-								id.y = id.y + 0.09f;
+								Vector3 costPosition = ob.transform.position;
+								costPosition.z = 800;
+								costPosition.y = costPosition.y + 0.09f;
 								GameObject monkeyCost;
 								monkeyPrice monkeyCostScript;
 								if(generatorScript.nbCheese >= needBanana){
-									monkeyCost = Instantiate(generatorScript.monkeyCost, id, Quaternion.identity) as GameObject;
+									monkeyCost = Instantiate(generatorScript.monkeyCost, costPosition, Quaternion.identity) as GameObject;
 									monkeyCostScript = (monkeyPrice) monkeyCost.GetComponent(typeof(monkeyPrice));
 									StartCoroutine(monkeyCostScript.init(needBanana, true));
 									StartCoroutine(giveCheese(needBanana, ob, xx, yy));
 								}else{
-									monkeyCost = Instantiate(generatorScript.monkeyCost, id, Quaternion.identity) as GameObject;
+									monkeyCost = Instantiate(generatorScript.monkeyCost, costPosition, Quaternion.identity) as GameObject;
 									monkeyCostScript = (monkeyPrice) monkeyCost.GetComponent(typeof(monkeyPrice));
 									StartCoroutine(monkeyCostScript.init(needBanana, false));
 									generatorScript.playSound("connectCancel");
