@@ -10,13 +10,11 @@ public class nomoremove : MonoBehaviour{
 	/// bounce. Every call destroys the object after 3 seconds.
 	/// </summary>
 	IEnumerator init(string t){
-		int textAlpha = 0;	
 		Color textColor = guiText.material.color;	
-		textColor.a = textAlpha;
+		textColor.a = 0;
 		guiText.material.color = textColor;
-		int shadowAlpha = 0;	
 		Color shadowColor = ombre.material.color;	
-		shadowColor.a = shadowAlpha;
+		shadowColor.a = 0;
 		ombre.material.color = shadowColor;
 		
 		transform.localScale = new Vector3(transform.localScale.x*3,transform.localScale.y*3,0);

@@ -57,16 +57,14 @@ public class popupBoss : MonoBehaviour
 
         if (b)
         {
-            var initX = 0;
             var newPos= btOk.transform.localPosition;
-            newPos.x = initX;
+            newPos.x = 0;
             btOk.transform.localPosition=newPos;
         }
         else
         {
-            var initX = 100;
             var newPos= btOk.transform.localPosition;
-            newPos.x = initX;
+            newPos.x = 100;
             btOk.transform.localPosition=newPos;
         }
 
