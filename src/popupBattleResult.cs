@@ -156,7 +156,7 @@ public class popupBattleResult : MonoBehaviour
             // Threshold is 5000 * level * (level / 2) and level is a float, so level 1 needs 2500,
             // level 2 needs 10000 and level 3 needs 22500.
             XPforNextLevel = (int) (5000 * playerLevel * (playerLevel / 2));
-            xpText.text = (object) Mathf.Round(playerXP) + "/" + XPforNextLevel;
+            xpText.text = Mathf.Round(playerXP) + "/" + XPforNextLevel;
             float ratio = playerXP / XPforNextLevel;
             Vector3 barScale = xpBar.transform.localScale;
             barScale.x = ratio;
@@ -213,7 +213,7 @@ public class popupBattleResult : MonoBehaviour
 
     public virtual void updateFloat(float f)
     {
-        xpText.text = (object) Mathf.Round(f) + "/" + XPforNextLevel;
+        xpText.text = Mathf.Round(f) + "/" + XPforNextLevel;
     }
 
     public virtual IEnumerator xpGain()
@@ -407,7 +407,7 @@ public class popupBattleResult : MonoBehaviour
     {
         // A "|" in a localized string becomes a line break. A string without "|" is returned
         // unchanged.
-        Array line = (Array) t.Split(new char[] {char.Parse("|")});
+        Array line = t.Split(new char[] {char.Parse("|")});
         string newstr = null;
         if (line.length > 1)
         {

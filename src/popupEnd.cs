@@ -406,7 +406,7 @@ public class popupEnd : MonoBehaviour{
         int resultat = (banana+scoreTurnLeft+totalLineAverage)*multiplicateur;
         yield return StartCoroutine(this.coroutineAnimator(resultat, this.timerIncremente, "", this.txtTotalScore, this.txtTotalScoreOmbre)); // run the animation
 
-        this.txtMultiplicateur.text = this.strLevelDifficulty+"(x"+(int)multiplicateur+")";
+        this.txtMultiplicateur.text = this.strLevelDifficulty+"(x"+multiplicateur+")";
         if(etat){
 
             audio.loop = false;

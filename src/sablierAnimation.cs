@@ -50,7 +50,7 @@ public class sablierAnimation : MonoBehaviour
         this.listAnimation.Push(this.animation8);
         this.listAnimation.Push(this.animation9);
         this.listAnimation.Push(this.animation10);
-        this.selectedAnimation = (Array)(System.Array)this.animation1;
+        this.selectedAnimation = this.animation1;
         this.totalCells = this.selectedAnimation.length;
         this.setAnimation(1);
     }
@@ -71,7 +71,7 @@ public class sablierAnimation : MonoBehaviour
     public void setAnimation(int id)
     {
         lastId = id;
-        selectedAnimation = (Array)(System.Array)this.listAnimation[id];
+        selectedAnimation = (System.Array)this.listAnimation[id];
         this.totalCells = this.selectedAnimation.length;
         oldTime = Time.time;
         rolledLoop = -1;

@@ -30,7 +30,7 @@ public class shinyBomb : MonoBehaviour
         if (this.randomMove)
         {
             // Random.Range with ints excludes the max, so the delay is 0 or 1 s, never 2.
-            yield return new WaitForSeconds(((float)UnityEngine.Random.Range(0, 2)));
+            yield return new WaitForSeconds(UnityEngine.Random.Range(0, 2));
         }
         var i = 0;
 
