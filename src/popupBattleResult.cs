@@ -170,19 +170,15 @@ public class popupBattleResult : MonoBehaviour
         playerXP = PlayerPrefs.GetInt("playerXP");
         playerLevel = PlayerPrefs.GetInt("playerLevel");
         txtEarned.guiText.text = string.Empty + nbDoubloonEarned;
-        GUIText obOmbre = null;
         // Child GUIText objects are shadow copies of the label and must show the same text.
         foreach (Transform ombre in txtEarned.transform)
         {
-            obOmbre = ombre.guiText;
-            obOmbre.text = string.Empty + nbDoubloonEarned;
+            ombre.guiText.text = string.Empty + nbDoubloonEarned;
         }
         txtBanana.guiText.text = string.Empty + main.banana;
-        GUIText obOmbreBanana = null;
         foreach (Transform ombre in txtBanana.transform)
         {
-            obOmbreBanana = ombre.guiText;
-            obOmbreBanana.text = string.Empty + main.banana;
+            ombre.guiText.text = string.Empty + main.banana;
         }
         initXPbar();
         // The earned coins are reset once they are shown, so reopening the popup does not show
@@ -195,8 +191,7 @@ public class popupBattleResult : MonoBehaviour
         txtScore.guiText.text = string.Empty + score;
         foreach (Transform ombre in txtScore.transform)
         {
-            obOmbre = ombre.guiText;
-            obOmbre.text = string.Empty + score;
+            ombre.guiText.text = string.Empty + score;
         }
         {
             int incDoubloon = default(int);

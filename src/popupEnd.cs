@@ -168,8 +168,7 @@ public class popupEnd : MonoBehaviour{
     	
     	// pointForSkull is parsed in place; tabSkull starts as strings and each entry is replaced
     	// by its integer value.
-    	string[] stemp = pointForSkull.Split("|"[0]);
-		Array tabSkull = stemp;
+		Array tabSkull = pointForSkull.Split("|"[0]);
 		
 		string currentLevel = PlayerPrefs.GetString("typeLevel");
 		
@@ -249,8 +248,7 @@ public class popupEnd : MonoBehaviour{
                 message.text = this.textSplitter((string)this.locaManager.getTextLocalized("localization_43"));
             }
 
-            string opt = sc.typeLevel;
-            switch (opt){
+            switch (sc.typeLevel){
                 case "collectBanana" :
                     this.bananaMode.SetActiveRecursively(true);
                     //scanne la hiérarchie des objet du bloc "tout le temps"
@@ -585,14 +583,14 @@ public class popupEnd : MonoBehaviour{
     /// stopping the ping-pong tween leaves the button at whatever size it had reached.
     /// </summary>
     public virtual IEnumerator buttonAnimation( GameObject bt ) {
-	    Vector3 temp = bt.transform.localScale;
+	    Vector3 size = bt.transform.localScale;
         this.inAnimation = true;
         audio.PlayOneShot(clicSound);
         iTween.ScaleTo(bt,iTween.Hash("x",bt.transform.localScale.x*0.8f,"y",bt.transform.localScale.y*0.8f, "easeType","linear","loopType","pingPong","time",0.1f));
         yield return new WaitForSeconds(0.2f);
         iTween.Stop(bt);
 
-        bt.transform.localScale = temp;
+        bt.transform.localScale = size;
         // The action is chosen by the object's name in the scene, so renaming these buttons cuts
         // them off from their action.
         if(bt.name == "bt_loot"){ 
