@@ -209,7 +209,7 @@ public class mainScript : MonoBehaviour
 	bool coolDownLinked;
 	bool chainColored;
 	public bool pauseOpen;
-	bool inAnimation; //button is scal
+	bool inAnimation; //a button's press animation runs
 	public string currentScreen = "";
 
 	public virtual void Awake(){
@@ -227,54 +227,48 @@ public class mainScript : MonoBehaviour
 		
 		// Power-ups that are not owned are moved off screen at y = 100 and marked disabled, so the
 		// input code ignores them.
-		if(!PlayerPrefs.HasKey(("shuffle"))){
+		if(!PlayerPrefs.HasKey("shuffle")){
 			levelShuffleDisable = true;
 			shuffleEnable = false;
 			
-			float yyy = 100f;
-			Vector3 pos111 = coolDownShuffle.transform.parent.gameObject.transform.position;
-			pos111.y = yyy;
-			coolDownShuffle.transform.parent.gameObject.transform.position = pos111;
+			Vector3 groupPosition = coolDownShuffle.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownShuffle.transform.parent.gameObject.transform.position = groupPosition;
 		}else{
 			levelShuffle = PlayerPrefs.GetInt("shuffle");
-			int w2 = 1;
 			Vector3 newScale2 = coolDownShuffle.transform.localScale;
-			newScale2.y = w2;
+			newScale2.y = 1;
 			coolDownShuffle.transform.localScale = newScale2;
 			gfxShuffle.enabled = true;
 		}
 		
-		if(!PlayerPrefs.HasKey(("paint"))){
+		if(!PlayerPrefs.HasKey("paint")){
 			levelPaintDisable = true;
 			paintEnable = false;
 			
-			float yy = 100f;
-			Vector3 pos11 = coolDownPaint.transform.parent.gameObject.transform.position;
-			pos11.y = yy;
-			coolDownPaint.transform.parent.gameObject.transform.position = pos11;
+			Vector3 groupPosition = coolDownPaint.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownPaint.transform.parent.gameObject.transform.position = groupPosition;
 			
 		}else{
 			levelPaint = PlayerPrefs.GetInt("paint");
-			int w1 = 1;
 			Vector3 newScale1 = coolDownPaint.transform.localScale;
-			newScale1.y = w1;
+			newScale1.y = 1;
 			coolDownPaint.transform.localScale = newScale1;
 			gfxPaint.enabled = true;
 		}
 		
-		if(!PlayerPrefs.HasKey(("armor"))){
+		if(!PlayerPrefs.HasKey("armor")){
 			levelArmorDisable = true;
 			armorEnable = false;
 			
-			float yyyy = 100f;
-			Vector3 pos1111 = coolDownArmor.transform.parent.gameObject.transform.position;
-			pos1111.y = yyyy;
-			coolDownArmor.transform.parent.gameObject.transform.position = pos1111;
+			Vector3 groupPosition = coolDownArmor.transform.parent.gameObject.transform.position;
+			groupPosition.y = 100f;
+			coolDownArmor.transform.parent.gameObject.transform.position = groupPosition;
 		}else{
 			levelArmor = PlayerPrefs.GetInt("armor");
-			int w3 = 1;
 			Vector3 newScale3 = coolDownArmor.transform.localScale;
-			newScale3.y = w3;
+			newScale3.y = 1;
 			coolDownArmor.transform.localScale = newScale3;
 			gfxArmor.enabled = true;
 		}
@@ -353,19 +347,16 @@ public class mainScript : MonoBehaviour
 		
 		currentLineMaterial = lineMaterial;
 		
-		GUIText ob = null;
 		UIbanana.guiText.text = "0";
 		
 		foreach(Transform ombre in UIbanana.transform){
-			ob = ombre.guiText;
-			ob.guiText.text = "0";
+			ombre.guiText.text = "0";
 		}
 		
 		txtScore.guiText.text = "0";
 		
 		foreach(Transform ombre in txtScore.transform){
-			ob = ombre.guiText;
-			ob.guiText.text = "0";
+			ombre.guiText.text = "0";
 		}
 		
 		armorHearth.SetActiveRecursively(false);
@@ -415,9 +406,8 @@ public class mainScript : MonoBehaviour
 		if(s == "paint"){
 			paintEnable = false;
 			currentTurnForCoolDownPaint = 0;
-			int w = 0;
 			Vector3 newScale = coolDownPaint.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownPaint.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownPaint, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -426,9 +416,8 @@ public class mainScript : MonoBehaviour
 		}else if(s == "shuffle"){
 			shuffleEnable = false;
 			currentTurnForCoolDownShuffle = 0;
-			int w = 0;
 			Vector3 newScale = coolDownShuffle.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownShuffle.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownShuffle, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -437,9 +426,8 @@ public class mainScript : MonoBehaviour
 		}else if(s == "armor"){
 			armorEnable = false;
 			currentTurnForCoolDownArmor = 0;
-			int w = 0;
 			Vector3 newScale = coolDownArmor.transform.localScale;
-			newScale.y = w;
+			newScale.y = 0;
 			coolDownArmor.transform.localScale = newScale;
 			
 			iTween.FadeTo(fondCooldownArmor, iTween.Hash("alpha", 0.5f, "easeType", "EaseOutSine", "time", 0.2f));
@@ -549,17 +537,16 @@ public class mainScript : MonoBehaviour
 		shuffleEnable = false;
 		armorEnable = false;
 		
-		int w = 0;
 		Vector3 newScale = coolDownArmor.transform.localScale;
-		newScale.y = w;
+		newScale.y = 0;
 		coolDownArmor.transform.localScale = newScale;
 		
 		Vector3 newScale2 = coolDownShuffle.transform.localScale;
-		newScale2.y = w;
+		newScale2.y = 0;
 		coolDownShuffle.transform.localScale = newScale2;
 		
 		Vector3 newScale1 = coolDownPaint.transform.localScale;
-		newScale1.y = w;
+		newScale1.y = 0;
 		coolDownPaint.transform.localScale = newScale1;
 	}
 
@@ -1235,18 +1222,18 @@ public class mainScript : MonoBehaviour
 							// is held, or plays the refusal animation. In both cases slideOrigine
 							// is set so that the same drag cannot start again on this tile.
 							if(needBanana > 0){
-								Vector3 id = ob.transform.position;
-								id.z = 800;
-								id.y = id.y + 0.09f;
+								Vector3 costPosition = ob.transform.position;
+								costPosition.z = 800;
+								costPosition.y = costPosition.y + 0.09f;
 								GameObject monkeyCost;
 								monkeyPrice monkeyCostScript;
 								if(generatorScript.nbCheese >= needBanana){
-									monkeyCost = Instantiate(generatorScript.monkeyCost, id, Quaternion.identity) as GameObject;
+									monkeyCost = Instantiate(generatorScript.monkeyCost, costPosition, Quaternion.identity) as GameObject;
 									monkeyCostScript = (monkeyPrice) monkeyCost.GetComponent(typeof(monkeyPrice));
 									StartCoroutine(monkeyCostScript.init(needBanana, true));
 									StartCoroutine(giveCheese(needBanana, ob, xx, yy));
 								}else{
-									monkeyCost = Instantiate(generatorScript.monkeyCost, id, Quaternion.identity) as GameObject;
+									monkeyCost = Instantiate(generatorScript.monkeyCost, costPosition, Quaternion.identity) as GameObject;
 									monkeyCostScript = (monkeyPrice) monkeyCost.GetComponent(typeof(monkeyPrice));
 									StartCoroutine(monkeyCostScript.init(needBanana, false));
 									generatorScript.playSound("connectCancel");
@@ -1536,9 +1523,8 @@ public class mainScript : MonoBehaviour
 			GameObject ob = lineFaded[bb] as GameObject;
 			if(ob != null){
 				iTween.Stop(ob);
-				int a2 = 1;
 				Color newA = ob.renderer.material.color;
-				newA.a = a2;
+				newA.a = 1;
 				ob.renderer.material.color = newA;
 			}
 			
@@ -1790,17 +1776,16 @@ public class mainScript : MonoBehaviour
 			}
 			
 			if(generatorScript.nbItemInChain >= 3){
-				banana += (int)multiplier;
+				banana += multiplier;
 				// Each banana bunch in the chain adds a flat 50 on top of the chain's tabBanana
 				// reward. Example: a 5-tile chain whose tabBanana[4] is 30, holding 2 bunches,
 				// gives 30 + 100 = 130.
 				bananaBunch = 50 * totalBananaBunch;
 				banana += bananaBunch;
-				obBananaGain.BroadcastMessage("go",(int)multiplier + bananaBunch);
+				obBananaGain.BroadcastMessage("go",multiplier + bananaBunch);
 				setBananaText();
 			}
 		}else{
-			GUIText ob = null;
 			if(obTxtBanana){
 				// This hides the floating label and sets the reference to null, but the next lines
 				// still write through obTxtBanana. They would throw unless the chain is 3 or
@@ -1875,8 +1860,7 @@ public class mainScript : MonoBehaviour
 	public virtual void setBanana(){
 		UIbanana.guiText.text = "" + banana;
 		foreach(Transform ombre in UIbanana.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + banana;
+			ombre.guiText.text = "" + banana;
 		}
 	}
 
@@ -1894,15 +1878,13 @@ public class mainScript : MonoBehaviour
 				UIbanana.guiText.text = "" + i;
 				generatorScript.updateBananaCollect(i);
 				foreach(Transform ombre in UIbanana.transform){
-					GUIText ob = ombre.guiText;
-					ob.guiText.text = "" + i;
+					ombre.guiText.text = "" + i;
 				}
 			}
 		}else{
 			UIbanana.guiText.text = "" + banana;
 			foreach(Transform ombre in UIbanana.transform){
-				GUIText ob = ombre.guiText;
-				ob.guiText.text = "" + banana;
+				ombre.guiText.text = "" + banana;
 			}
 			
 		}
@@ -1912,8 +1894,7 @@ public class mainScript : MonoBehaviour
 	public virtual void setScore(){
 		txtScore.guiText.text = "" + score;
 		foreach(Transform ombre in txtScore.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + score;
+			ombre.guiText.text = "" + score;
 		}
 	}
 
@@ -1950,8 +1931,7 @@ public class mainScript : MonoBehaviour
 			inc += incMode;
 			txtScore.guiText.text = "" + (oldScore + inc);
 			foreach(Transform ombre in txtScore.transform){
-				GUIText ob = ombre.guiText;
-				ob.guiText.text = "" + (oldScore + inc);
+				ombre.guiText.text = "" + (oldScore + inc);
 			}
 			
 			
@@ -1959,8 +1939,7 @@ public class mainScript : MonoBehaviour
 		}
 		txtScore.guiText.text = "" + score;
 		foreach(Transform ombre in txtScore.transform){
-			GUIText ob = ombre.guiText;
-			ob.guiText.text = "" + score;
+			ombre.guiText.text = "" + score;
 		}
 		txtScore.SendMessage("init");
 	}

@@ -156,7 +156,7 @@ public class popupBattleResult : MonoBehaviour
             // Threshold is 5000 * level * (level / 2) and level is a float, so level 1 needs 2500,
             // level 2 needs 10000 and level 3 needs 22500.
             XPforNextLevel = (int) (5000 * playerLevel * (playerLevel / 2));
-            xpText.text = (object) Mathf.Round(playerXP) + "/" + XPforNextLevel;
+            xpText.text = Mathf.Round(playerXP) + "/" + XPforNextLevel;
             float ratio = playerXP / XPforNextLevel;
             Vector3 barScale = xpBar.transform.localScale;
             barScale.x = ratio;
@@ -170,19 +170,15 @@ public class popupBattleResult : MonoBehaviour
         playerXP = PlayerPrefs.GetInt("playerXP");
         playerLevel = PlayerPrefs.GetInt("playerLevel");
         txtEarned.guiText.text = string.Empty + nbDoubloonEarned;
-        GUIText obOmbre = null;
         // Child GUIText objects are shadow copies of the label and must show the same text.
         foreach (Transform ombre in txtEarned.transform)
         {
-            obOmbre = ombre.guiText;
-            obOmbre.text = string.Empty + nbDoubloonEarned;
+            ombre.guiText.text = string.Empty + nbDoubloonEarned;
         }
         txtBanana.guiText.text = string.Empty + main.banana;
-        GUIText obOmbreBanana = null;
         foreach (Transform ombre in txtBanana.transform)
         {
-            obOmbreBanana = ombre.guiText;
-            obOmbreBanana.text = string.Empty + main.banana;
+            ombre.guiText.text = string.Empty + main.banana;
         }
         initXPbar();
         // The earned coins are reset once they are shown, so reopening the popup does not show
@@ -195,8 +191,7 @@ public class popupBattleResult : MonoBehaviour
         txtScore.guiText.text = string.Empty + score;
         foreach (Transform ombre in txtScore.transform)
         {
-            obOmbre = ombre.guiText;
-            obOmbre.text = string.Empty + score;
+            ombre.guiText.text = string.Empty + score;
         }
         {
             int incDoubloon = default(int);
@@ -213,7 +208,7 @@ public class popupBattleResult : MonoBehaviour
 
     public virtual void updateFloat(float f)
     {
-        xpText.text = (object) Mathf.Round(f) + "/" + XPforNextLevel;
+        xpText.text = Mathf.Round(f) + "/" + XPforNextLevel;
     }
 
     public virtual IEnumerator xpGain()
@@ -407,7 +402,7 @@ public class popupBattleResult : MonoBehaviour
     {
         // A "|" in a localized string becomes a line break. A string without "|" is returned
         // unchanged.
-        Array line = (Array) t.Split(new char[] {char.Parse("|")});
+        Array line = t.Split(new char[] {char.Parse("|")});
         string newstr = null;
         if (line.length > 1)
         {
