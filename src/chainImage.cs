@@ -93,12 +93,12 @@ public class chainImage : MonoBehaviour{
 		randTimer = Random.Range(4,15);
 	}
 	
-	public virtual void setLoopMode(bool @bool){
-		loopMode = @bool;
+	public virtual void setLoopMode(bool loop){
+		loopMode = loop;
 	}
 	
-	public virtual void setInvert(bool @bool){
-		invert = @bool;
+	public virtual void setInvert(bool inverted){
+		invert = inverted;
 	}
 
 	public virtual void SetSpriteAnimation(Array selectedAnimation, int fps){		 

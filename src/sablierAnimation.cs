@@ -76,9 +76,9 @@ public class sablierAnimation : MonoBehaviour
         oldTime = Time.time;
         rolledLoop = -1;
     }
-    public void setLoopMode(bool @bool)
+    public void setLoopMode(bool loop)
     {
-        loopMode = @bool;
+        loopMode = loop;
     }
     /// <summary>
     /// true gives x scale 1, false -1 (mirrored); any other x scale is lost.
