@@ -53,6 +53,4 @@ public class GameObjectSize : MonoBehaviour
 			transform.localScale =  lscale;
 		}
 	}
-	    
-	public virtual void Main (){}
 }

@@ -103,6 +103,4 @@ public class achievementScreen : MonoBehaviour
 		
 		animationDone = false;
 	}
-	    
-	public virtual void Main (){}
 }

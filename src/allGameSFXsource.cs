@@ -14,6 +14,4 @@ public class allGameSFXsource : MonoBehaviour
 				listSFX[i].SendMessage("setSound",SendMessageOptions.DontRequireReceiver);
 		}
 	}
-	    
-	public virtual void Main (){}
 }

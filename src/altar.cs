@@ -438,6 +438,4 @@ public class altar : MonoBehaviour
 		else
 			return t;
 	}
-	
-	public virtual void Main (){}
 }

@@ -12,6 +12,4 @@ public class blinkFX : MonoBehaviour
 			"alpha",0.3f,"easeType","linear","loopType", "pingPong", 
 			"time", 0.4f));
 	}
-	    
-	public virtual void Main (){}
 }

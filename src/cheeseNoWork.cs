@@ -30,6 +30,4 @@ public class cheeseNoWork : MonoBehaviour
 			}
 		}
 	}
-	    
-	public virtual void Main (){}
 }

@@ -3,8 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class hideObject_ratio : MonoBehaviour
 {
-	public hideObject_ratio (){}
-	    
 	public virtual void Awake (){
 		float aspect = Camera.main.aspect;
 		
@@ -14,6 +12,4 @@ public class hideObject_ratio : MonoBehaviour
 			gameObject.guiTexture.enabled = false;
 		}
 	}
-	    
-	public virtual void Main (){}
 }

@@ -572,8 +572,4 @@ public class intro : MonoBehaviour
 		PlayerPrefs.SetString("linkFB", id.ToString());
 		fondu.SendMessage("fadeIn", "stats");
 	}
-
-	public virtual void Main()
-	{
-	}
 }

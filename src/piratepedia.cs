@@ -651,5 +651,4 @@ public class piratepedia : MonoBehaviour
 			audio.PlayOneShot(clickBack);
 		}
 	}
-    public void Main() { }
 }

@@ -421,8 +421,4 @@ public class popupBattleResult : MonoBehaviour
             return t;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }
